@@ -757,7 +757,7 @@ namespace Syriren
                     // The saved device mode integer is cast straight to the driver's mode enum.
                     // Any nonzero return marks the load as failed, even though the driver itself
                     // loaded.
-                    iRet = m_EagleDTV.OpenEagleDTV((NS_ManagedEagleDTV.M_EglDeviceMode)(m_AppDBMgr.AppSet_Prop.iDeviceMode), null);
+                    iRet = (int)m_EagleDTV.OpenEagleDTV((NS_ManagedEagleDTV.M_EglDeviceMode)(m_AppDBMgr.AppSet_Prop.iDeviceMode), null);
                     if (0 != iRet)
                     {
                         m_LoadEglStatus = M_Load_EagleDTV_Status.LOAD_DEVICE_FAILED;

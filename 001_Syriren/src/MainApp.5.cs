@@ -12,16 +12,15 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Diagnostics;
-using CustomTableLib;
 using System.IO.Ports;
-using ControlPanelLib;
-using CornerBarLib;
-using IndicatorBarLib;
+using ControlPanel;
+using CornerBar;
+using IndicatorBar;
 using System.Text;
 using System.Security;
 using System.Security.Permissions;
 using NS_ManagedEagleDTV;
-using DataPanelLib;
+using DataPanel;
 
 namespace Syriren
 {
@@ -213,6 +212,26 @@ namespace Syriren
 			return true;
 		}
 		/// <summary>
+		/// Makes src the preview source and tunes its last channel. The radio source runs the level
+		/// meter, TV does not. The source buttons follow the new source.
+		/// </summary>
+		public void SetSource(PVW_SOURCE src)
+		{
+			m_AppDBMgr.AppSet_Prop.iCurrPvwSource = (int)src;
+			m_CurrAppOpState = APP_OP_STATE.APP_OP_PREVIEW;
+			UpdateControlBtnPanelBtnState(true);
+			if (src == PVW_SOURCE.PVW_SOURCE_TV)
+			{
+				UninitUVMeter();
+				TuneTVChannelByIndex(m_AppDBMgr.AppSet_Prop.iLastTuneTVChnIndex, true);
+			}
+			else
+			{
+				InitUVMeter();
+				TuneRDChannelByIndex(m_AppDBMgr.AppSet_Prop.iLastTuneRDChnIndex, true);
+			}
+		}
+		/// <summary>
 		/// Muting sets the mute level and disables the step buttons, so the stored volume step
 		/// cannot change while muted. Unmuting restores the level from the stored step and maps it
 		/// to the six-bar display: 10 gives 6, 8-9 give 5, 6-7 give 4, 4-5 give 3, 2-3 give 2, and
@@ -354,7 +373,7 @@ namespace Syriren
 					break;
 			}
 			MessageBox.Show(strMsg, strTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-			if ((AppDmsState == APP_DIMENSION_STATE.APP_DMS_ALL_OPEN) && (DataPanel_Inst.CurrViewMode == DataPanel.ViewMode.BOTH))
+			if ((AppDmsState == APP_DIMENSION_STATE.APP_DMS_ALL_OPEN) && (DataPanel_Inst.CurrViewMode == DataPanel.ViewMode.ViewMode_Data))
 			{
 				ReloadBMLPage(true);
 			}
@@ -970,7 +989,7 @@ namespace Syriren
 				}
 			}
 		}
-		private void UpdateSDTCallbackEvent(M_SDTChannelInfo eci)
+		private void UpdateSDTCallbackEvent(M_EPGChannelInfo eci)
 		{
 			UpdateSDTChannelInfo(eci);
 		}

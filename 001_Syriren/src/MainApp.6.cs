@@ -127,7 +127,7 @@ namespace Syriren
 		/// m_SDTChnInfoList in ascending Remokon order. A record whose Remokon number is already
 		/// listed is dropped, even if its other fields differ.
 		/// </summary>
-		private void UpdateSDTChannelInfo( M_SDTChannelInfo eci )
+		private void UpdateSDTChannelInfo( M_EPGChannelInfo eci )
 		{
 			SDTChannelInfo	sdtInfo;
 			
@@ -200,7 +200,7 @@ namespace Syriren
 			// 1025 gives 5*65536+1025 = 327705, so the same event id on different services stays
 			// distinct.
 			eventItem.iID = (eventItem.iID << 16) + (ulong)eei.iServiceID;
-			eventItem.strTitle = eei.title;
+			eventItem.strTitle = eei.name;
 			eventItem.strDescription = eei.text;
 
 			int			iChnIndex = 0;
@@ -342,7 +342,7 @@ namespace Syriren
 		/// </summary>
 		private bool NeedToUpdateCurrentEPGList()
 		{
-			if( AppDmsState == APP_DIMENSION_STATE.APP_DMS_ALL_OPEN && DataPanel_Inst.CurrViewMode == DataPanel.ViewMode.TV_VIEW )
+			if( AppDmsState == APP_DIMENSION_STATE.APP_DMS_ALL_OPEN && DataPanel_Inst.CurrViewMode == DataPanel.ViewMode.ViewMode_TV )
 				return true;
 			else
 				return false;
@@ -547,7 +547,8 @@ namespace Syriren
 				// guide data collected during the scan.
 				UpdateCurrentEPGList();
 				DataPanel_Inst.Button_Reload.BtnCtrl.Enabled = true;
-				m_AppDBMgr.AppSet_Prop.iLastTuneTVChnIndex = m_iPriorToScanTuneChnIndex;
+				if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == 0 )
+					m_AppDBMgr.AppSet_Prop.iLastTuneTVChnIndex = m_iPriorToScanTuneChnIndex;
 				m_EagleDTV.EnableSubTitle( true );
 				if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == 0 )
 					TuneTVChannelByIndex( m_iPriorToScanTuneChnIndex, false );
@@ -684,6 +685,7 @@ namespace Syriren
 
 		private void UpdateRecordedFilePanel( int iType )
 		{
+			ReloadRecordedFileInfo();
 		}
 
 		/// <summary>
@@ -721,7 +723,7 @@ namespace Syriren
 		/// </summary>
 		private void RefreshRecordedFilePanel()
 		{
-			if( AppDmsState != APP_DIMENSION_STATE.APP_DMS_ALL_OPEN || DataPanel_Inst.CurrViewMode != DataPanel.ViewMode.RECORD_VIEW )
+			if( AppDmsState != APP_DIMENSION_STATE.APP_DMS_ALL_OPEN || DataPanel_Inst.CurrViewMode != DataPanel.ViewMode.ViewMode_Record )
 				return;
 
 			if( m_RecInfoMgr.RecordInfoList.Length == m_RecordInfoCellList.Count )

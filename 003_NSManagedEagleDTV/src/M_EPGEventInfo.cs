@@ -29,5 +29,7 @@ namespace NS_ManagedEagleDTV
         public String name;
         // C++ ňŠÍtext;
         public String text;
+        // The service the event belongs to (the program files radio events by it).
+        public Int32 iServiceID;
     };
 }

@@ -29,6 +29,10 @@ namespace NS_ManagedEagleDTV
         private UpdateEITNotificationN m_UpdateEITNotificationAsm;
         private UpdateFileNotification m_UpdateFileNotificationApp;
         private UpdateFileNotificationN m_UpdateFileNotificationAsm;
+        private UpdatePMTESNotification m_UpdatePMTESNotificationApp;
+        private UpdatePMTESNotificationN m_UpdatePMTESNotificationAsm;
+        private UpdateNITSLNotification m_UpdateNITSLNotificationApp;
+        private UpdateNITSLNotificationN m_UpdateNITSLNotificationAsm;
         /// <summary>
         /// Both dispose paths free these only when IsAllocated is true, so an unallocated or
         /// already-freed handle is skipped.
@@ -36,6 +40,14 @@ namespace NS_ManagedEagleDTV
         private GCHandle m_gchSDT;
         private GCHandle m_gchEIT;
         private GCHandle m_gchFile;
+        private GCHandle m_gchPMTES;
+        private GCHandle m_gchNIT;
+
+        // BMLSetPending arguments (error display hidden, channel zapping) and the copy-never
+        // value of the PMT's copy generation status.
+        public const int DEMUCOM_BML_ERROR_HIDE = 0x80;
+        public const int EAGLEDTV_CHANNEL_ZAPPING = 0;
+        public const int DRPINTRA_COPY_GENERATION_PROHIBIT = 3;
 
         //***************************************************************
         // Friend wrapper functions
@@ -97,6 +109,14 @@ namespace NS_ManagedEagleDTV
             {
                 m_gchFile.Free();
             }
+            if (m_gchPMTES.IsAllocated)
+            {
+                m_gchPMTES.Free();
+            }
+            if (m_gchNIT.IsAllocated)
+            {
+                m_gchNIT.Free();
+            }
             UnmanagedEagleDTV* umEagleDTV = m_pUMEagleDTV;
             if (umEagleDTV != null)
             {
@@ -119,6 +139,14 @@ namespace NS_ManagedEagleDTV
             if (m_gchFile.IsAllocated)
             {
                 m_gchFile.Free();
+            }
+            if (m_gchPMTES.IsAllocated)
+            {
+                m_gchPMTES.Free();
+            }
+            if (m_gchNIT.IsAllocated)
+            {
+                m_gchNIT.Free();
             }
             UnmanagedEagleDTV* umEagleDTV = m_pUMEagleDTV;
             if (umEagleDTV != null)
@@ -162,11 +190,11 @@ namespace NS_ManagedEagleDTV
             }
         }
 
-        public unsafe uint LoadEagleDTV(IntPtr ctrlhndl)
+        public unsafe M_Load_EagleDTV_Status LoadEagleDTVDev(IntPtr ctrlhndl)
         {
             // The control's window handle is passed as a native HWND, and the native result is
             // returned unchanged.
-            return (uint)(m_pUMEagleDTV->LoadEagleDTV((HWND__*)(ctrlhndl.ToPointer())));
+            return (M_Load_EagleDTV_Status)(m_pUMEagleDTV->LoadEagleDTV((HWND__*)(ctrlhndl.ToPointer())));
         }
 
         public unsafe void UnloadEagleDTV()
@@ -189,17 +217,15 @@ namespace NS_ManagedEagleDTV
             }
         }
 
-        public unsafe int LoadBML(IntPtr AppInst, IntPtr ctrlhndl, M_EglProfileType profile)
+        public unsafe M_EglError LoadBML(IntPtr AppInst, IntPtr ctrlhndl, M_EglProfileType profile)
         {
-            return m_pUMEagleDTV->LoadBML((HINSTANCE__*)(AppInst.ToPointer()), (HWND__*)(ctrlhndl.ToPointer()), (EglProfileType)profile);
+            return (M_EglError)m_pUMEagleDTV->LoadBML((HINSTANCE__*)(AppInst.ToPointer()), (HWND__*)(ctrlhndl.ToPointer()), (EglProfileType)profile);
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
-        public unsafe bool IsDeviceExist()
+        public unsafe M_DeviceType IsDeviceExist()
         {
             byte bRet;
-            // Any nonzero native result maps to true and zero maps to false. The U1 attribute
-            // marshals the returned bool as a single byte.
+            // Any nonzero native result gives the device type and zero gives "not found".
             if (m_pUMEagleDTV->IsDeviceExist() == 0)
             {
                 bRet = 0;
@@ -208,7 +234,7 @@ namespace NS_ManagedEagleDTV
             {
                 bRet = 1;
             }
-            return bRet != 0;
+            return bRet != 0 ? Prop_DeviceType : M_DeviceType.M_DEVICETYPE_NOTFOUND;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -280,6 +306,323 @@ namespace NS_ManagedEagleDTV
             return m_pUMEagleDTV->NotifyBMLDownloaded(iMessage);
         }
 
+        public unsafe void LoadEagleDTVLib()
+        {
+            m_pUMEagleDTV->LoadEagleDTVLib();
+        }
+
+        public unsafe void SetNotifyWindow(IntPtr hwnd, uint iMessage)
+        {
+            m_pUMEagleDTV->SetNotifyWindow((HWND__*)(hwnd.ToPointer()), iMessage);
+        }
+
+        public unsafe int GetNotifyEvent(IntPtr lParam, M_struct_EventData ed)
+        {
+            tagEventData evd;
+            int iRet = m_pUMEagleDTV->GetNotifyEvent(lParam, &evd);
+            if (iRet == 0)
+            {
+                ed.iEvent = evd.iEvent;
+                ed.iParam1 = evd.iParam1;
+                ed.iParam2 = evd.iParam2;
+            }
+            return iRet;
+        }
+
+        // Each setter keeps the application's delegate, wraps the private handler in the native
+        // form, pins that with its GCHandle and gives its function pointer to the native object.
+        public unsafe void SetUpdateSDTNotification(UpdateSDTNotification fnNotify)
+        {
+            m_UpdateSDTNotificationApp = fnNotify;
+            m_UpdateSDTNotificationAsm = new UpdateSDTNotificationN(UpdateSDTNotificationHandler);
+            m_gchSDT = GCHandle.Alloc(m_UpdateSDTNotificationAsm);
+            m_pUMEagleDTV->SetUpdateSDTNotification(Marshal.GetFunctionPointerForDelegate(m_UpdateSDTNotificationAsm));
+        }
+
+        public unsafe void SetUpdateEITNotification(UpdateEITNotification fnNotify)
+        {
+            m_UpdateEITNotificationApp = fnNotify;
+            m_UpdateEITNotificationAsm = new UpdateEITNotificationN(UpdateEITNotificationHandler);
+            m_gchEIT = GCHandle.Alloc(m_UpdateEITNotificationAsm);
+            m_pUMEagleDTV->SetUpdateEITNotification(Marshal.GetFunctionPointerForDelegate(m_UpdateEITNotificationAsm));
+        }
+
+        public unsafe void SetUpdateFileNotification(UpdateFileNotification fnNotify)
+        {
+            m_UpdateFileNotificationApp = fnNotify;
+            m_UpdateFileNotificationAsm = new UpdateFileNotificationN(UpdateFileNotificationHandler);
+            m_gchFile = GCHandle.Alloc(m_UpdateFileNotificationAsm);
+            m_pUMEagleDTV->SetUpdateFileNotification(Marshal.GetFunctionPointerForDelegate(m_UpdateFileNotificationAsm));
+        }
+
+        public unsafe void SetUpdatePMTESNotification(UpdatePMTESNotification fnNotify)
+        {
+            m_UpdatePMTESNotificationApp = fnNotify;
+            m_UpdatePMTESNotificationAsm = new UpdatePMTESNotificationN(UpdatePMTESNotificationHandler);
+            m_gchPMTES = GCHandle.Alloc(m_UpdatePMTESNotificationAsm);
+            m_pUMEagleDTV->SetUpdatePMTESNotification(Marshal.GetFunctionPointerForDelegate(m_UpdatePMTESNotificationAsm));
+        }
+
+        public unsafe void SetUpdateNITSLNotification(UpdateNITSLNotification fnNotify)
+        {
+            m_UpdateNITSLNotificationApp = fnNotify;
+            m_UpdateNITSLNotificationAsm = new UpdateNITSLNotificationN(UpdateNITSLNotificationHandler);
+            m_gchNIT = GCHandle.Alloc(m_UpdateNITSLNotificationAsm);
+            m_pUMEagleDTV->SetUpdateNITSLNotification(Marshal.GetFunctionPointerForDelegate(m_UpdateNITSLNotificationAsm));
+        }
+
+        public unsafe M_EglError OpenEagleDTV(M_EglDeviceMode mode, string szTSFile)
+        {
+            fixed (char* pFile = szTSFile)
+            {
+                return (M_EglError)m_pUMEagleDTV->OpenEagleDTV((int)mode, pFile);
+            }
+        }
+
+        public unsafe void EnableSubTitle(bool bEnable)
+        {
+            m_pUMEagleDTV->EnableSubTitle(bEnable ? 1 : 0);
+        }
+
+        public unsafe void ClearSubTitle()
+        {
+            m_pUMEagleDTV->ClearSubTitle();
+        }
+
+        public unsafe void SetSubTitleResolution(int iMode, short sHeight)
+        {
+            m_pUMEagleDTV->SetSubTitleResolution(iMode, sHeight);
+        }
+
+        public unsafe int PowerOn()
+        {
+            return m_pUMEagleDTV->PowerOn();
+        }
+
+        public unsafe void PowerOff()
+        {
+            m_pUMEagleDTV->PowerOff();
+        }
+
+        public unsafe void GetCurrInstalledProduct(M_struct_DeviceInfo info)
+        {
+            tagDeviceInfo devInfo;
+            m_pUMEagleDTV->GetCurrInstalledProduct(&devInfo);
+            info.dtDevType = (M_DeviceType)devInfo.dtDevType;
+        }
+
+        public unsafe int Start()
+        {
+            return m_pUMEagleDTV->Start();
+        }
+
+        public unsafe void StartNoBML()
+        {
+            m_pUMEagleDTV->StartNoBML();
+        }
+
+        public unsafe void Pause()
+        {
+            m_pUMEagleDTV->Pause();
+        }
+
+        public unsafe void SetRate(double dRate)
+        {
+            m_pUMEagleDTV->SetRate(dRate);
+        }
+
+        public unsafe void Seek(uint iPosMS)
+        {
+            m_pUMEagleDTV->Seek(iPosMS);
+        }
+
+        public unsafe uint GetPosition()
+        {
+            return m_pUMEagleDTV->GetPosition();
+        }
+
+        public unsafe uint GetDuration()
+        {
+            return m_pUMEagleDTV->GetDuration();
+        }
+
+        public unsafe void SetSkipMode(bool bSkip)
+        {
+            m_pUMEagleDTV->SetSkipMode(bSkip ? 1 : 0);
+        }
+
+        public unsafe void SetTSOutMode(int iMode)
+        {
+            m_pUMEagleDTV->SetTSOutMode(iMode);
+        }
+
+        public unsafe void Record(string szFullPath)
+        {
+            fixed (char* pPath = szFullPath)
+            {
+                m_pUMEagleDTV->Record(pPath);
+            }
+        }
+
+        public unsafe M_EglError SetChannel(int iFreqChn)
+        {
+            return (M_EglError)m_pUMEagleDTV->SetChannel(iFreqChn);
+        }
+
+        public unsafe M_EglError SetChannel(int iFreqChn, int iSubChn, bool b3Seg)
+        {
+            return (M_EglError)m_pUMEagleDTV->SetChannel(iFreqChn, iSubChn, b3Seg ? 1 : 0);
+        }
+
+        public unsafe void SetServiceID(M_struct_ServiceID sid)
+        {
+            m_pUMEagleDTV->SetServiceID(sid.iServiceID, sid.iAudioPID, sid.iVideoPID);
+        }
+
+        public unsafe void GetServiceID(M_struct_ServiceID sid)
+        {
+            tagServiceID tsid;
+            m_pUMEagleDTV->GetServiceID(&tsid);
+            sid.iServiceID = tsid.iServiceID;
+            sid.iAudioPID = tsid.iAudioPID;
+            sid.iVideoPID = tsid.iVideoPID;
+        }
+
+        public unsafe void SetAudioChannel(int iChannel)
+        {
+            m_pUMEagleDTV->SetAudioChannel(iChannel);
+        }
+
+        public unsafe void SetVolume(int iVolume)
+        {
+            m_pUMEagleDTV->SetVolume(iVolume);
+        }
+
+        public unsafe int GetSensitivity()
+        {
+            return m_pUMEagleDTV->GetSensitivity();
+        }
+
+        public unsafe void GetVideoSize(M_struct_VIDEORECT rect)
+        {
+            tagVIDEORECT vr;
+            m_pUMEagleDTV->GetVideoSize(&vr);
+            rect.iX = vr.iX;
+            rect.iY = vr.iY;
+            rect.iCX = vr.iCX;
+            rect.iCY = vr.iCY;
+        }
+
+        public unsafe void SetVideoSize(M_struct_VIDEORECT rect)
+        {
+            m_pUMEagleDTV->SetVideoSize(rect.iX, rect.iY, rect.iCX, rect.iCY);
+        }
+
+        public unsafe void SetVideoWindowPosition(M_struct_VIDEORECT rect)
+        {
+            m_pUMEagleDTV->SetVideoWindowPosition(rect.iX, rect.iY, rect.iCX, rect.iCY);
+        }
+
+        public unsafe void SetUVMeterParent(int hwnd)
+        {
+            m_pUMEagleDTV->SetUVMeterParent((HWND__*)hwnd);
+        }
+
+        public unsafe void SetUVMeterWindowSize(int iX, int iY, int iCX, int iCY, int iBarWidth, int iBarHeight, int iBarGap, int iTop, int iBorder)
+        {
+            m_pUMEagleDTV->SetUVMeterWindowSize(iX, iY, iCX, iCY, iBarWidth, iBarHeight, iBarGap, iTop, iBorder);
+        }
+
+        public unsafe void SetUVMeterColor(int iColor1, int iColor2, int iColor3, int iColor4, int iBkColor)
+        {
+            m_pUMEagleDTV->SetUVMeterColor(iColor1, iColor2, iColor3, iColor4, iBkColor);
+        }
+
+        public unsafe void RunUVMeter()
+        {
+            m_pUMEagleDTV->RunUVMeter();
+        }
+
+        public unsafe void StopUVMeter()
+        {
+            m_pUMEagleDTV->StopUVMeter();
+        }
+
+        public unsafe void SetUVMeter(int iPercentA, int iPercentB)
+        {
+            m_pUMEagleDTV->SetUVMeter(iPercentA, iPercentB);
+        }
+
+        public unsafe void UnloadBML()
+        {
+            m_pUMEagleDTV->UnloadBML();
+        }
+
+        public unsafe void BMLReset()
+        {
+            m_pUMEagleDTV->BMLReset();
+        }
+
+        public unsafe void BMLOpen(int iFlags, int iParam, string szPage)
+        {
+            fixed (char* pPage = szPage)
+            {
+                m_pUMEagleDTV->BMLOpen(iFlags, iParam, pPage);
+            }
+        }
+
+        public unsafe void BMLSetPending(int iFlags, int iParam, string szPage)
+        {
+            fixed (char* pPage = szPage)
+            {
+                m_pUMEagleDTV->BMLSetPending(iFlags, iParam, pPage);
+            }
+        }
+
+        public unsafe void BMLSetKeyEvent(M_EglKeyType key)
+        {
+            m_pUMEagleDTV->BMLSetKeyEvent((int)key);
+        }
+
+        // The Update calls hand the event to the native object, which parses the table and
+        // calls the registered notifications before returning.
+        public unsafe void UpdatePMT(M_struct_EventData ed)
+        {
+            tagEventData evd = new tagEventData { iEvent = ed.iEvent, iParam1 = ed.iParam1, iParam2 = ed.iParam2 };
+            m_pUMEagleDTV->UpdatePMT(&evd);
+        }
+
+        public unsafe void UpdateNIT(M_struct_EventData ed)
+        {
+            tagEventData evd = new tagEventData { iEvent = ed.iEvent, iParam1 = ed.iParam1, iParam2 = ed.iParam2 };
+            m_pUMEagleDTV->UpdateNIT(&evd);
+        }
+
+        public unsafe void UpdateSDT(M_struct_EventData ed)
+        {
+            tagEventData evd = new tagEventData { iEvent = ed.iEvent, iParam1 = ed.iParam1, iParam2 = ed.iParam2 };
+            m_pUMEagleDTV->UpdateSDT(&evd);
+        }
+
+        public unsafe void UpdateEIT(M_struct_EventData ed)
+        {
+            tagEventData evd = new tagEventData { iEvent = ed.iEvent, iParam1 = ed.iParam1, iParam2 = ed.iParam2 };
+            m_pUMEagleDTV->UpdateEIT(&evd);
+        }
+
+        public unsafe void ForceUpdateEIT()
+        {
+            m_pUMEagleDTV->ForceUpdateEIT();
+        }
+
+        public unsafe void StartMonitorDirectoryChanges(string szDir)
+        {
+            fixed (char* pDir = szDir)
+            {
+                m_pUMEagleDTV->StartMonitorDirectoryChanges(pDir);
+            }
+        }
+
         //***************************************************************
         // Private wrapper functions (callbacks)
         //***************************************************************
@@ -344,6 +687,7 @@ namespace NS_ManagedEagleDTV
                     char* line = (char*)(pEvnInfo->text);
                     EvnInfo.text = Marshal.PtrToStringUni((IntPtr)line);
                 }
+                EvnInfo.iServiceID = pEvnInfo->iServiceID;
                 // This runs synchronously on whatever thread invoked the handler, and
                 // m_UpdateEITNotificationApp must be set beforehand.
                 m_UpdateEITNotificationApp(EvnInfo);
@@ -355,6 +699,36 @@ namespace NS_ManagedEagleDTV
             // iType passes through unchanged, since there is no native data to copy.
             // m_UpdateFileNotificationApp must be set before this runs.
             m_UpdateFileNotificationApp(iType);
+        }
+
+        unsafe void UpdatePMTESNotificationHandler(tagPMT_ESEventInfo* pESInfo)
+        {
+            if (pESInfo != null)
+            {
+                M_PMT_ESEventInfo ESInfo = new M_PMT_ESEventInfo();
+
+                ESInfo.iServiceID = pESInfo->iServiceID;
+                ESInfo.iCopyGenStatus = pESInfo->iCopyGenStatus;
+                ESInfo.ptPIDType = (M_PIDType)pESInfo->ptPIDType;
+                ESInfo.iPID = pESInfo->iPID;
+                m_UpdatePMTESNotificationApp(ESInfo);
+            }
+        }
+
+        unsafe void UpdateNITSLNotificationHandler(tagNIT_ServiceInfo* pSvcInfo)
+        {
+            if (pSvcInfo != null)
+            {
+                M_NIT_ServiceInfo SvcInfo = new M_NIT_ServiceInfo();
+
+                SvcInfo.szServiceName = Marshal.PtrToStringUni((IntPtr)(pSvcInfo->szServiceName));
+                SvcInfo.iRemokonChnNum = pSvcInfo->iRemokonChnNum;
+                SvcInfo.iServiceID = pSvcInfo->iServiceID;
+                SvcInfo.bIs3Seg = pSvcInfo->bIs3Seg != 0;
+                SvcInfo.iFreqChn = pSvcInfo->iFreqChn;
+                SvcInfo.szProviderName = Marshal.PtrToStringUni((IntPtr)(pSvcInfo->szProviderName));
+                m_UpdateNITSLNotificationApp(SvcInfo);
+            }
         }
     }
 }
