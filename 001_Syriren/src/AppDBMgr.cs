@@ -12,7 +12,6 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using System.IO;
-using CustomTable;
 
 using Microsoft.Win32;
 
@@ -33,6 +32,10 @@ namespace Syriren
 		/// channel method below reads or changes.
 		/// </summary>
 		APP_SETTING m_AppSet = new APP_SETTING();
+
+		// TUNE_INFO.iTuneType の値 (0 = チャンネルインデックス)
+		public readonly int CHNID_FREQUENCY_CH = 1;
+		public readonly int CHNID_REMOKON_NO = 2;
 
 		#endregion
 
@@ -707,7 +710,7 @@ namespace Syriren
 			regGen.SetValue("iCurrPvwSource", m_AppSet.iCurrPvwSource, RegistryValueKind.DWord);
 			// Booleans are stored as String values, giving "True" or "False", which Load reads
 			// back with bool.TryParse.
-			regGen.SetValue("bMute", m_AppSet.bMute, RegistryValueKind.String);
+			regGen.SetValue("bMute", m_AppSet.bMute.ToString(), RegistryValueKind.String);
 
 			regGen.SetValue("iDeviceMode", m_AppSet.iDeviceMode, RegistryValueKind.DWord);
 			regGen.SetValue("iLastTuneTVChnIndex", m_AppSet.iLastTuneTVChnIndex, RegistryValueKind.DWord);
@@ -752,7 +755,7 @@ namespace Syriren
 					szChn.AppendFormat("{0}{1:00}", "ChnInfo", j + 1);
 
 					RegistryKey reg1 = reg.CreateSubKey(szChn.ToString());
-					reg1.SetValue("bIs3Seg", false, RegistryValueKind.String);
+					reg1.SetValue("bIs3Seg", false.ToString(), RegistryValueKind.String);
 					reg1.SetValue("iRemokonChn", 0, RegistryValueKind.DWord);
 					reg1.SetValue("iFreqChn", 0, RegistryValueKind.DWord);
 					reg1.SetValue("iSubChn", 0, RegistryValueKind.DWord);
@@ -794,7 +797,7 @@ namespace Syriren
 					szChn.AppendFormat("{0}{1:00}", "ChnInfo", j + 1);
 
 					RegistryKey reg1 = reg.CreateSubKey(szChn.ToString());
-					reg1.SetValue("bIs3Seg", false, RegistryValueKind.String);
+					reg1.SetValue("bIs3Seg", false.ToString(), RegistryValueKind.String);
 					reg1.SetValue("iRemokonChn", 0, RegistryValueKind.DWord);
 					reg1.SetValue("iFreqChn", 0, RegistryValueKind.DWord);
 					reg1.SetValue("iSubChn", 0, RegistryValueKind.DWord);
@@ -1089,7 +1092,7 @@ namespace Syriren
 				regGen.SetValue("iCurrRDChnProfile", m_AppSet.iCurrRDChnProfile, RegistryValueKind.DWord);
 				regGen.SetValue("iCurrVolume", m_AppSet.iCurrVolume, RegistryValueKind.DWord);
 				regGen.SetValue("iCurrPvwSource", m_AppSet.iCurrPvwSource, RegistryValueKind.DWord);
-				regGen.SetValue("bMute", m_AppSet.bMute, RegistryValueKind.String);
+				regGen.SetValue("bMute", m_AppSet.bMute.ToString(), RegistryValueKind.String);
 				regGen.SetValue("iDeviceMode", m_AppSet.iDeviceMode, RegistryValueKind.DWord);
 				regGen.SetValue("iLastTuneTVChnIndex", m_AppSet.iLastTuneTVChnIndex, RegistryValueKind.DWord);
 				regGen.SetValue("iLastTuneRDChnIndex", m_AppSet.iLastTuneRDChnIndex, RegistryValueKind.DWord);
@@ -1122,16 +1125,16 @@ namespace Syriren
 					reg.SetValue("szTVPIPref", m_AppSet.ArrTVChnProfileList[i].szTVPIPref, RegistryValueKind.String);
 					reg.SetValue("szTVPICity", m_AppSet.ArrTVChnProfileList[i].szTVPICity, RegistryValueKind.String);
 
-					// Only the first iChnInfoCount channels are written; ChnInfoNN keys past the
-					// count keep their earlier values, which Load still reads back. OpenSubKey
-					// needs each ChnInfoNN key to exist, as Create makes them.
-					for (int j = 0; j < m_AppSet.ArrTVChnProfileList[i].iChnInfoCount; ++j)
+					// All 99 channels are written, as Load reads all 99, so blanked slots past
+					// the count stay blank. OpenSubKey needs each ChnInfoNN key to exist, as
+					// Create makes them.
+					for (int j = 0; j < 99; ++j)
 					{
 						StringBuilder szChn = new StringBuilder();
 						szChn.AppendFormat("{0}{1:00}", "ChnInfo", j + 1);
 
 						RegistryKey reg1 = reg.OpenSubKey(szChn.ToString(), true);
-						reg1.SetValue("bIs3Seg", m_AppSet.ArrTVChnProfileList[i].ArrChnInfoList[j].bIs3Seg, RegistryValueKind.String);
+						reg1.SetValue("bIs3Seg", m_AppSet.ArrTVChnProfileList[i].ArrChnInfoList[j].bIs3Seg.ToString(), RegistryValueKind.String);
 						reg1.SetValue("iRemokonChn", m_AppSet.ArrTVChnProfileList[i].ArrChnInfoList[j].iRemokonChn, RegistryValueKind.DWord);
 						reg1.SetValue("iFreqChn", m_AppSet.ArrTVChnProfileList[i].ArrChnInfoList[j].iFreqChn, RegistryValueKind.DWord);
 						reg1.SetValue("iSubChn", m_AppSet.ArrTVChnProfileList[i].ArrChnInfoList[j].iSubChn, RegistryValueKind.DWord);
@@ -1170,13 +1173,13 @@ namespace Syriren
 					reg.SetValue("szTVPIPref", m_AppSet.ArrRDChnProfileList[i].szTVPIPref, RegistryValueKind.String);
 					reg.SetValue("szTVPICity", m_AppSet.ArrRDChnProfileList[i].szTVPICity, RegistryValueKind.String);
 
-					for (int j = 0; j < m_AppSet.ArrRDChnProfileList[i].iChnInfoCount; ++j)
+					for (int j = 0; j < 99; ++j)
 					{
 						StringBuilder szChn = new StringBuilder();
 						szChn.AppendFormat("{0}{1:00}", "ChnInfo", j + 1);
 
 						RegistryKey reg1 = reg.OpenSubKey(szChn.ToString(), true);
-						reg1.SetValue("bIs3Seg", m_AppSet.ArrRDChnProfileList[i].ArrChnInfoList[j].bIs3Seg, RegistryValueKind.String);
+						reg1.SetValue("bIs3Seg", m_AppSet.ArrRDChnProfileList[i].ArrChnInfoList[j].bIs3Seg.ToString(), RegistryValueKind.String);
 						reg1.SetValue("iRemokonChn", m_AppSet.ArrRDChnProfileList[i].ArrChnInfoList[j].iRemokonChn, RegistryValueKind.DWord);
 						reg1.SetValue("iFreqChn", m_AppSet.ArrRDChnProfileList[i].ArrChnInfoList[j].iFreqChn, RegistryValueKind.DWord);
 						reg1.SetValue("iSubChn", m_AppSet.ArrRDChnProfileList[i].ArrChnInfoList[j].iSubChn, RegistryValueKind.DWord);

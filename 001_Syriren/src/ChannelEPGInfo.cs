@@ -7,7 +7,7 @@ using System;
 
 namespace Syriren
 {
-    public class ChannelEPGInfo
+    public class PerChannelEPGDataInfoList
     {
         /// <summary>
         /// Defaults to -1 rather than 0 until an index is set.

@@ -15,8 +15,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 
 using DataPanel;
-using ManagedEagleDTV;
-using NativeWin32;
+using NS_ManagedEagleDTV;
 
 namespace Syriren
 {

@@ -5,7 +5,7 @@ using System;
 
 namespace Syriren
 {
-    public struct EPGChannelInfo
+    public struct SDTChannelInfo
     {
         /// <summary>
         /// The remote-control number is kept separate from the frequency channel number.

@@ -127,8 +127,8 @@ namespace Syriren
             while (true)
             {
                 // A missing file is first written from the current in-memory list, which is empty
-                // on a new RecInfoMgr.
-                if (System.IO.File.Exists(m_Parent.RecInfoFileName) == false) Save();
+                // on a new RecInfoMgr; if it cannot be written, Load returns false.
+                if (System.IO.File.Exists(m_Parent.RecInfoFileName) == false && Save() == false) return false;
 
                 TextReader r = null;
                 try
@@ -141,7 +141,7 @@ namespace Syriren
                 {
                     // A file that cannot be opened or parsed is deleted and the loop starts over.
                     // The file is then rewritten from the unchanged in-memory list and read again,
-                    // so Load returns only after a read succeeds, and it always returns true.
+                    // so Load returns true only after a read succeeds.
                     if (r != null) r.Close();
                     File.Delete(m_Parent.RecInfoFileName);
                     continue;

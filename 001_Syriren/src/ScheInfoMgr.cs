@@ -614,7 +614,7 @@ public class ScheInfoMgr
                                     scheKey.SetValue(INDV_SCHE_INFO.CONST_REG_KEY_NAME_lActualDurMin, ScheInfoList[i].lActualDurMin, RegistryValueKind.DWord);
                                     // A bool stored with the String kind is written as "True" or
                                     // "False", which Load parses back.
-                                    scheKey.SetValue(INDV_SCHE_INFO.CONST_REG_KEY_NAME_bHiddenRecord, ScheInfoList[i].bHiddenRecord, RegistryValueKind.String);
+                                    scheKey.SetValue(INDV_SCHE_INFO.CONST_REG_KEY_NAME_bHiddenRecord, ScheInfoList[i].bHiddenRecord.ToString(), RegistryValueKind.String);
                                     scheKey.SetValue(INDV_SCHE_INFO.CONST_REG_KEY_NAME_iPowerShutType, ScheInfoList[i].iPowerShutType, RegistryValueKind.DWord);
                                     scheKey.SetValue(INDV_SCHE_INFO.CONST_REG_KEY_NAME_iStatusFlag, ScheInfoList[i].iStatusFlag, RegistryValueKind.DWord);
                                 }
@@ -700,14 +700,14 @@ public class ScheInfoMgr
     }
 
     /// <summary>
-    /// Saves only when the stored entry has a different iStatusFlag, so a repeated status report
-    /// causes no registry write; when it does save, the incoming object replaces the stored one.
+    /// Saves the entry's slot when a stored entry has its szID; the callers pass the stored object
+    /// itself after changing it, so its flag cannot be compared with the stored one.
     /// </summary>
     public void UpdateScheStatus(INDV_SCHE_INFO scheinfo)
     {
         lock (m_Parent.m_ScheInfoAccessLock)
         {
-            if (m_ScheInfo.IsRequireUpdateStatus(scheinfo))
+            if (m_ScheInfo.GetScheInfo(scheinfo.szID) != null)
             {
                 int iWhich = m_ScheInfo.ModifyScheInfo(scheinfo);
                 Save(iWhich);
