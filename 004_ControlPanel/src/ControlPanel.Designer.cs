@@ -53,13 +53,15 @@ namespace ControlPanel
         IndvBtnInfo _BtnAudioMode;
         IndvBtnInfo _BtnSetting;
         IndvBtnInfo _BtnGuide;
-        IndvBtnInfo _BtnSizeUp;
-        IndvBtnInfo _BtnSizeDn;
+        IndvBtnInfo _BtnAudioModeLong;
+        IndvBtnInfo _BtnSettingLong;
+        IndvBtnInfo _BtnGuideLong;
+        IndvBtnInfo _BtnSrcTV;
+        IndvBtnInfo _BtnSrcRD;
 
         IndvBtnInfo _BtnChnDn;
         IndvBtnInfo _BtnChn;
         IndvBtnInfo _BtnChnUp;
-        IndvBtnInfo _BtnTV;
 
         private readonly System.Drawing.Size BtnAreaSize = new System.Drawing.Size(320, 66);
         private System.Drawing.Point BtnAreaLoc = new Point(0, 0);
@@ -114,12 +116,14 @@ namespace ControlPanel
         public IndvBtnInfo BtnAudioMode { get { return _BtnAudioMode; } set { _BtnAudioMode = value; } }
         public IndvBtnInfo BtnSetting { get { return _BtnSetting; } set { _BtnSetting = value; } }
         public IndvBtnInfo BtnGuide { get { return _BtnGuide; } set { _BtnGuide = value; } }
-        public IndvBtnInfo BtnSizeUp { get { return _BtnSizeUp; } set { _BtnSizeUp = value; } }
-        public IndvBtnInfo BtnSizeDn { get { return _BtnSizeDn; } set { _BtnSizeDn = value; } }
+        public IndvBtnInfo BtnAudioModeLong { get { return _BtnAudioModeLong; } set { _BtnAudioModeLong = value; } }
+        public IndvBtnInfo BtnSettingLong { get { return _BtnSettingLong; } set { _BtnSettingLong = value; } }
+        public IndvBtnInfo BtnGuideLong { get { return _BtnGuideLong; } set { _BtnGuideLong = value; } }
+        public IndvBtnInfo BtnSrcTV { get { return _BtnSrcTV; } set { _BtnSrcTV = value; } }
+        public IndvBtnInfo BtnSrcRD { get { return _BtnSrcRD; } set { _BtnSrcRD = value; } }
         public IndvBtnInfo BtnChnDn { get { return _BtnChnDn; } set { _BtnChnDn = value; } }
         public IndvBtnInfo BtnChn { get { return _BtnChn; } set { _BtnChn = value; } }
         public IndvBtnInfo BtnChnUp { get { return _BtnChnUp; } set { _BtnChnUp = value; } }
-        public IndvBtnInfo BtnTV { get { return _BtnTV; } set { _BtnTV = value; } }
 
         #endregion
 
@@ -151,6 +155,7 @@ namespace ControlPanel
             #region 헤더 패널 구현
 
             this.HeaderBasePanel.Height = 17;
+            HdrMiddlePanel.Controls.Add(DragBarKnob);
 
             #endregion
 
@@ -190,29 +195,6 @@ namespace ControlPanel
 
             BodyBasePanel.Controls.Add(BtnSkipFront.BtnCtrl);
             iCtrlID++;
-
-            if (_bDisplayFFRWBtn)
-            {
-                BtnFRwd.BtnCtrl = new TransButton.TransButton();
-
-                BtnFRwd.BtnCtrl.NumButtonState = BtnFRwd.iNumBtnState;
-                BtnFRwd.BtnCtrl.AdjustImageLocation = new Point(0, 0);
-
-                BtnFRwd.BtnCtrl.BackColor = Color.Transparent;
-                BtnFRwd.BtnCtrl.Location = new Point(0, 0);
-                BtnFRwd.BtnCtrl.Size = BtnFRwd.BtnSize;
-                BtnFRwd.BtnCtrl.Text = BtnFRwd.iBtnCmd.ToString();
-                BtnFRwd.BtnCtrl.TabIndex = iCtrlID;
-                BtnFRwd.BtnCtrl.UseVisualStyleBackColor = false;
-
-                BtnFRwd.BtnCtrl.SetBitmap(BtnFRwd.bm_Btn);
-                BtnFRwd.BtnCtrl.SetRegion(BtnFRwd.bm_Btn_Mask);
-                BtnFRwd.BtnCtrl.Click += new EventHandler(Btn_Click);
-
-                BodyBasePanel.Controls.Add(BtnFRwd.BtnCtrl);
-                iCtrlID++;
-            }
-
 
             BtnStop.BtnCtrl = new TransButton.TransButton();
 
@@ -427,41 +409,62 @@ namespace ControlPanel
             BodyBasePanel.Controls.Add(BtnGuide.BtnCtrl);
             iCtrlID++;
 
-            BtnSizeUp.BtnCtrl = new TransButton.TransButton();
+            foreach (IndvBtnInfo btnInfo in new IndvBtnInfo[] { BtnAudioModeLong, BtnSettingLong, BtnGuideLong })
+            {
+                btnInfo.BtnCtrl = new TransButton.TransButton();
 
-            BtnSizeUp.BtnCtrl.NumButtonState = BtnSizeUp.iNumBtnState;
-            BtnSizeUp.BtnCtrl.AdjustImageLocation = new Point(0, 0);
-            BtnSizeUp.BtnCtrl.BackColor = Color.Transparent;
-            BtnSizeUp.BtnCtrl.Location = new Point(0, 0);
-            BtnSizeUp.BtnCtrl.Size = BtnSizeUp.BtnSize;
-            BtnSizeUp.BtnCtrl.Text = BtnSizeUp.iBtnCmd.ToString();
-            BtnSizeUp.BtnCtrl.TabIndex = iCtrlID;
-            BtnSizeUp.BtnCtrl.UseVisualStyleBackColor = false;
+                btnInfo.BtnCtrl.NumButtonState = btnInfo.iNumBtnState;
+                btnInfo.BtnCtrl.AdjustImageLocation = new Point(0, 0);
+                btnInfo.BtnCtrl.BackColor = Color.Transparent;
+                btnInfo.BtnCtrl.Location = new Point(0, 0);
+                btnInfo.BtnCtrl.Size = btnInfo.BtnSize;
+                btnInfo.BtnCtrl.Text = btnInfo.iBtnCmd.ToString();
+                btnInfo.BtnCtrl.TabIndex = iCtrlID;
+                btnInfo.BtnCtrl.UseVisualStyleBackColor = false;
 
-            BtnSizeUp.BtnCtrl.SetBitmap(BtnSizeUp.bm_Btn);
-            BtnSizeUp.BtnCtrl.SetRegion(BtnSizeUp.bm_Btn_Mask);
-            BtnSizeUp.BtnCtrl.Click += new EventHandler(Btn_Click);
+                btnInfo.BtnCtrl.SetBitmap(btnInfo.bm_Btn);
+                btnInfo.BtnCtrl.SetRegion(btnInfo.bm_Btn_Mask);
+                btnInfo.BtnCtrl.Click += new EventHandler(Btn_Click);
+
+                BodyBasePanel.Controls.Add(btnInfo.BtnCtrl);
+                iCtrlID++;
+            }
+
+            BtnSrcTV.BtnCtrl = new TransButton.TransButton();
+
+            BtnSrcTV.BtnCtrl.NumButtonState = BtnSrcTV.iNumBtnState;
+            BtnSrcTV.BtnCtrl.AdjustImageLocation = new Point(0, 0);
+            BtnSrcTV.BtnCtrl.BackColor = Color.Transparent;
+            BtnSrcTV.BtnCtrl.Location = new Point(0, 0);
+            BtnSrcTV.BtnCtrl.Size = BtnSrcTV.BtnSize;
+            BtnSrcTV.BtnCtrl.Text = BtnSrcTV.iBtnCmd.ToString();
+            BtnSrcTV.BtnCtrl.TabIndex = iCtrlID;
+            BtnSrcTV.BtnCtrl.UseVisualStyleBackColor = false;
+
+            BtnSrcTV.BtnCtrl.SetBitmap(BtnSrcTV.bm_Btn);
+            BtnSrcTV.BtnCtrl.SetRegion(BtnSrcTV.bm_Btn_Mask);
+            BtnSrcTV.BtnCtrl.Click += new EventHandler(Btn_Click);
 
 
-            BodyBasePanel.Controls.Add(BtnSizeUp.BtnCtrl);
+            BodyBasePanel.Controls.Add(BtnSrcTV.BtnCtrl);
             iCtrlID++;
 
-            BtnSizeDn.BtnCtrl = new TransButton.TransButton();
+            BtnSrcRD.BtnCtrl = new TransButton.TransButton();
 
-            BtnSizeDn.BtnCtrl.NumButtonState = BtnSizeDn.iNumBtnState;
-            BtnSizeDn.BtnCtrl.AdjustImageLocation = new Point(0, 0);
-            BtnSizeDn.BtnCtrl.BackColor = Color.Transparent;
-            BtnSizeDn.BtnCtrl.Location = new Point(0, 0);
-            BtnSizeDn.BtnCtrl.Size = BtnSizeDn.BtnSize;
-            BtnSizeDn.BtnCtrl.Text = BtnSizeDn.iBtnCmd.ToString();
-            BtnSizeDn.BtnCtrl.TabIndex = iCtrlID;
-            BtnSizeDn.BtnCtrl.UseVisualStyleBackColor = false;
+            BtnSrcRD.BtnCtrl.NumButtonState = BtnSrcRD.iNumBtnState;
+            BtnSrcRD.BtnCtrl.AdjustImageLocation = new Point(0, 0);
+            BtnSrcRD.BtnCtrl.BackColor = Color.Transparent;
+            BtnSrcRD.BtnCtrl.Location = new Point(0, 0);
+            BtnSrcRD.BtnCtrl.Size = BtnSrcRD.BtnSize;
+            BtnSrcRD.BtnCtrl.Text = BtnSrcRD.iBtnCmd.ToString();
+            BtnSrcRD.BtnCtrl.TabIndex = iCtrlID;
+            BtnSrcRD.BtnCtrl.UseVisualStyleBackColor = false;
 
-            BtnSizeDn.BtnCtrl.SetBitmap(BtnSizeDn.bm_Btn);
-            BtnSizeDn.BtnCtrl.SetRegion(BtnSizeDn.bm_Btn_Mask);
-            BtnSizeDn.BtnCtrl.Click += new EventHandler(Btn_Click);
+            BtnSrcRD.BtnCtrl.SetBitmap(BtnSrcRD.bm_Btn);
+            BtnSrcRD.BtnCtrl.SetRegion(BtnSrcRD.bm_Btn_Mask);
+            BtnSrcRD.BtnCtrl.Click += new EventHandler(Btn_Click);
 
-            BodyBasePanel.Controls.Add(BtnSizeDn.BtnCtrl);
+            BodyBasePanel.Controls.Add(BtnSrcRD.BtnCtrl);
             iCtrlID++;
 
             BtnChnDn.BtnCtrl = new TransButton.TransButton();
@@ -516,23 +519,8 @@ namespace ControlPanel
             BodyBasePanel.Controls.Add(BtnChnUp.BtnCtrl);
             iCtrlID++;
            
-            BtnTV.BtnCtrl = new TransButton.TransButton();
-
-            BtnTV.BtnCtrl.NumButtonState = BtnTV.iNumBtnState;
-            BtnTV.BtnCtrl.AdjustImageLocation = new Point(0, 0);
-            BtnTV.BtnCtrl.BackColor = Color.Transparent;
-            BtnTV.BtnCtrl.Location = new Point(0, 0);
-            BtnTV.BtnCtrl.Size = BtnTV.BtnSize;
-            BtnTV.BtnCtrl.Text = BtnTV.iBtnCmd.ToString();
-            BtnTV.BtnCtrl.TabIndex = iCtrlID;
-            BtnTV.BtnCtrl.UseVisualStyleBackColor = false;
-
-            BtnTV.BtnCtrl.SetBitmap(BtnTV.bm_Btn);
-            BtnTV.BtnCtrl.SetRegion(BtnTV.bm_Btn_Mask);
-            BtnTV.BtnCtrl.Click += new EventHandler(Btn_Click);
-
-            BodyBasePanel.Controls.Add(BtnTV.BtnCtrl);
-            iCtrlID++;
+            foreach (IndvBtnInfo btnInfo in new IndvBtnInfo[] { BtnAudioMode, BtnAudioModeLong, BtnSetting, BtnSettingLong, BtnGuide, BtnGuideLong, BtnSrcTV, BtnSrcRD })
+                btnInfo.BtnCtrl.VisibleChanged += new EventHandler(SlotBtn_VisibleChanged);
             #endregion
 
             UpdateGUIResource();
@@ -550,12 +538,11 @@ namespace ControlPanel
             if (_bDisplayFFRWBtn)
             {
                 CtrlAreaSize.Width =    BtnSkipFront.BtnSize.Width + UpperRowBtnGap +
-                                        BtnFRwd.BtnSize.Width + UpperRowBtnGap +
                                         BtnStop.BtnSize.Width + UpperRowBtnGap +
                                         BtnPause.BtnSize.Width + UpperRowBtnGap +
                                         BtnPlay.BtnSize.Width + UpperRowBtnGap +
                                         BtnFFwd.BtnSize.Width + UpperRowBtnGap +
-                                        BtnRecord.BtnSize.Width + UpperRowBtnGap;
+                                        BtnRecord.BtnSize.Width;
             }
             else
             {
@@ -563,7 +550,7 @@ namespace ControlPanel
                                         BtnStop.BtnSize.Width + UpperRowBtnGap +
                                         BtnPause.BtnSize.Width + UpperRowBtnGap +
                                         BtnPlay.BtnSize.Width + UpperRowBtnGap +                                        
-                                        BtnRecord.BtnSize.Width + UpperRowBtnGap;
+                                        BtnRecord.BtnSize.Width;
             }
 
             CtrlAreaSize.Height = BtnSkipFront.BtnSize.Height + UpperLowerRowBtnGap + BtnVolDn.BtnSize.Height;
@@ -576,12 +563,6 @@ namespace ControlPanel
            
             BtnSkipFront.BtnCtrl.Location = CtrlAreaLoc;
             CtrlAreaLoc.X += BtnSkipFront.BtnSize.Width + iUpperRowBtnGap;
-
-            if (_bDisplayFFRWBtn)
-            {
-                BtnFRwd.BtnCtrl.Location = CtrlAreaLoc;
-                CtrlAreaLoc.X += BtnFRwd.BtnSize.Width + iUpperRowBtnGap;
-            }
 
             BtnStop.BtnCtrl.Location = CtrlAreaLoc;
             CtrlAreaLoc.X += BtnStop.BtnSize.Width + iUpperRowBtnGap;
@@ -625,39 +606,28 @@ namespace ControlPanel
             CtrlAreaLoc.X += BtnVolUp.BtnSize.Width + LowerRowBtnGap;
 
             BtnAudioMode.BtnCtrl.Location = CtrlAreaLoc;
-            CtrlAreaLoc.X += BtnAudioMode.BtnSize.Width + LowerRowBtnGap;
+            BtnAudioModeLong.BtnCtrl.Location = CtrlAreaLoc;
+            CtrlAreaLoc.X += SlotWidth(BtnAudioMode, BtnAudioModeLong);
 
             BtnSetting.BtnCtrl.Location = CtrlAreaLoc;
-            CtrlAreaLoc.X += BtnSetting.BtnSize.Width + LowerRowBtnGap;
+            BtnSettingLong.BtnCtrl.Location = CtrlAreaLoc;
+            CtrlAreaLoc.X += SlotWidth(BtnSetting, BtnSettingLong);
 
             BtnGuide.BtnCtrl.Location = CtrlAreaLoc;
-            CtrlAreaLoc.X += BtnGuide.BtnSize.Width + LowerRowBtnGap;
+            BtnGuideLong.BtnCtrl.Location = CtrlAreaLoc;
+            CtrlAreaLoc.X += SlotWidth(BtnGuide, BtnGuideLong);
 
-            #region 크기변환
+            #region 소스 (TV / 라디오)
 
-            BtnSizeUp.BtnCtrl.Location = CtrlAreaLoc;
-            BtnSizeDn.BtnCtrl.Location = CtrlAreaLoc;
-
-            if (this.IsLargeSizeMode)
-            {
-                BtnSizeUp.BtnCtrl.Visible = false;
-                BtnSizeDn.BtnCtrl.Visible = true;
-
-            }
-            else
-            {
-                BtnSizeUp.BtnCtrl.Visible = true;
-                BtnSizeDn.BtnCtrl.Visible = false;
-            }
-
-            CtrlAreaLoc.X += BtnSizeUp.BtnSize.Width + LowerRowBtnGap;
+            BtnSrcTV.BtnCtrl.Location = CtrlAreaLoc;
+            BtnSrcRD.BtnCtrl.Location = CtrlAreaLoc;
+            CtrlAreaLoc.X += SlotWidth(BtnSrcTV, BtnSrcRD);
 
             #endregion
 
             #region 채널 UP DOWN
 
 
-            BtnTV.BtnCtrl.Location = CtrlAreaLoc;
             BtnChnDn.BtnCtrl.Location = CtrlAreaLoc;
             CtrlAreaLoc.X += BtnChnDn.BtnSize.Width;
 
@@ -668,14 +638,12 @@ namespace ControlPanel
 
             if (this.IsTVMode)
             {
-                BtnTV.BtnCtrl.Visible = false;
                 BtnChnDn.BtnCtrl.Visible = true;
                 BtnChn.BtnCtrl.Visible = true;
                 BtnChnUp.BtnCtrl.Visible = true;
             }
             else
             {
-                BtnTV.BtnCtrl.Visible = true;
                 BtnChnDn.BtnCtrl.Visible = false;
                 BtnChn.BtnCtrl.Visible = false;
                 BtnChnUp.BtnCtrl.Visible = false;

@@ -15,6 +15,12 @@ namespace ControlPanel
         #region 변수
 
         BtnClicked_delegate BtnClicked_Event;
+        DragBarPosChanged_delegate DragBarPosChanged_Event;
+
+        DragBtnInfo _BtnDragBar;
+        private PictureBox DragBarKnob = new PictureBox();
+        private bool bDraggingKnob = false;
+        private int iKnobGrabX = 0;
 
         #endregion
 
@@ -22,6 +28,11 @@ namespace ControlPanel
         public ControlPanel()
         {
             InitializeComponent();
+
+            DragBarKnob.Name = "DragBarKnob";
+            DragBarKnob.MouseDown += new MouseEventHandler(DragBarKnob_MouseDown);
+            DragBarKnob.MouseMove += new MouseEventHandler(DragBarKnob_MouseMove);
+            DragBarKnob.MouseUp += new MouseEventHandler(DragBarKnob_MouseUp);
         }
 
         #endregion
@@ -31,6 +42,75 @@ namespace ControlPanel
             // Replaces any earlier delegate, so there is one receiver.
             BtnClicked_Event = bcd;
         }
+
+        /// <summary>
+        /// 같은 자리를 쓰는 버튼(짧은/긴 버전, TV/라디오) 중 보이는 버튼의 폭 + 간격. 보이는 버튼이 없으면 자리를 비우지 않는다.
+        /// </summary>
+        private int SlotWidth(IndvBtnInfo btnInfo1, IndvBtnInfo btnInfo2)
+        {
+            int iWidth = Math.Max(btnInfo1.BtnCtrl.Visible ? btnInfo1.BtnSize.Width : 0, btnInfo2.BtnCtrl.Visible ? btnInfo2.BtnSize.Width : 0);
+            return (iWidth > 0) ? iWidth + LowerRowBtnGap : 0;
+        }
+
+        /// <summary>
+        /// The host shows one button of each slot; the lower row closes up around what is shown.
+        /// </summary>
+        private void SlotBtn_VisibleChanged(object sender, EventArgs e)
+        {
+            UpdateGUIResource();
+        }
+
+        #region 드래그 바 (재생 위치)
+
+        public DragBtnInfo BtnDragBar { get { return _BtnDragBar; } set { _BtnDragBar = value; } }
+
+        public bool EnableBtnDragBar { set { DragBarKnob.Enabled = value; } }
+
+        public void SetDragBarPosChangedEvent(DragBarPosChanged_delegate dpcd)
+        {
+            DragBarPosChanged_Event = dpcd;
+        }
+
+        /// <summary>
+        /// Puts the knob at BtnDragBar.iCurVal thousandths of the header's middle panel. Left alone
+        /// while the user drags it.
+        /// </summary>
+        public void UpdateDragBarPosition()
+        {
+            if (bDraggingKnob) return;
+            DragBarKnob.Size = BtnDragBar.BtnSize;
+            DragBarKnob.Image = BtnDragBar.bm_Btn;
+            DragBarKnob.Location = new Point(Math.Max(0, Math.Min(1000, BtnDragBar.iCurVal)) * DragBarRange() / 1000, (HdrMiddlePanel.Height - BtnDragBar.BtnSize.Height) / 2);
+        }
+
+        private int DragBarRange()
+        {
+            return HdrMiddlePanel.Width - BtnDragBar.BtnSize.Width;
+        }
+
+        private void DragBarKnob_MouseDown(object sender, MouseEventArgs e)
+        {
+            bDraggingKnob = true;
+            iKnobGrabX = e.X;
+        }
+
+        private void DragBarKnob_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (bDraggingKnob) DragBarKnob.Left = Math.Max(0, Math.Min(DragBarRange(), DragBarKnob.Left + e.X - iKnobGrabX));
+        }
+
+        /// <summary>
+        /// Dropping the knob reports its place in thousandths.
+        /// </summary>
+        private void DragBarKnob_MouseUp(object sender, MouseEventArgs e)
+        {
+            if (!bDraggingKnob) return;
+            bDraggingKnob = false;
+            BtnDragBar.iCurVal = DragBarKnob.Left * 1000 / DragBarRange();
+            if (DragBarPosChanged_Event != null) DragBarPosChanged_Event(BtnDragBar.iCurVal);
+        }
+
+        #endregion
 
         private void Btn_Click(object sender, EventArgs e)
         {

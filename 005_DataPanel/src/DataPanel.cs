@@ -94,6 +94,12 @@ namespace DataPanel
         /// </summary>
         private BtnClicked_delegate BtnClicked_Event;
         private WaitCancel_delegate WaitCancel_Event;
+
+        /// <summary>
+        /// Tasks of the record-cell menu, passed to the host with the chosen cell.
+        /// </summary>
+        public const int TASK_PLAYBACK = 0;
+        public const int TASK_DELETE = 1;
         
         #endregion
 
@@ -566,6 +572,17 @@ namespace DataPanel
                 DataArea_Data.Visible = true;
                 NaviPanelType = 1;
             }
+        }
+
+        /// <summary>
+        /// Scrolls the area of the given view to its top (First) or bottom (Last), e.g. the data
+        /// area before a new BML page is loaded into it.
+        /// </summary>
+        public void ScrollDataPanel(ViewMode mode, ScrollEventType type)
+        {
+            DoubleBufferedPanel.DoubleBufferedPanel area = (mode == ViewMode.ViewMode_TV) ? DataArea_TV : (mode == ViewMode.ViewMode_Record) ? DataArea_Record : DataArea_Data;
+            if (type == ScrollEventType.First) area.AutoScrollPosition = new Point(0, 0);
+            else if (type == ScrollEventType.Last) area.AutoScrollPosition = new Point(0, area.DisplayRectangle.Height);
         }
 
         public void SetBtnClickEvent(BtnClicked_delegate bcd)
