@@ -6,7 +6,7 @@
  *   no window on the display answers as Windows does for a vanished window: 0 / FALSE with
  *   ERROR_INVALID_WINDOW_HANDLE (Mono takes errno as the last error).
  * - Suspend, hibernate and wake timers are reported on stderr and returned as done; the machine
- *   is not touched. Whether suspend/hibernate is allowed is read from /sys/power/state.
+ *   is not touched. Suspend and hibernate are always allowed.
  */
 #include <dlfcn.h>
 #include <errno.h>
@@ -326,26 +326,15 @@ BOOL CloseHandle(void *hObject)
 
 /* ---- powrprof ---- */
 
-static BOOLEAN power_state_has(const char *word)
-{
-	char buf[256] = "";
-	FILE *f = fopen("/sys/power/state", "r");
-	if (f) {
-		if (!fgets(buf, sizeof buf, f))
-			buf[0] = 0;
-		fclose(f);
-	}
-	return strstr(buf, word) != NULL;
-}
-
+/* Both are allowed: a suspend or hibernate is only reported (SetSuspendState below). */
 BOOLEAN IsPwrSuspendAllowed(void)
 {
-	return power_state_has("mem") || power_state_has("standby") || power_state_has("freeze");
+	return 1;
 }
 
 BOOLEAN IsPwrHibernateAllowed(void)
 {
-	return power_state_has("disk");
+	return 1;
 }
 
 BOOLEAN SetSuspendState(BOOLEAN bHibernate, BOOLEAN bForce, BOOLEAN bWakeupEventsDisabled)
