@@ -2,8 +2,8 @@
  * Owns one native UnmanagedEagleDTV object through a raw pointer and forwards each public call to
  * it, converting IntPtr handles to native handle types and native integer results into bool or
  * HRESULT-style values. The constructor allocates and constructs the native object, and Dispose
- * deletes it and frees the three GCHandles. Every forwarding method dereferences the pointer, so
- * no call may follow Dispose. Native SDT, EIT and file notifications arrive through the private
+ * deletes it and frees the GCHandles. Every forwarding method dereferences the pointer, so
+ * no call may follow Dispose. Native SDT, EIT, PMT-ES, NIT and file notifications arrive through the private
  * handlers, which copy native data into managed M_ objects and pass them to the application's
  * delegates.
  */
