@@ -61,6 +61,8 @@ namespace NS_ManagedEagleDTV
         private int m_iMode;
         private List<BroadcastService> m_Tuned = new List<BroadcastService>();
         private BroadcastService m_Current;
+        private BroadcastFile m_TunedFile;
+        private int m_iTunedFreq, m_iTunedSub;
         private int m_iAudioPID, m_iVideoPID;
         private bool m_b3Seg;
         private bool m_bRunning, m_bBMLRunning;
@@ -195,17 +197,42 @@ namespace NS_ManagedEagleDTV
             {
                 m_Tuned = new List<BroadcastService>();
                 m_Current = null;
-                BroadcastFile file = Current;
-                if (m_iMode != MODE_TUNER || !m_bPowered || file == null) return E_FAIL;
-                foreach (BroadcastService svc in file.Services)
-                {
-                    if (svc.iFreqChn == iFreqChn && (!svc.IsRadio || svc.iSubChn == iSubChn)) m_Tuned.Add(svc);
-                }
-                if (m_Tuned.Count == 0) return E_FAIL;
+                if (m_iMode != MODE_TUNER || !m_bPowered || !Tune(Current, iFreqChn, iSubChn)) return E_FAIL;
                 m_b3Seg = b3Seg;
                 Select(m_Tuned[0]);
                 return 0;
             }
+        }
+
+        // The file's services on the frequency (and, for radio, the sub-channel).
+        private bool Tune(BroadcastFile file, int iFreqChn, int iSubChn)
+        {
+            if (file == null) return false;
+            m_Tuned = new List<BroadcastService>();
+            foreach (BroadcastService svc in file.Services)
+            {
+                if (svc.iFreqChn == iFreqChn && (!svc.IsRadio || svc.iSubChn == iSubChn)) m_Tuned.Add(svc);
+            }
+            m_TunedFile = file;
+            m_iTunedFreq = iFreqChn;
+            m_iTunedSub = iSubChn;
+            return m_Tuned.Count > 0;
+        }
+
+        // A broadcast file changed while running is received at once: the tuned service (kept by
+        // its service id) with its new values, announced by new PMT, SDT and EIT events.
+        private void FollowFileChange()
+        {
+            BroadcastFile file = Current;
+            if (file == null || file == m_TunedFile) return;
+            int iServiceID = m_Current.iServiceID;
+            if (!Tune(file, m_iTunedFreq, m_iTunedSub)) { m_Current = null; m_bRunning = false; return; }
+            BroadcastService current = m_Tuned[0];
+            foreach (BroadcastService svc in m_Tuned) if (svc.iServiceID == iServiceID) current = svc;
+            m_Current = current;
+            PostEvent(EV_PMT, m_Current.iServiceID, 0);
+            PostEvent(EV_SDT, m_Current.iFreqChn, 0);
+            PostEvent(EV_EIT, m_Current.iFreqChn, 0);
         }
 
         private void Select(BroadcastService svc)
@@ -385,6 +412,8 @@ namespace NS_ManagedEagleDTV
         {
             lock (m_Lock)
             {
+                if (!m_bRunning) return;
+                if (m_iMode == MODE_TUNER) FollowFileChange();
                 if (!m_bRunning) return;
                 if (m_Recorder != null) m_Recorder.WriteTick();
                 bool bRadio = m_iMode == MODE_TUNER ? m_Current.IsRadio : m_iVideoPID == 0;
