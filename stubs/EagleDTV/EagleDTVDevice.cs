@@ -240,8 +240,6 @@ namespace NS_ManagedEagleDTV
             m_Current = svc;
             m_iAudioPID = FirstPID(svc.Streams, false);
             m_iVideoPID = FirstPID(svc.Streams, true);
-            BroadcastStream video = svc.FirstStream(true);
-            if (video != null) m_VideoSize = new tagVIDEORECT { iCX = video.iWidth, iCY = video.iHeight };
         }
 
         private static int FirstPID(List<BroadcastStream> streams, bool bVideo)
@@ -309,7 +307,11 @@ namespace NS_ManagedEagleDTV
                     PostEvent(EV_SDT, m_Current.iFreqChn, 0);
                     PostEvent(EV_EIT, m_Current.iFreqChn, 0);
                     if (m_Current.IsRadio) PostEvent(EV_NIT, m_Current.iFreqChn, m_Current.iSubChn);
-                    if (m_iVideoPID != 0) PostEvent(EV_VIDEOSIZE, m_VideoSize.iCX, m_VideoSize.iCY);
+                    // The video size event tells a source size other than the one the renderer was set to.
+                    foreach (BroadcastStream es in m_Current.Streams)
+                    {
+                        if (es.bVideo && es.iPID == m_iVideoPID && (es.iWidth != m_VideoSize.iCX || es.iHeight != m_VideoSize.iCY)) PostEvent(EV_VIDEOSIZE, es.iWidth, es.iHeight);
+                    }
                     StartTimer();
                     return 0;
                 }
