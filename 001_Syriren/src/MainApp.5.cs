@@ -585,8 +585,9 @@ namespace Syriren
 					m_AppDBMgr.AppSet_Prop.iCurAppY = this.Top;
 				}
 				// Settings are not saved when the registry is about to be deleted, since
-				// DeleteAppRegistry runs at the end of this method.
-				if (!m_bDeleteAppReg)
+				// DeleteAppRegistry runs at the end of this method, nor when a /q start closed the
+				// window before MainApp_Load loaded them.
+				if (!m_bDeleteAppReg && m_bGUIInitDone)
 				{
 					m_AppDBMgr.Save();
 				}

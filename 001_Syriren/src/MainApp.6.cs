@@ -814,6 +814,7 @@ namespace Syriren
 					
 					DataPanel_Inst.RecordListAreaPanelCtrl.Controls.Add( dtlCell );
 					m_RecordInfoCellList.Add( dtlCell );
+					nIndex++;
 				}
 			}
 		}
@@ -833,8 +834,8 @@ namespace Syriren
 			if( iSec < 0 || iSec > 59 )	bItemErr = true;
 			else if( iMin < 0 || iMin > 59 )	bItemErr = true;
 			else if( iHour < 0 || iHour > 23 )	bItemErr = true;
-			else if( iDate < 0 || iDate > 32 )	bItemErr = true;
-			else if( iMonth < 0 || iMonth > 12 ) bItemErr = true;
+			else if( iDate < 1 || iDate > 32 )	bItemErr = true;
+			else if( iMonth < 1 || iMonth > 12 ) bItemErr = true;
 			else if( iYear < 2006 || iYear > 2050 ) bItemErr = true;
 			
 			if( bItemErr )

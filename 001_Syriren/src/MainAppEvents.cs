@@ -16,13 +16,7 @@ namespace Syriren {
     using System.IO;
     using System.Text;
     using System.Windows.Forms;
-    using NS_ApplicationSettingsDB;
-    using Syriren.CustomTable;
-    using Syriren.DataDisplayCell;
-    using Syriren.DataPanel;
-    using NS_EPGDataStructures;
-    using NS_PMTHelperFuncs;
-    using NS_PSIPChannelInfo;
+    using NS_NativeWin32 = NativeWin32API;
     public partial class MainApp : Form {
         /// <summary>
         /// Acts only in preview. TV channels are matched by frequency channel and radio channels by
@@ -33,7 +27,7 @@ namespace Syriren {
         {
             CHN_INFO CurrEPGChnInfo = ((CurrentEPGInfo)cellobj).ChnInfo;
             if (m_CurrAppOpState == APP_OP_STATE.APP_OP_PREVIEW) {
-                if (m_AppDBMgr.AppSet_Prop.iCurrPvwSource == NS_ApplicationSettingsDB.ApplicationSettingsDB.PVW_SOURCE.PVW_SRC_TV) {
+                if (m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV) {
                     int iFoundChnIndex = m_AppDBMgr.GetTVChnIndexByFreqChn(CurrEPGChnInfo.iFreqChn);
                     if (iFoundChnIndex != -1) {
                         m_AppDBMgr.AppSet_Prop.iLastTuneTVChnIndex = iFoundChnIndex;
@@ -60,13 +54,13 @@ namespace Syriren {
         {
             INDV_RECORD_INFO CurrRecInfo = (INDV_RECORD_INFO)cellobj;
             switch (iTask) {
-                case NS_DataPanel.DataPanel.TASK_PLAYBACK:
+                case DataPanel.DataPanel.TASK_PLAYBACK:
                     if (m_CurrAppOpState != APP_OP_STATE.APP_OP_RECORD) {
                         m_CurrPlaybackInfo = CurrRecInfo;
                         PlayFile(PLAYBACK_STATE.PLAYBACK_STATE_START_NEW_FILE);
                     }
                     break;
-                case NS_DataPanel.DataPanel.TASK_DELETE:
+                case DataPanel.DataPanel.TASK_DELETE:
                     // DeleteRecordInfo runs first, before any confirmation. The loop then looks
                     // for the displayed cell with the same file name.
                     m_RecInfoMgr.DeleteRecordInfo(CurrRecInfo);
@@ -104,34 +98,34 @@ namespace Syriren {
         private void ControlBtnClicked_Event(int iCmdID)
         {
             switch (iCmdID) {
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_MUTE:
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_MUTE1:
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_MUTE2:
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_MUTE3:
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_MUTE4:
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_MUTE5:
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_MUTE6:
+                case CTBTN_MUTE:
+                case CTBTN_MUTE1:
+                case CTBTN_MUTE2:
+                case CTBTN_MUTE3:
+                case CTBTN_MUTE4:
+                case CTBTN_MUTE5:
+                case CTBTN_MUTE6:
                     // Every mute button variant toggles the same stored flag and then applies it.
                     m_AppDBMgr.AppSet_Prop.bMute = !m_AppDBMgr.AppSet_Prop.bMute;
                     SetVolMute(m_AppDBMgr.AppSet_Prop.bMute);
                     break;
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_VOLUMP:
+                case CTBTN_VOLUMP:
                     VolStepAdjust(true);
                     break;
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_VOLDOWN:
+                case CTBTN_VOLDOWN:
                     VolStepAdjust(false);
                     break;
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_SOUND:
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_AUDIO2:
+                case CTBTN_SOUND:
+                case CTBTN_AUDIO2:
                     ProcessAudioMode();
                     break;
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_FASTFORWARD:
+                case CTBTN_FASTFORWARD:
                     ProcessFFWD(true, -1);
                     break;
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_PLAY:
+                case CTBTN_PLAY:
                     TogglePause();
                     break;
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_REWIND:
+                case CTBTN_REWIND:
                     if (this.m_CurrAppOpState == APP_OP_STATE.APP_OP_PLAYBACK) {
                         // Rewind acts only during playback. While a faster speed level is active
                         // it calls ProcessFFWD(false, 0); otherwise it resumes normal playback
@@ -144,22 +138,22 @@ namespace Syriren {
                         }
                     }
                     break;
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_REC:
+                case CTBTN_REC:
                     Record(true, false);
                     break;
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_SET:
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_HOME:
+                case CTBTN_SET:
+                case CTBTN_HOME:
                     // Directory change monitoring is stopped before the settings dialog opens.
                     m_EagleDTV.StopMonitorDirectoryChanges();
                     ShowSetting();
                     break;
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_STOP:
+                case CTBTN_STOP:
                     // Stops playback, then starts the file again from scratch unless playback is
                     // paused.
                     PlayFile(PLAYBACK_STATE.PLAYBACK_STATE_STOP_ONLY_STOP);
                     if (!this.m_bPausePlayback) PlayFile(PLAYBACK_STATE.PLAYBACK_STATE_START_NEW_FILE);
                     break;
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_FINISH:
+                case CTBTN_FINISH:
                     if (this.m_CurrAppOpState == APP_OP_STATE.APP_OP_PLAYBACK) {
                         PlayFile(PLAYBACK_STATE.PLAYBACK_STATE_STOP_RESET_TO_PREVIEW);
                     }
@@ -167,11 +161,11 @@ namespace Syriren {
                         Record(false, true);
                     }
                     break;
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_CHN:
+                case CTBTN_CHN:
                     // Opens the channel menu at the centre of the channel button.
                     this.m_ChnListMenu.Show(ControlBtnPanel.BtnChn.BtnCtrl, new Point(ControlBtnPanel.BtnChn.BtnSize.Width / 2, ControlBtnPanel.BtnChn.BtnSize.Height / 2));
                     break;
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_TV:
+                case CTBTN_TV:
                     // During playback, the TV and radio buttons only leave playback, through
                     // Timer_DelayQuitPlayback, whose tick resets to preview. The source is
                     // switched only when not in playback.
@@ -180,22 +174,22 @@ namespace Syriren {
                         this.Timer_DelayQuitPlayback.Start();
                         break;
                     }
-                    SetSource(PVW_SOURCE.PVW_SRC_TV);
+                    SetSource(PVW_SOURCE.PVW_SOURCE_TV);
                     break;
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_RADIO:
+                case CTBTN_RADIO:
                     if (m_CurrAppOpState == APP_OP_STATE.APP_OP_PLAYBACK) {
                         this.Timer_DelayQuitPlayback.Enabled = true;
                         this.Timer_DelayQuitPlayback.Start();
                         break;
                     }
-                    SetSource(PVW_SOURCE.PVW_SRC_RADIO);
+                    SetSource(PVW_SOURCE.PVW_SOURCE_RADIO);
                     break;
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_BACK:
+                case CTBTN_BACK:
                     this.Timer_DelayQuitPlayback.Enabled = true;
                     this.Timer_DelayQuitPlayback.Start();
                     break;
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_PRE:
-                    if (this.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == NS_ApplicationSettingsDB.ApplicationSettingsDB.PVW_SOURCE.PVW_SRC_TV) {
+                case CTBTN_PRE:
+                    if (this.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV) {
                         // Previous channel with wrap-around: with 5 channels, index 0 becomes -1
                         // and wraps to 4.
                         this.m_AppDBMgr.AppSet_Prop.iLastTuneTVChnIndex--;
@@ -208,8 +202,8 @@ namespace Syriren {
                         TuneRDChannelByIndex(this.m_AppDBMgr.AppSet_Prop.iLastTuneRDChnIndex, true);
                     }
                     break;
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_NEXT:
-                    if (this.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == NS_ApplicationSettingsDB.ApplicationSettingsDB.PVW_SOURCE.PVW_SRC_TV) {
+                case CTBTN_NEXT:
+                    if (this.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV) {
                         // Next channel with wrap-around: with 5 channels, index 4 becomes 5 and
                         // wraps to 0.
                         this.m_AppDBMgr.AppSet_Prop.iLastTuneTVChnIndex++;
@@ -222,8 +216,8 @@ namespace Syriren {
                         TuneRDChannelByIndex(this.m_AppDBMgr.AppSet_Prop.iLastTuneRDChnIndex, true);
                     }
                     break;
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_LIST:
-                case NS_ControlBtnPanel.ControlBtnPanel.CTBTN_LIST1:
+                case CTBTN_LIST:
+                case CTBTN_LIST1:
                     ToggleShowEPG();
                     break;
                 default:
@@ -246,8 +240,8 @@ namespace Syriren {
                 case CTBTN_DATA_LIST:
                     // Each view switch runs only when the view actually changes, so repeated
                     // clicks do not reload the list.
-                    if (DataPanel_Inst.CurrViewMode != DataPanel.ViewMode.CListDataPanel) {
-                        DataPanel_Inst.CurrViewMode = DataPanel.ViewMode.CListDataPanel;
+                    if (DataPanel_Inst.CurrViewMode != DataPanel.ViewMode.ViewMode_TV) {
+                        DataPanel_Inst.CurrViewMode = DataPanel.ViewMode.ViewMode_TV;
                         // In the programme list view, reload is enabled only during preview.
                         if (this.m_CurrAppOpState == APP_OP_STATE.APP_OP_PREVIEW) DataPanel_Inst.Button_Reload.BtnCtrl.Enabled = true;
                         else DataPanel_Inst.Button_Reload.BtnCtrl.Enabled = false;
@@ -255,15 +249,15 @@ namespace Syriren {
                     }
                     break;
                 case CTBTN_DATA_HIST:
-                    if (DataPanel_Inst.CurrViewMode != DataPanel.ViewMode.CRecListDataPanel) {
-                        DataPanel_Inst.CurrViewMode = DataPanel.ViewMode.CRecListDataPanel;
+                    if (DataPanel_Inst.CurrViewMode != DataPanel.ViewMode.ViewMode_Record) {
+                        DataPanel_Inst.CurrViewMode = DataPanel.ViewMode.ViewMode_Record;
                         DataPanel_Inst.Button_Reload.BtnCtrl.Enabled = false;
                         ReloadRecordedFileInfo();
                     }
                     break;
                 case CTBTN_DATA_TABLE:
-                    if (DataPanel_Inst.CurrViewMode != DataPanel.ViewMode.CTVRDDataPanel) {
-                        DataPanel_Inst.CurrViewMode = DataPanel.ViewMode.CTVRDDataPanel;
+                    if (DataPanel_Inst.CurrViewMode != DataPanel.ViewMode.ViewMode_Data) {
+                        DataPanel_Inst.CurrViewMode = DataPanel.ViewMode.ViewMode_Data;
                     }
                     // Unlike the other views, the table view enables reload on every click, even
                     // when already shown.
@@ -298,7 +292,7 @@ namespace Syriren {
         }
         private void DataPanelWaitCancel_Event()
         {
-            
+            StartScanForUpdateCurrentEPGList(false);
         }
         private void ExtendUpDownPanelLeft_MouseDown(object sender, MouseEventArgs e)
         {
@@ -416,7 +410,7 @@ namespace Syriren {
                     if ((IntPtr.Size == 4 && lwParam.ToInt32() == NS_NativeWin32.Win32Constants.VK_ESCAPE) ||
                         (IntPtr.Size == 8 && lwParam.ToInt64() == NS_NativeWin32.Win32Constants.VK_ESCAPE)) {
                         // Escape is ignored for radio; for TV it only leaves fullscreen.
-                        if (m_AppDBMgr.AppSet_Prop.iCurrPvwSource == NS_ApplicationSettingsDB.ApplicationSettingsDB.PVW_SOURCE.PVW_SRC_RADIO) return;
+                        if (m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_RADIO) return;
                         if (m_bFullScreen) SetFullScreen(false);
                     }
                     break;
@@ -628,7 +622,7 @@ namespace Syriren {
             // The BML data broadcast is unloaded, the data panel scrolled to its top, and BML
             // loaded again into the panel's data area before the startup page is set pending.
             m_EagleDTV.UnloadBML();
-            DataPanel_Inst.ScrollDataPanel(DataPanel.ViewMode.CTVRDDataPanel, ScrollEventType.First);
+            DataPanel_Inst.ScrollDataPanel(DataPanel.ViewMode.ViewMode_Data, ScrollEventType.First);
             m_EagleDTV.LoadBML(Process.GetCurrentProcess().Handle, DataPanel_Inst.DataAreaHandle, NS_ManagedEagleDTV.M_EglProfileType.M_EGL_PROFILE_BML_1SEG_42DOT);
             StringBuilder sbCurrStatus = new StringBuilder();
             sbCurrStatus.AppendFormat("Ch{0} {1}", CurrChnInfo.iRemokonChn, CurrChnInfo.szChnName);
@@ -641,7 +635,7 @@ namespace Syriren {
             // volume when it fires.
             m_EagleDTV.SetVolume(-10000);
             m_EagleDTV.Start();
-            m_AppDBMgr.AppSet_Prop.iCurrPvwSource = ApplicationSettingsDB.PVW_SOURCE.PVW_SRC_TV;
+            m_AppDBMgr.AppSet_Prop.iCurrPvwSource = (int)PVW_SOURCE.PVW_SOURCE_TV;
             if (bUpdateGUI) DisableChnButtons(false);
             Timer_TempMuteAfterTune.Start();
             Timer_TempMuteAfterTune.Enabled = true;
@@ -665,6 +659,70 @@ namespace Syriren {
             }
             if (TuneInfoObj.bUpdateGUI) e.Result = WORKER_RET_UPDATEGUI;
             else e.Result = WORKER_RET_CHNTUNE_NO_GUI;
+        }
+        private void backgroundWorker_RDChnTune_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
+        {
+            // The worker leaves no result code while the device is powered off.
+            if (e.Result == null) return;
+            RDChnTune_Complete((int)e.Result > WORKER_RET_CHNTUNE_NO_GUI);
+        }
+        private void RDChnTune_Complete(bool bUpdateGUI)
+        {
+            CHN_INFO CurrChnInfo = null;
+            int iTuneChnIndex = -1;
+            // As for TV, except that a frequency-channel request carries the service ID, and the
+            // channel's service is selected after its frequency and sub-channel.
+            if (m_CurrTuneInfo.iTuneType == m_AppDBMgr.CHNID_REMOKON_NO) {
+                iTuneChnIndex = m_AppDBMgr.GetRDChnIndexByRmtChn(m_CurrTuneInfo.iArg);
+            }
+            else if (m_CurrTuneInfo.iTuneType == m_AppDBMgr.CHNID_FREQUENCY_CH) {
+                iTuneChnIndex = m_AppDBMgr.GetRDChnIndexByServiceID(m_CurrTuneInfo.iArg);
+            }
+            else iTuneChnIndex = m_CurrTuneInfo.iArg;
+            if (iTuneChnIndex != -1) CurrChnInfo = m_AppDBMgr.GetRDChnInfoByChnIndex(iTuneChnIndex);
+            if (CurrChnInfo == null) return;
+            m_bCurrPrgmHasAudio = false;
+            m_bCurrPrgmHasVideo = false;
+            UpdateVideoScreen(false);
+            m_EagleDTV.SetChannel(CurrChnInfo.iFreqChn, CurrChnInfo.iSubChn, (CurrChnInfo.iSubChn == 7) ? true : false);
+            NS_ManagedEagleDTV.M_struct_ServiceID tID = new NS_ManagedEagleDTV.M_struct_ServiceID();
+            tID.iServiceID = CurrChnInfo.iServiceID;
+            m_EagleDTV.SetServiceID(tID);
+            m_EagleDTV.UnloadBML();
+            DataPanel_Inst.ScrollDataPanel(DataPanel.ViewMode.ViewMode_Data, ScrollEventType.First);
+            m_EagleDTV.LoadBML(Process.GetCurrentProcess().Handle, DataPanel_Inst.DataAreaHandle, NS_ManagedEagleDTV.M_EglProfileType.M_EO_ProfileType_Radio);
+            StringBuilder sbCurrStatus = new StringBuilder();
+            sbCurrStatus.AppendFormat("Ch{0} {1}", CurrChnInfo.iRemokonChn, CurrChnInfo.szChnName);
+            IndicatorBar_Inst.DescriptionText = (sbCurrStatus.ToString());
+            ResetBMLPage();
+            m_EagleDTV.BMLSetPending(NS_ManagedEagleDTV.ManagedEagleDTV.DEMUCOM_BML_ERROR_HIDE, NS_ManagedEagleDTV.ManagedEagleDTV.EAGLEDTV_CHANNEL_ZAPPING, "startup.bml");
+            if (m_bEPGWndFormOpen) m_EPGWndForm.ClearEPGCellList();
+            SetAudioMode(APP_AUDIO_MODE.APP_AUDIO_MODE_STEREO);
+            m_EagleDTV.SetVolume(-10000);
+            m_EagleDTV.Start();
+            m_AppDBMgr.AppSet_Prop.iCurrPvwSource = (int)PVW_SOURCE.PVW_SOURCE_RADIO;
+            if (bUpdateGUI) DisableChnButtons(false);
+            Timer_TempMuteAfterTune.Start();
+            Timer_TempMuteAfterTune.Enabled = true;
+        }
+        private void backgroundWorker_TVChnScan_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+        {
+            // ScanTVChannelAsync packs the mode as thousands over the frequency channel: 2020 is
+            // mode 2 on channel 20.
+            int iWorkMode = (int)e.Argument;
+            ScanTVChannel(iWorkMode / 1000, iWorkMode % 1000);
+        }
+        private void backgroundWorker_RDChnScan_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+        {
+            // A radio scan channel (701 to 708) is the frequency channel in the hundreds over the
+            // sub-channel: 703 is sub-channel 3 of channel 7 (as in RadioChannelScanList). Each
+            // one is tuned muted, without BML.
+            int iChn = (int)e.Argument;
+            ScanRDChannel(1, iChn / 100, iChn % 100);
+        }
+        private void backgroundWorker_CNLevel_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+        {
+            m_iCurrentSignalLevel = GetSignalLevel();
         }
     }
 }

@@ -11,10 +11,6 @@ namespace Syriren {
     using System;
     using System.Text;
     using System.Windows.Forms;
-    using Syriren.DataDisplayCell;
-    using Syriren.DataPanel;
-    using NS_PMTHelperFuncs;
-    using NS_PSIPChannelInfo;
     public partial class MainApp : Form {
         private void Timer_UVMeterUpdate_Tick(object sender, EventArgs e)
         {
@@ -46,7 +42,7 @@ namespace Syriren {
             if (m_dtDeviceAvail == NS_ManagedEagleDTV.M_DeviceType.M_DEVICETYPE_NOTFOUND) {
                 // In passive mode, with nothing previewing, playing or recording, a missing device
                 // is ignored without an error box.
-                if (m_CurrAppOpState == APP_OP_STATE.APP_OP_NONE && m_bPassiveMode) return;
+                if (m_CurrAppOpState == APP_OP_STATE.APP_OP_IDLE && m_bPassiveMode) return;
                 MessageBox.Show(Text_Err_DeviceRemoved, Text_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 ActivateScheduleMode(true);
             }
@@ -93,7 +89,7 @@ namespace Syriren {
             // m_iStopUVTimeOutCount counts down one step per tick and stops at zero.
             if (m_bAppClosing) return;
             if (m_iStopUVTimeOutCount > 0) m_iStopUVTimeOutCount--;
-            if (m_bDevicePowerOn && m_AppDBMgr.AppSet_Prop.iDeviceMode == NS_ApplicationSettingsDB.ApplicationSettingsDB.DEFAULT_DEVICE_MODE_USB)
+            if (m_bDevicePowerOn && m_AppDBMgr.AppSet_Prop.iDeviceMode == (int)NS_ManagedEagleDTV.M_EglDeviceMode.M_egldevTuner)
             {
                 if (m_bCurrScanningCurrEPG || m_bScanInPrgs){
                     IndicatorBar_Inst.SignalLevel = 0;
