@@ -540,7 +540,7 @@ namespace Syriren
             {
                 // The source setting picks which of the main window's two lists to walk, TV or
                 // radio.
-                if (m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PreviewSrc.TVSource)
+                if (m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV)
                 {
                     EPGDataInfoList = m_Parent.m_TVEPGDataList;
                 }
@@ -552,7 +552,7 @@ namespace Syriren
                 foreach (PerChannelEPGDataInfoList ChnEPGDataInfo in EPGDataInfoList)
                 {
                     iChnLastSelected = 0;
-                    if (m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PreviewSrc.TVSource)
+                    if (m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV)
                     {
                         iChnLastSelected = m_Parent.m_AppDBMgr.AppSet_Prop.iLastTuneTVChnIndex;
                     }
@@ -636,7 +636,7 @@ namespace Syriren
 
                             // Every cell reports a selection through EPGInfoSelected_Event.
                             EPGDispCell.SetSelectedCellEvent(new DataDisplayCell.SelectedCell_delegate(this.EPGInfoSelected_Event));
-                            EPGDispCell.ContextMenuType = DataDisplayCell.ContextMenuType.Type_EPG;
+                            EPGDispCell.ContextMenuType = DataDisplayCell.ContextMenuType.EPG_MENU;
 
                             //Set tab index and increment it for allocating next tab index
                             EPGDispCell.TabIndex = iCtrlTabIdx;
@@ -814,7 +814,7 @@ namespace Syriren
 
             ArrayList EPGDataInfoList = null;
 
-            if (m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PreviewSrc.TVSource)
+            if (m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV)
             {
                 EPGDataInfoList = m_Parent.m_TVEPGDataList;
             }
@@ -827,8 +827,8 @@ namespace Syriren
             {
                 // Tests the current source and the matching last-tuned index together, so that TV
                 // and radio channel indexes are never compared across sources.
-                if (((m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PreviewSrc.TVSource) && (m_Parent.m_AppDBMgr.AppSet_Prop.iLastTuneTVChnIndex) == ChnEPGDataInfo.iChnIndex) ||
-                    ((m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PreviewSrc.RDSource) && (m_Parent.m_AppDBMgr.AppSet_Prop.iLastTuneRDChnIndex) == ChnEPGDataInfo.iChnIndex))
+                if (((m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV) && (m_Parent.m_AppDBMgr.AppSet_Prop.iLastTuneTVChnIndex) == ChnEPGDataInfo.iChnIndex) ||
+                    ((m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_RADIO) && (m_Parent.m_AppDBMgr.AppSet_Prop.iLastTuneRDChnIndex) == ChnEPGDataInfo.iChnIndex))
                 {
                     foreach (EPGDataInfo EachTitleEPGInfo in ChnEPGDataInfo.EPGDataInfoList)
                     {

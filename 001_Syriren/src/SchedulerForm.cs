@@ -332,7 +332,7 @@ namespace Syriren
 							// Content flagged as never to be copied is refused before
 							// StartScheRecord is called and the schedule is marked with the
 							// protected-content failure status.
-							if(m_Parent.CurrCopyGenStatus == (int)CopyGenEnumType.COPY_NEVER_WITH_SNAPSHOT)
+							if(m_Parent.CurrCopyGenStatus == NS_ManagedEagleDTV.ManagedEagleDTV.DRPINTRA_COPY_GENERATION_PROHIBIT)
 							{
 								si.iStatusFlag = 8;
 								m_Parent.m_ScheInfoMgr.UpdateScheStatus(si);
@@ -421,6 +421,9 @@ namespace Syriren
 				// earlier to 21:59:30 so the handover is not late because of clock error.
 				DateTime dtRecordEnd = m_dtStartRecord + TimeSpan.FromMinutes(m_siRecordSche.lIntendedDurMin);
 				INDV_SCHE_INFO recordSche = m_Parent.m_ScheInfoMgr.GetScheInfo(m_siRecordSche.szID);
+				// A recording stopped by other means (flag no longer 4) ends the scheduled recording.
+				if(recordSche.iStatusFlag != 4)
+					m_bScheRecording = false;
 				// clock error allowance
 				if(dtRecordEnd == dt2)
 					dtRecordEnd -= tsClockErrorAcceptanceMargin;
@@ -471,9 +474,8 @@ namespace Syriren
 		}
 
 		/// <summary>
-		/// Matches the row by its ID cell, writes the status text, then stores (int)sst as the
-		/// schedule's flag; a schedule with no row in the table, e.g. while the list is empty for a
-		/// non-zero channel profile, keeps its stored flag unchanged.
+		/// Matches the row by its ID cell and writes the status text, then stores (int)sst as the
+		/// schedule's flag, whether or not the schedule has a row in the table.
 		/// </summary>
 		public void UpdateScheduleStatus(string szID, ScheStatusType sst )
 		{
@@ -499,13 +501,15 @@ namespace Syriren
 						ScheTable.TableModel.Rows[i].Cells[STATUS_INDEX].Text = "まもなく開始";
 					else if(sst == ScheStatusType.ScheStatus_Stopped)
 						ScheTable.TableModel.Rows[i].Cells[STATUS_INDEX].Text = "停止されました";
-
-					// This write replaces any flag the caller set just before, so the stored flag
-					// always ends up equal to the enum value passed in.
-					INDV_SCHE_INFO info = m_Parent.m_ScheInfoMgr.GetScheInfo(ScheTable.TableModel.Rows[i].Cells[ID_INDEX].Text);
-					info.iStatusFlag = (int)sst;
-					m_Parent.m_ScheInfoMgr.ModifyScheInfo(info);
 				}
+			}
+			// This write replaces any flag the caller set just before, so the stored flag
+			// always ends up equal to the enum value passed in.
+			INDV_SCHE_INFO info = m_Parent.m_ScheInfoMgr.GetScheInfo(szID);
+			if(info != null)
+			{
+				info.iStatusFlag = (int)sst;
+				m_Parent.m_ScheInfoMgr.ModifyScheInfo(info);
 			}
 			UpdateButtonStatus();
 		}

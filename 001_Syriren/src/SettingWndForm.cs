@@ -18,10 +18,6 @@ using System.IO;
 using System.Reflection;
 using System.Security.Principal;
 using NS_ManagedEagleDTV;
-using NS_ManagedEagleDTVDef;
-using NS_ManagedCaption;
-using NS_NativeWin32;
-using CustomProgressBarCtrl;
 using XPTable.Models;
 using XPTable.Editors;
 using System.Drawing.Drawing2D;
@@ -654,7 +650,7 @@ namespace Syriren
         /// </summary>
         private void InitScanSource()
         {
-            if (m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_DTV)
+            if (m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV)
             {
                 tabControl_Src.SelectedIndex = 0;
 
@@ -798,6 +794,8 @@ namespace Syriren
         /// </summary>
         private void SettingWndForm_FormClosed(object sender, FormClosedEventArgs e)
         {
+            // A scan still running ends with the window.
+            m_Parent.m_bScanInPrgs = false;
             m_Parent.DelaySettingClosed();
         }
 
@@ -844,7 +842,7 @@ namespace Syriren
             if (bStart)
             {
                 ChangeSaveLocButton.Enabled = false;
-                if (m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_DTV)
+                if (m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV)
                 {
                     m_iCurrChn = m_iMinChn;
                     ScanButton.Text = "停止";
@@ -868,7 +866,7 @@ namespace Syriren
                 m_Parent.ShowEPG(false);
                 m_Parent.ShowSubTitle(false);
 
-                if (m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_DTV)
+                if (m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV)
                 {
                     // The first channel is tuned with mode 1; later steps in ScanTVTimer_Tick use
                     // 0.
@@ -896,7 +894,7 @@ namespace Syriren
             {
                 m_bStartScan = false;
                 m_Parent.m_bScanInPrgs = false;
-                if (m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_DTV)
+                if (m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV)
                 {
                     ScanTVTimer.Enabled = false;
                     ScanTVTimer.Stop();
@@ -935,7 +933,7 @@ namespace Syriren
         private void ProcessScanResult()
         {
             bool bChnFound = false;
-            if (m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_DTV)
+            if (m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV)
             {
                 m_Parent.ForceUpdateSDT();
                 if (m_Parent.m_SDTChnInfoList.Count > 0)
@@ -964,7 +962,7 @@ namespace Syriren
                 ConfirmSaveChnWndForm ConfirmWnd = new ConfirmSaveChnWndForm(this);
                 if (ConfirmWnd.ShowDialog(this) == DialogResult.OK)
                 {
-                    if (m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_DTV)
+                    if (m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV)
                     {
                         // The list is cleared before adding, so confirming replaces every stored
                         // TV channel, including guide names, which restart as "(なし)"; Save runs
@@ -1153,8 +1151,8 @@ namespace Syriren
         /// <summary>
         /// Lists every TV profile whose bit is set in iAvailTVProfile, bits 0 to 9; a mask of 5
         /// lists profiles 0 and 2. It then selects the current profile, or the first entry if that
-        /// profile is not listed. Setting SelectedIndex raises SelectedIndexChanged, which runs
-        /// ChangeTVChnProfile and reloads the table.
+        /// profile is not listed. Setting SelectedIndex raises SelectedIndexChanged, which, once
+        /// Load is done, runs ChangeTVChnProfile and reloads the table.
         /// </summary>
         private void ReloadTVChnProfileComboBox()
         {
@@ -1397,7 +1395,7 @@ namespace Syriren
             {
                 backgroundWorker_CNLevel.RunWorkerAsync();
             }
-            if (m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_DTV)
+            if (m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV)
             {
                 CNLevel_Label.Text = (m_iCurrentCNLevel / 100).ToString();
                 CNLevel_Label_RD.Text = "";
@@ -1432,12 +1430,14 @@ namespace Syriren
 
         private void ChnListComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            ChangeTVChnProfile();
+            if (m_bInitDone)
+                ChangeTVChnProfile();
         }
 
         private void ChnListComboBox_RD_SelectedIndexChanged(object sender, EventArgs e)
         {
-            ChangeRDChnProfile();
+            if (m_bInitDone)
+                ChangeRDChnProfile();
         }
 
         /// <summary>
@@ -1490,7 +1490,7 @@ namespace Syriren
         /// </summary>
         private void ChnListMenuDelHandler(Object sender, EventArgs e)
         {
-            if (m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_DTV)
+            if (m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV)
             {
                 foreach (int chnListSelIndex in ChnListTable.SelectedIndicies)
                 {
