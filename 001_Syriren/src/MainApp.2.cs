@@ -20,8 +20,8 @@ namespace Syriren
 
         /// <summary>
         /// Reskins both expand bars from AppDmsState. The up/down bar gets the Down end caps and
-        /// knob when the state is RESTORED or ONLY_RIGHT_OPEN, and the Up set in every other state.
-        /// The left/right bar gets the Right set for RESTORED or ONLY_DOWN_OPEN, and the Left set
+        /// knob when the state is NOT_OPEN, and the Up set in every other state.
+        /// The left/right bar gets the Right set for NOT_OPEN or ONLY_DOWN_OPEN, and the Left set
         /// otherwise. Each outer panel's thickness is taken from its center strip bitmap, so the
         /// bar is exactly one strip thick.
         /// </summary>
@@ -35,7 +35,7 @@ namespace Syriren
             ExtendUpDownPanelCenter.Height = _bm_Openbar_VCenter.Height;
             ExtendUpDownPanelCenter.BackgroundImageLayout = ImageLayout.Tile;
 
-            if ((AppDmsState == APP_DIMENSION_STATE.APP_DMS_RESTORED) || (AppDmsState == APP_DIMENSION_STATE.APP_DMS_ONLY_RIGHT_OPEN))
+            if (AppDmsState == APP_DIMENSION_STATE.APP_DMS_NOT_OPEN)
             {
                 // Change the background image of the up/down panel
                 ExtendUpDownPanelLeft.BackgroundImage = _bm_Openbar_Down_Left;
@@ -63,9 +63,9 @@ namespace Syriren
             ExtendLeftRightPanelCenter.BackgroundImage = _bm_Openbar_HCenter;
             ExtendLeftRightPanelCenter.Width = _bm_Openbar_HCenter.Width;
             ExtendLeftRightPanelCenter.BackgroundImageLayout = ImageLayout.Tile;
-            // The condition pairs RESTORED with ONLY_DOWN_OPEN, mirroring the up/down test above,
-            // which pairs RESTORED with ONLY_RIGHT_OPEN.
-            if ((AppDmsState == APP_DIMENSION_STATE.APP_DMS_RESTORED) || (AppDmsState == APP_DIMENSION_STATE.APP_DMS_ONLY_DOWN_OPEN))
+            // The condition pairs NOT_OPEN with ONLY_DOWN_OPEN: the data panel opens only after
+            // the control buttons.
+            if ((AppDmsState == APP_DIMENSION_STATE.APP_DMS_NOT_OPEN) || (AppDmsState == APP_DIMENSION_STATE.APP_DMS_ONLY_DOWN_OPEN))
             {
                 // Change the background image of the left/right panel
                 ExtendLeftrightPanelBottom.BackgroundImage = _bm_Openbar_Right_Down;
@@ -788,7 +788,7 @@ namespace Syriren
 
             // The view mode is set only after rendering, so a successful init always leaves the
             // panel in the data view.
-            DataPanel_Inst.CurrViewMode = DataPanel.ViewMode.VIEWMODE_DATA_VIEW;
+            DataPanel_Inst.CurrViewMode = DataPanel.ViewMode.ViewMode_Data;
             return true;
         }
 

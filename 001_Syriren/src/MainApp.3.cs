@@ -420,7 +420,7 @@ namespace Syriren
             // is running. With the data panel hidden, the page is reloaded with false.
             if (AppDmsState == APP_DIMENSION_STATE.APP_DMS_ALL_OPEN)
             {
-                if (DataPanel_Inst.CurrViewMode == DataPanel.ViewMode.iBML)
+                if (DataPanel_Inst.CurrViewMode == DataPanel.ViewMode.ViewMode_Data)
                 {
                     ReloadBMLPage(true);
                 }
@@ -429,7 +429,7 @@ namespace Syriren
                     ReloadBMLPage(false);
                 }
 
-                if (DataPanel_Inst.CurrViewMode == DataPanel.ViewMode.iEPG)
+                if (DataPanel_Inst.CurrViewMode == DataPanel.ViewMode.ViewMode_TV)
                 {
                     if (false == m_bCurrScanningCurrEPG)
                     {
@@ -516,17 +516,6 @@ namespace Syriren
             }
         }
 
-        /// <summary>
-        /// NOT_OPEN shows only the video area, and ONLY_DOWN_OPEN adds the control button panel
-        /// below it. ALL_OPEN also adds the tab strip and the data panel to the right, as the size
-        /// sums in GetAppDmsSize and UpdateAppDmsSize show.
-        /// </summary>
-        public enum APP_DIMENSION_STATE
-        {
-            APP_DMS_NOT_OPEN,
-            APP_DMS_ONLY_DOWN_OPEN,
-            APP_DMS_ALL_OPEN,
-        };
         /// <summary>
         /// Computes a size for any state without touching the form. It uses literal sizes (480x360
         /// or 320x240, plus 56 and 16), where UpdateAppDmsSize uses the live panel sizes. In small

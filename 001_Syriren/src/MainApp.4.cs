@@ -14,14 +14,13 @@ using System.Runtime.InteropServices;
 using System.IO;
 using System.Windows.Forms;
 using System.Drawing;
-using NS_CUSTOM_TABLE;
-using NS_MangedNativeWin32;
+using NativeWin32API;
 using NS_ManagedEagleDTV;
-using NS_IndicatorBar;
-using NS_DATA_PANEL;
-using NS_ControlPanel;
-using NS_CornerBar;
-using NS_DATA_DISPLAY_CELL;
+using IndicatorBar;
+using DataPanel;
+using ControlPanel;
+using CornerBar;
+using DataDisplayCell;
 using System.IO.Ports;
 using System.Text;
 
@@ -63,7 +62,7 @@ namespace Syriren
 				{
 					// Help is still running, so this asks its main window to close. The stored
 					// handle is kept and found exited on a later call.
-					SendMessage((int)HelpAppProcess.MainWindowHandle, (uint)M_NATIVE_WINDOWS_MESSAGE_TYPE.WM_CLOSE, 0, 0);
+					SendMessage((int)HelpAppProcess.MainWindowHandle, Win32Constants.WM_CLOSE, 0, 0);
 				}
 			}
 		}
@@ -199,7 +198,7 @@ namespace Syriren
 				m_EagleDTV.UnloadBML();
 				m_bPlaybackRadioFile = false;
 				// check whether this is a radio or TV file
-				DataPanel_Inst.ScrollDataPanel(DataPanel.ViewMode.VIEW_MODE_BACK_TO_CC, ScrollEventType.First);
+				DataPanel_Inst.ScrollDataPanel(DataPanel.ViewMode.ViewMode_Data, ScrollEventType.First);
 				// Recordings whose frequency channel is below 13 take the radio path: radio
 				// data-broadcast profile, UV meter and the recorded service ID with both PIDs set
 				// to 0. All other recordings take the TV path.
@@ -310,7 +309,7 @@ namespace Syriren
 				// The state becomes idle, not preview. The power-on worker below runs the rest of
 				// the return to live viewing.
 				m_CurrAppOpState = APP_OP_STATE.APP_OP_IDLE;
-				DataPanel_Inst.CurrViewMode = DataPanel.ViewMode.VIEW_MODE_BACK_TO_CC;
+				DataPanel_Inst.CurrViewMode = DataPanel.ViewMode.ViewMode_Data;
 				ControlBtnPanel.DisplayCurrPlaybackTimeDuration = false;
 				ControlBtnPanel.DisplayMaxPlaybackTimeDuration = false;
 				ControlBtnPanel.BtnDragBar.iCurVal = 0;
@@ -410,7 +409,7 @@ namespace Syriren
 				if(m_CurrAppOpState == APP_OP_STATE.APP_OP_RECORD)
 					return;
 
-				if(m_iCurrCopyGenStatus == (int)CCI_AIT_CODE.CCI_AIT_CODE_NEVER_COPY)
+				if(m_iCurrCopyGenStatus == ManagedEagleDTV.DRPINTRA_COPY_GENERATION_PROHIBIT)
 				{
 					MessageBox.Show(Text_RecStop_Start_CopyNever, Text_Error,MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					return;

@@ -20,10 +20,7 @@ using System.Diagnostics;
 
 using NS_ManagedEagleDTV;
 using NativeWin32API;
-using NS_XMLIOMgr;
 using CornerBar;
-using XMLInfo;
-using TV_TunerDriverTool;
 
 
 namespace Syriren
@@ -160,6 +157,58 @@ namespace Syriren
         public const int CONST_ControlBtnPanelHeight = 66;
         public const int CONST_TabPanelWidth = 25;
         public const int CONST_StopUVMeter_Timeout = 2;
+        // Bitmap ids of the control and data panels in MoTV1DRes.dll. Each button's id is also
+        // the command it sends. RESID_NULL is the first of the seven volume-level images.
+        public const int RESID_CTRLPANEL_BG = 1104;
+        public const int RESID_SKIPFRONT = 1105;
+        public const int RESID_STOP = 1106;
+        public const int RESID_PLAY = 1107;
+        public const int RESID_PLAY_LONG = 1108;
+        public const int RESID_PAUSE = 1109;
+        public const int RESID_FORWARD = 1110;
+        public const int RESID_RECORD = 1111;
+        public const int RESID_RECORD_LONG = 1112;
+        public const int RESID_NULL = 1113;
+        public const int RESID_VOLUME_DOWN = 1120;
+        public const int RESID_VOLUME_UP = 1121;
+        public const int RESID_AUDIO_MODE = 1122;
+        public const int RESID_AUDIO_MODE_LONG = 1123;
+        public const int RESID_SETTING = 1124;
+        public const int RESID_SETTING_LONG = 1125;
+        public const int RESID_GUIDE = 1126;
+        public const int RESID_GUIDE_LONG = 1127;
+        public const int RESID_SRCTV = 1128;
+        public const int RESID_SRCRD = 1129;
+        public const int RESID_CHNUP = 1130;
+        public const int RESID_CHN = 1131;
+        public const int RESID_CHNDN = 1132;
+        public const int RESID_DRAGBAR = 1133;
+        public const int RESID_BTN_UP_MASK = 1134;
+        public const int RESID_BTN_UP_MASK_LONG = 1135;
+        public const int RESID_BTN_UP_MASK_LONGEST = 1136;
+        public const int RESID_BTN_LEFTRIGHT_MASK = 1137;
+        public const int RESID_BTN_LEFTRIGHT_MASK_INVERTED = 1138;
+        public const int RESID_BTN_UPDOWN_MASK_SHORT = 1139;
+        public const int RESID_BTN_UPDOWN_MASK = 1140;
+        public const int RESID_BTN_UPDOWN_MASK_L3PIX = 1141;
+        public const int RESID_BTN_TAB_MASK = 1142;
+        public const int RESID_TABPANEL_BG = 1143;
+        public const int RESID_NAVIPANEL_BG = 1144;
+        public const int RESID_DATAPANEL_BG = 1145;
+        public const int RESID_EMPTYRECT = 1146;
+        public const int RESID_EMPTYRECTWITHBR = 1147;
+        public const int RESID_TABBTN_TV = 1148;
+        public const int RESID_TABBTN_RECORD = 1149;
+        public const int RESID_TABBTN_DATA = 1150;
+        public const int RESID_BTN_RELOAD = 1151;
+        public const int RESID_BTN_BACK = 1152;
+        public const int RESID_NAVIBTN_MASK = 1153;
+        public const int RESID_NAVIBTN_NORM = 1154;
+        public const int RESID_NAVIBTN_ENTERPRESSED = 1155;
+        public const int RESID_NAVIBTN_UPPRESSED = 1156;
+        public const int RESID_NAVIBTN_DOWNPRESSED = 1157;
+        public const int RESID_NAVIBTN_LEFTPRESSED = 1158;
+        public const int RESID_NAVIBTN_RIGHTPRESSED = 1159;
     
         // API Imports
         [DllImport("user32.dll", SetLastError = true)]
