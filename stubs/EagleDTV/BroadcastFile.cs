@@ -133,8 +133,8 @@ namespace NS_ManagedEagleDTV
         public readonly List<BroadcastStream> Streams = new List<BroadcastStream>();
         public readonly List<BroadcastProgramme> Programmes = new List<BroadcastProgramme>();
 
-        // Radio is on frequency channels 701-708, TV on 13-62.
-        public bool IsRadio { get { return iFreqChn >= 701; } }
+        // TV is on frequency channels 13-62, radio below (channel 7, sub-channels 1-8).
+        public bool IsRadio { get { return iFreqChn < 13; } }
 
         public BroadcastStream FirstStream(bool bVideo)
         {
