@@ -55,6 +55,7 @@ namespace NS_ManagedEagleDTV
         private uint m_iNotifyMsg;
         private readonly Dictionary<int, tagEventData> m_Events = new Dictionary<int, tagEventData>();
         private int m_iLastEvent;
+        private readonly List<KeyValuePair<IntPtr, int>> m_Outbox = new List<KeyValuePair<IntPtr, int>>();
 
         // Device, mode and tuning.
         private bool m_bPowered;
@@ -296,36 +297,41 @@ namespace NS_ManagedEagleDTV
 
         public int Start(bool bBML)
         {
-            lock (m_Lock)
+            int iRet;
+            lock (m_Lock) iRet = StartLocked(bBML);
+            FlushEvents();
+            return iRet;
+        }
+
+        private int StartLocked(bool bBML)
+        {
+            if (m_iMode == MODE_TUNER && m_Current != null)
             {
-                if (m_iMode == MODE_TUNER && m_Current != null)
+                m_bRunning = true;
+                m_bBMLRunning = bBML;
+                m_Clock.Restart();
+                PostEvent(EV_PMT, m_Current.iServiceID, 0);
+                PostEvent(EV_SDT, m_Current.iFreqChn, 0);
+                PostEvent(EV_EIT, m_Current.iFreqChn, 0);
+                if (m_Current.IsRadio) PostEvent(EV_NIT, m_Current.iFreqChn, m_Current.iSubChn);
+                // The video size event tells a source size other than the one the renderer was set to.
+                foreach (BroadcastStream es in m_Current.Streams)
                 {
-                    m_bRunning = true;
-                    m_bBMLRunning = bBML;
-                    m_Clock.Restart();
-                    PostEvent(EV_PMT, m_Current.iServiceID, 0);
-                    PostEvent(EV_SDT, m_Current.iFreqChn, 0);
-                    PostEvent(EV_EIT, m_Current.iFreqChn, 0);
-                    if (m_Current.IsRadio) PostEvent(EV_NIT, m_Current.iFreqChn, m_Current.iSubChn);
-                    // The video size event tells a source size other than the one the renderer was set to.
-                    foreach (BroadcastStream es in m_Current.Streams)
-                    {
-                        if (es.bVideo && es.iPID == m_iVideoPID && (es.iWidth != m_VideoSize.iCX || es.iHeight != m_VideoSize.iCY)) PostEvent(EV_VIDEOSIZE, es.iWidth, es.iHeight);
-                    }
-                    StartTimer();
-                    return 0;
+                    if (es.bVideo && es.iPID == m_iVideoPID && (es.iWidth != m_VideoSize.iCX || es.iHeight != m_VideoSize.iCY)) PostEvent(EV_VIDEOSIZE, es.iWidth, es.iHeight);
                 }
-                if (m_iMode == MODE_FILE && m_Playback != null)
-                {
-                    if (!m_bRunning) m_Clock.Restart();
-                    m_bRunning = true;
-                    m_bBMLRunning = bBML;
-                    PostEvent(EV_PMT, m_Playback.iServiceID, 0);
-                    StartTimer();
-                    return 0;
-                }
-                return E_FAIL;
+                StartTimer();
+                return 0;
             }
+            if (m_iMode == MODE_FILE && m_Playback != null)
+            {
+                if (!m_bRunning) m_Clock.Restart();
+                m_bRunning = true;
+                m_bBMLRunning = bBML;
+                PostEvent(EV_PMT, m_Playback.iServiceID, 0);
+                StartTimer();
+                return 0;
+            }
+            return E_FAIL;
         }
 
         public int Stop()
@@ -412,21 +418,24 @@ namespace NS_ManagedEagleDTV
         // and playback that reached the end sends the end-of-file event once.
         private void OnTick(object state)
         {
-            lock (m_Lock)
+            lock (m_Lock) TickLocked();
+            FlushEvents();
+        }
+
+        private void TickLocked()
+        {
+            if (!m_bRunning) return;
+            if (m_iMode == MODE_TUNER) FollowFileChange();
+            if (!m_bRunning) return;
+            if (m_Recorder != null) m_Recorder.WriteTick();
+            bool bRadio = m_iMode == MODE_TUNER ? m_Current.IsRadio : m_iVideoPID == 0;
+            if (bRadio && m_iAudioPID != 0) PostEvent(EV_PEAKMETER, 0, PeakLevels());
+            if (m_iMode == MODE_FILE && !m_bEOFSent && Position >= m_Playback.iDurationMS)
             {
-                if (!m_bRunning) return;
-                if (m_iMode == MODE_TUNER) FollowFileChange();
-                if (!m_bRunning) return;
-                if (m_Recorder != null) m_Recorder.WriteTick();
-                bool bRadio = m_iMode == MODE_TUNER ? m_Current.IsRadio : m_iVideoPID == 0;
-                if (bRadio && m_iAudioPID != 0) PostEvent(EV_PEAKMETER, 0, PeakLevels());
-                if (m_iMode == MODE_FILE && !m_bEOFSent && Position >= m_Playback.iDurationMS)
-                {
-                    Freeze();
-                    m_bRunning = false;
-                    m_bEOFSent = true;
-                    PostEvent(EV_EOF, 0, 0);
-                }
+                Freeze();
+                m_bRunning = false;
+                m_bEOFSent = true;
+                PostEvent(EV_EOF, 0, 0);
             }
         }
 
@@ -544,6 +553,7 @@ namespace NS_ManagedEagleDTV
         {
             if (TunedServices().Count == 0) return E_FAIL;
             PostEvent(EV_TDT, (int)DateTime.Now.TimeOfDay.TotalSeconds, 0);
+            FlushEvents();
             return 0;
         }
 
@@ -569,19 +579,26 @@ namespace NS_ManagedEagleDTV
             lock (m_Events) { m_hwndNotify = hwnd; m_iNotifyMsg = iMessage; }
         }
 
-        // The event is kept under a number that travels as the message's lParam.
+        // The event is kept under a number that travels as the message's lParam; FlushEvents
+        // posts the messages once the device's lock is let go.
         private void PostEvent(int iEvent, int iParam1, int iParam2)
         {
-            IntPtr hwnd;
-            int id;
             lock (m_Events)
             {
                 if (m_hwndNotify == IntPtr.Zero) return;
-                hwnd = m_hwndNotify;
-                id = ++m_iLastEvent;
-                m_Events[id] = new tagEventData { iEvent = iEvent, iParam1 = iParam1, iParam2 = iParam2 };
+                m_Events[++m_iLastEvent] = new tagEventData { iEvent = iEvent, iParam1 = iParam1, iParam2 = iParam2 };
+                m_Outbox.Add(new KeyValuePair<IntPtr, int>(m_hwndNotify, m_iLastEvent));
             }
-            PostMessage(hwnd, m_iNotifyMsg, IntPtr.Zero, (IntPtr)id);
+        }
+
+        private void FlushEvents()
+        {
+            lock (m_Outbox)
+            {
+                List<KeyValuePair<IntPtr, int>> outbox;
+                lock (m_Events) { outbox = new List<KeyValuePair<IntPtr, int>>(m_Outbox); m_Outbox.Clear(); }
+                foreach (KeyValuePair<IntPtr, int> msg in outbox) PostMessage(msg.Key, m_iNotifyMsg, IntPtr.Zero, (IntPtr)msg.Value);
+            }
         }
 
         public int GetNotifyEvent(IntPtr lParam, tagEventData* pEvent)
