@@ -685,7 +685,8 @@ namespace Syriren
 
 		private void UpdateRecordedFilePanel( int iType )
 		{
-			ReloadRecordedFileInfo();
+			// The tuner reports folder changes from its own thread; the list is rebuilt on the window's.
+			BeginInvoke( new MethodInvoker( ReloadRecordedFileInfo ) );
 		}
 
 		/// <summary>
