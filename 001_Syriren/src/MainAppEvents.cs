@@ -708,9 +708,10 @@ namespace Syriren {
         private void backgroundWorker_TVChnScan_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
             // ScanTVChannelAsync packs the mode as thousands over the frequency channel: 2020 is
-            // mode 2 on channel 20.
+            // mode 2 on channel 20. The scan shows and hides the screen forms, so it runs on the
+            // window's thread while the worker waits.
             int iWorkMode = (int)e.Argument;
-            ScanTVChannel(iWorkMode / 1000, iWorkMode % 1000);
+            Invoke(new MethodInvoker(delegate { ScanTVChannel(iWorkMode / 1000, iWorkMode % 1000); }));
         }
         private void backgroundWorker_RDChnScan_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
@@ -718,7 +719,7 @@ namespace Syriren {
             // sub-channel: 703 is sub-channel 3 of channel 7 (as in RadioChannelScanList). Each
             // one is tuned muted, without BML.
             int iChn = (int)e.Argument;
-            ScanRDChannel(1, iChn / 100, iChn % 100);
+            Invoke(new MethodInvoker(delegate { ScanRDChannel(1, iChn / 100, iChn % 100); }));
         }
         private void backgroundWorker_CNLevel_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
