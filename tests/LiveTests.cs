@@ -28,7 +28,7 @@ public class LiveTests : IDisposable
         Directory.CreateDirectory(m_szDir);
         m_szBroadcast = Path.Combine(m_szDir, "Broadcast.xml");
         // A 1DR device (source buttons shown), two TV services on different frequencies with a
-        // programme on air now, and a radio service.
+        // programme on air now, and a radio service with one.
         File.WriteAllText(m_szBroadcast, "<broadcast><device type=\"0x2010\" present=\"1\" load=\"0\" />"
             + "<service freq=\"21\" remote=\"1\" sid=\"0x0408\" name=\"TV21\" provider=\"P\" signal=\"1400\" copy=\"2\">"
             + "<video pid=\"0x0111\" width=\"320\" height=\"180\" /><audio pid=\"0x0112\" />"
@@ -37,7 +37,7 @@ public class LiveTests : IDisposable
             + "<video pid=\"0x0111\" width=\"320\" height=\"180\" /><audio pid=\"0x0112\" />"
             + "<programme start=\"-5\" duration=\"60\" title=\"Cooking\" text=\"t\" /></service>"
             + "<service freq=\"7\" sub=\"1\" remote=\"9101\" sid=\"0xE101\" name=\"R1\" provider=\"P\" signal=\"1200\" copy=\"0\">"
-            + "<audio pid=\"0x0112\" /></service></broadcast>");
+            + "<audio pid=\"0x0112\" /><programme start=\"-5\" duration=\"60\" title=\"Music\" text=\"t\" /></service></broadcast>");
     }
 
     public void Dispose()
@@ -180,6 +180,14 @@ public class LiveTests : IDisposable
         Click(cp.BtnSrcRD.BtnCtrl);
         Assert.True(Pump(() => Status(app) == "Ch9101 R1"), Status(app));
         Assert.Equal(1, app.m_AppDBMgr.AppSet_Prop.iCurrPvwSource);
+        // a rescan of the radio guide (which the radio channel has: it ends at once) keeps the
+        // TV channel
+        Assert.True(Pump(() => F<ArrayList>(app, "m_RDEPGDataList").Count == 1));
+        DataPanel.DataPanel dp = F<DataPanel.DataPanel>(app, "DataPanel_Inst");
+        Click(dp.TabBtn_TV.BtnCtrl);
+        Click(dp.Button_Reload.BtnCtrl);
+        Assert.False(F<bool>(app, "m_bCurrScanningCurrEPG"));
+        Assert.Equal(1, app.m_AppDBMgr.AppSet_Prop.iLastTuneTVChnIndex);
         Click(cp.BtnSrcTV.BtnCtrl);
         Assert.True(Pump(() => Status(app) == "Ch3 TV27"), Status(app));
         Assert.Equal(0, app.m_AppDBMgr.AppSet_Prop.iCurrPvwSource);
