@@ -213,13 +213,15 @@ namespace Syriren
 		}
 		/// <summary>
 		/// Makes src the preview source and tunes its last channel. The radio source runs the level
-		/// meter, TV does not. The source buttons follow the new source.
+		/// meter, TV does not. The source buttons and a shown on-air list follow the new source.
 		/// </summary>
 		public void SetSource(PVW_SOURCE src)
 		{
 			m_AppDBMgr.AppSet_Prop.iCurrPvwSource = (int)src;
 			m_CurrAppOpState = APP_OP_STATE.APP_OP_PREVIEW;
 			UpdateControlBtnPanelBtnState(true);
+			if (NeedToUpdateCurrentEPGList())
+				UpdateCurrentEPGList();
 			if (src == PVW_SOURCE.PVW_SOURCE_TV)
 			{
 				UninitUVMeter();
