@@ -502,7 +502,8 @@ namespace Syriren {
         {
             // In passive mode, the form and video screen stay hidden and a pending IEPG request is
             // processed once. Otherwise, the saved window position is restored and device init is
-            // deferred to Timer_DelayInit.
+            // deferred to Timer_DelayInit. A /q or /qr start has closed the form in MainApp_Load.
+            if (m_bAppClosing) return;
             if (StartAtPassiveMode) {
                 m_bPassiveMode = true;
                 if (VideoScreen != null) VideoScreen.Visible = false;
