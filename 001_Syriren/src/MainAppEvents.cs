@@ -545,6 +545,7 @@ namespace Syriren {
             // stage; if that also succeeds, the screen is resized, the spinner hidden and
             // m_bDevInitDone set. A failed start from playback is dropped silently.
             if (iRet == WORKER_RET_POWERON_PART1_FAIL) {
+                m_bDevInitInPrgs = false;   // else ActivateScheduleMode does nothing
                 this.Invoke(new Delegate_ExitDevNotAvail(ExitDevNotAvail));
                 return;
             }
