@@ -1,6 +1,6 @@
 using System;
-using System.CodeDom.Compiler;
 using System.Collections;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
@@ -8,9 +8,9 @@ using System.Runtime.Serialization;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using Microsoft.CSharp;
 using NS_ManagedEagleDTV;
 using Syriren;
+using Syriren.Tests;
 using Xunit;
 
 // Live viewing (issue 6) through MainApp as the program starts it, on the tuner stand-in: the
@@ -72,44 +72,11 @@ public class LiveTests : IDisposable
         return ci;
     }
 
-    // In-process, Application.ExecutablePath is the test host's, so the skin file beside
-    // Syriren.exe is not found (see StartTests): each scenario runs in a child process started
-    // from a launcher built beside Syriren.exe, which calls LiveTests.RunScenario there.
-    private const string CONST_Launcher = @"
-        using System; using System.Reflection;
-        static class LiveLauncher {
-            [STAThread] static int Main(string[] args) {
-                try {
-                    Assembly.LoadFrom(""Tests.dll"").GetType(""LiveTests"").GetMethod(""RunScenario"").Invoke(null, new object[] { args[0] });
-                    Console.WriteLine(""OK"");
-                    return 0;
-                } catch (TargetInvocationException ex) { Console.WriteLine(ex.InnerException); return 1; }
-            }
-        }";
-
+    // Each scenario runs in a process of its own (AppHarness), which calls RunScenario there.
     private void RunApp(string szScenario)
     {
-        string szDir = Path.GetDirectoryName(typeof(MainApp).Assembly.Location);
-        string szLauncher = Path.Combine(szDir, "LiveLauncher.exe");
-        if (!File.Exists(szLauncher))
-        {
-            CompilerParameters cp = new CompilerParameters(new string[] { "System.dll" }, szLauncher);
-            cp.GenerateExecutable = true;
-            Assert.False(new CSharpCodeProvider().CompileAssemblyFromSource(cp, CONST_Launcher).Errors.HasErrors);
-        }
-        ProcessStartInfo psi = new ProcessStartInfo("mono", "LiveLauncher.exe " + szScenario);
-        psi.WorkingDirectory = szDir;
-        psi.UseShellExecute = false;
-        psi.RedirectStandardOutput = true;
-        psi.EnvironmentVariables["EAGLEDTV_BROADCAST"] = m_szBroadcast;
-        using (Process proc = Process.Start(psi))
-        {
-            Task<string> output = proc.StandardOutput.ReadToEndAsync();
-            bool bExited = proc.WaitForExit(90000);
-            if (!bExited) proc.Kill();
-            string szOut = output.Wait(5000) ? output.Result.Trim() : "";
-            Assert.True(bExited && szOut.EndsWith("OK"), szOut);
-        }
+        string szOut = AppHarness.Run(typeof(LiveTests), "RunScenario", new Dictionary<string, string> { { "EAGLEDTV_BROADCAST", m_szBroadcast } }, 90000, szScenario);
+        Assert.True(szOut.EndsWith("OK"), szOut);
     }
 
     // Starts MainApp as the program does (Show: load, device init, preview), gives it three TV
