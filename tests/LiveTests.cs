@@ -15,6 +15,7 @@ using Xunit;
 
 // Live viewing (issue 6) through MainApp as the program starts it, on the tuner stand-in: the
 // control, data and title bar buttons reach their handler cases; channel up / down wrap round;
+// the audio mode cycle and stream menu; the signal bar;
 // volume steps follow the log formula and the six-bar display; the on-air list and the rescan's
 // Cancel; the guide events kept per channel; the guide time arrays convert.
 [Collection("Registry")]
@@ -28,14 +29,14 @@ public class LiveTests : IDisposable
         Directory.CreateDirectory(m_szDir);
         m_szBroadcast = Path.Combine(m_szDir, "Broadcast.xml");
         // A 1DR device (source buttons shown), two TV services on different frequencies with a
-        // programme on air now, and a radio service with one.
+        // programme on air now (the second with two audio streams), and a radio service with one.
         File.WriteAllText(m_szBroadcast, "<broadcast><device type=\"0x2010\" present=\"1\" load=\"0\" />"
             + "<service freq=\"21\" remote=\"1\" sid=\"0x0408\" name=\"TV21\" provider=\"P\" signal=\"1400\" copy=\"2\">"
             + "<video pid=\"0x0111\" width=\"320\" height=\"180\" /><audio pid=\"0x0112\" />"
             + "<programme start=\"-10\" duration=\"60\" title=\"News\" text=\"t\" /></service>"
             + "<service freq=\"27\" remote=\"3\" sid=\"0x0418\" name=\"TV27\" provider=\"P\" signal=\"900\" copy=\"2\">"
             + "<video pid=\"0x0111\" width=\"320\" height=\"180\" /><audio pid=\"0x0112\" />"
-            + "<programme start=\"-5\" duration=\"60\" title=\"Cooking\" text=\"t\" /></service>"
+            + "<audio pid=\"0x0113\" /><programme start=\"-5\" duration=\"60\" title=\"Cooking\" text=\"t\" /></service>"
             + "<service freq=\"7\" sub=\"1\" remote=\"9101\" sid=\"0xE101\" name=\"R1\" provider=\"P\" signal=\"1200\" copy=\"0\">"
             + "<audio pid=\"0x0112\" /><programme start=\"-5\" duration=\"60\" title=\"Music\" text=\"t\" /></service></broadcast>");
     }
@@ -248,6 +249,43 @@ public class LiveTests : IDisposable
         Assert.True(F<bool>(app, "IsPreviewSizeUp"));
         Click(title.ResizeDnBtnInfo.BtnCtrl);
         Assert.False(F<bool>(app, "IsPreviewSizeUp"));
+    }
+
+    [Fact]
+    public void AudioModeCycleAndStreamMenu_SignalBarFollowsTheService()
+    {
+        RunApp("AudioAndSignal");
+    }
+
+    private static void AudioAndSignal(MainApp app)
+    {
+        ControlPanel.ControlPanel cp = F<ControlPanel.ControlPanel>(app, "ControlBtnPanel");
+        IndicatorBar.IndicatorBar ib = F<IndicatorBar.IndicatorBar>(app, "IndicatorBar_Inst");
+        // one audio stream: the button cycles stereo -> main -> sub -> stereo
+        Assert.True(Pump(() => F<ArrayList>(app, "m_PMTESInfoList").Count == 2));
+        foreach (string szMode in new string[] { MainApp.Text_SubLangA, MainApp.Text_SubLangB, MainApp.Text_Stereo })
+        {
+            Click(cp.BtnAudioModeLong.BtnCtrl);
+            Assert.Equal(szMode, ib.AudioMode);
+        }
+        // signal 1400 gives 2 bars of the USB scale
+        Assert.True(Pump(() => ib.SignalLevel == 2, 5000), ib.SignalLevel.ToString());
+
+        // two audio streams: the menu lists them and a choice selects that stream
+        Click(cp.BtnChnUp.BtnCtrl);
+        Assert.True(Pump(() => Status(app) == "Ch3 TV27"), Status(app));
+        Assert.True(Pump(() => F<ArrayList>(app, "m_PMTESInfoList").Count == 3));
+        ContextMenu menu = F<ContextMenu>(app, "m_AudioModeMenu");
+        MethodInfo popup = typeof(MainApp).GetMethod("AudioModeMenuPopup", BindingFlags.Instance | BindingFlags.NonPublic);
+        popup.Invoke(app, new object[] { menu, EventArgs.Empty });
+        Assert.Equal(6, menu.MenuItems.Count);
+        Assert.True(menu.MenuItems[4].Checked);
+        menu.MenuItems[5].PerformClick();
+        popup.Invoke(app, new object[] { menu, EventArgs.Empty });
+        Assert.False(menu.MenuItems[4].Checked);
+        Assert.True(menu.MenuItems[5].Checked);
+        // signal 900 gives 1 bar
+        Assert.True(Pump(() => ib.SignalLevel == 1, 5000), ib.SignalLevel.ToString());
     }
 
     [Fact]
