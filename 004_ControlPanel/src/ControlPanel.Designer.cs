@@ -776,7 +776,7 @@ namespace ControlPanel
             this.HeaderPanel.Dock = System.Windows.Forms.DockStyle.Fill;
             this.HeaderPanel.Location = new System.Drawing.Point(0, 0);
             this.HeaderPanel.Name = "HeaderPanel";
-            this.HeaderPanel.Padding = new System.Windows.Forms.Padding(2);
+            this.HeaderPanel.Padding = new System.Windows.Forms.Padding(2, 1, 2, 1);    // 15 px inside the 17 px header: Mono draws no label text in less than 14
             this.HeaderPanel.Size = new System.Drawing.Size(522, 20);
             this.HeaderPanel.TabIndex = 0;
             // 
