@@ -186,8 +186,9 @@ namespace Syriren
             else
                 return false;
 
-            // Size comes from the owner, not from the designer's 341x483.
-            this.Size = m_Parent.SettingWndFormSize;
+            // Size comes from the owner, not from the designer's 341x483, grown by what the font
+            // scaling added to the controls (none with the 6x12 design font).
+            this.Size = m_Parent.SettingWndFormSize + (this.ClientSize - new Size(341, 483));
 
             //-- Body Panel --
             BodyPanelBase.BackColor = Color.FromArgb(0xff, 0x66, 0x66, 0x66);
