@@ -585,7 +585,7 @@ namespace Syriren
                             // hour:minute, and the length in whole minutes.
                             if (EachTitleEPGInfo.tsDuration.TotalDays == 99)
                             {
-                                bd.AppendFormat("{0}月 {1}日 {2:00}:{3:00}～{4:00})\n", EachTitleEPGInfo.dtStartTime.Month, EachTitleEPGInfo.dtStartTime.Day, EachTitleEPGInfo.dtStartTime.Hour, EachTitleEPGInfo.dtStartTime.Minute, "未定");
+                                bd.AppendFormat("{0}月 {1}日 {2:00}:{3:00}～{4}\n", EachTitleEPGInfo.dtStartTime.Month, EachTitleEPGInfo.dtStartTime.Day, EachTitleEPGInfo.dtStartTime.Hour, EachTitleEPGInfo.dtStartTime.Minute, "未定");
                             }
                             else 
                             {
@@ -832,6 +832,9 @@ namespace Syriren
                 {
                     foreach (EPGDataInfo EachTitleEPGInfo in ChnEPGDataInfo.EPGDataInfoList)
                     {
+                        // An ended programme has no cell; any other one without a cell asks for
+                        // the rebuild.
+                        if (bNeedUpdate || EachTitleEPGInfo.dtStartTime + EachTitleEPGInfo.tsDuration < DateTime.Now) continue;
                         bNeedUpdate = true;
 
                         foreach (DataDisplayCell.DataDisplayCell EPGCell in m_EPGCellList)

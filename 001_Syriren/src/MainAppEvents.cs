@@ -391,12 +391,12 @@ namespace Syriren {
         {
             // Does nothing while m_bAlreadySetWakeUpTime is set. Any earlier wake-up timer is
             // killed first. A result of -1 means nothing to wake for; the flag then stays false,
-            // so a later call tries again.
+            // so a later call tries again. A start under two minutes away wakes at once.
             if (m_bAlreadySetWakeUpTime) return;
             this.m_NTVWin32.KillWakeupTimer();
             int iToWakeUpSec = this.m_ScheForm.WhenToWakeUpSec();
             if (iToWakeUpSec != -1) {
-                this.m_NTVWin32.SetWakeupTimer((uint)iToWakeUpSec);
+                this.m_NTVWin32.SetWakeupTimer((uint)Math.Max(iToWakeUpSec, 0));
                 m_bAlreadySetWakeUpTime = true;
             }
         }

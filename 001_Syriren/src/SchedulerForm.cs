@@ -587,16 +587,18 @@ namespace Syriren
 		/// <summary>
 		/// iStartDateTime holds year, month, day, hour, minute and second at indexes 0 to 5; due
 		/// times here always use second 0. A mask of 127 has all seven DayOfWeek bits set and is
-		/// handled as daily.
+		/// handled as daily. A start stays due for five seconds after it passes, so a late tick
+		/// still takes it.
 		/// </summary>
 		private bool GetThisDueSchedule(out DateTime dtNextDue, INDV_SCHE_INFO si)
 		{
 			DateTime result = DateTime.Now;
+			TimeSpan tsLate = new TimeSpan(0,0,5);
 			if(si.iFreqFlag == 127)
 			{
 				result = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day,
 					si.iStartDateTime[3], si.iStartDateTime[4], 0);
-				if(result < DateTime.Now)
+				if(result < DateTime.Now - tsLate)
 					result += new TimeSpan(
 						1/* days*/,0,0,0);
 			}
@@ -619,7 +621,7 @@ namespace Syriren
 						result = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day,
 							si.iStartDateTime[3], si.iStartDateTime[4], 0);
 						result += new TimeSpan(iDay, 0, 0, 0);
-						if(result >= DateTime.Now)
+						if(result >= DateTime.Now - tsLate)
 						{
 							if(firstDone)
 							{
@@ -666,7 +668,7 @@ namespace Syriren
 					si.iStartDateTime[3], si.iStartDateTime[4], 0);
 				// A passed one-time start still comes back through dtNextDue so the caller can
 				// measure how late it is.
-				if(result < DateTime.Now)
+				if(result < DateTime.Now - tsLate)
 				{
 					dtNextDue = result;
 					return false;
