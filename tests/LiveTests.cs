@@ -15,6 +15,7 @@ using Xunit;
 
 // Live viewing (issue 6) through MainApp as the program starts it, on the tuner stand-in: the
 // control, data and title bar buttons reach their handler cases; channel up / down wrap round;
+// the channel menu; the on-air list's filter and order, and a double-click on its cell;
 // the audio mode cycle and stream menu; the signal bar;
 // volume steps follow the log formula and the six-bar display; the on-air list and the rescan's
 // Cancel; the guide events kept per channel; the guide time arrays convert.
@@ -29,11 +30,13 @@ public class LiveTests : IDisposable
         Directory.CreateDirectory(m_szDir);
         m_szBroadcast = Path.Combine(m_szDir, "Broadcast.xml");
         // A 1DR device (source buttons shown), two TV services on different frequencies with a
-        // programme on air now (the second with two audio streams), and a radio service with one.
+        // programme on air now (the first with one later, the second with two audio streams), and
+        // a radio service with one.
         File.WriteAllText(m_szBroadcast, "<broadcast><device type=\"0x2010\" present=\"1\" load=\"0\" />"
             + "<service freq=\"21\" remote=\"1\" sid=\"0x0408\" name=\"TV21\" provider=\"P\" signal=\"1400\" copy=\"2\">"
             + "<video pid=\"0x0111\" width=\"320\" height=\"180\" /><audio pid=\"0x0112\" />"
-            + "<programme start=\"-10\" duration=\"60\" title=\"News\" text=\"t\" /></service>"
+            + "<programme start=\"-10\" duration=\"60\" title=\"News\" text=\"t\" />"
+            + "<programme start=\"50\" duration=\"30\" title=\"Later\" text=\"t\" /></service>"
             + "<service freq=\"27\" remote=\"3\" sid=\"0x0418\" name=\"TV27\" provider=\"P\" signal=\"900\" copy=\"2\">"
             + "<video pid=\"0x0111\" width=\"320\" height=\"180\" /><audio pid=\"0x0112\" />"
             + "<audio pid=\"0x0113\" /><programme start=\"-5\" duration=\"60\" title=\"Cooking\" text=\"t\" /></service>"
@@ -249,6 +252,39 @@ public class LiveTests : IDisposable
         Assert.True(F<bool>(app, "IsPreviewSizeUp"));
         Click(title.ResizeDnBtnInfo.BtnCtrl);
         Assert.False(F<bool>(app, "IsPreviewSizeUp"));
+    }
+
+    [Fact]
+    public void ChannelMenuTunes_OnAirListNowOnlyByRemoteNumber_DoubleClickTunesTheCell()
+    {
+        RunApp("OnAir");
+    }
+
+    private static void OnAir(MainApp app)
+    {
+        ControlPanel.ControlPanel cp = F<ControlPanel.ControlPanel>(app, "ControlBtnPanel");
+        DataPanel.DataPanel dp = F<DataPanel.DataPanel>(app, "DataPanel_Inst");
+        Click(cp.BtnChnUp.BtnCtrl);     // guide data of both TV services, TV21's first
+        Assert.True(Pump(() => Status(app) == "Ch3 TV27"), Status(app));
+        // the channel menu lists the channels by index; a choice tunes it
+        ContextMenu menu = F<ContextMenu>(app, "m_ChnListMenu");
+        typeof(MainApp).GetMethod("ChnListMenuPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(app, new object[] { menu, EventArgs.Empty });
+        Assert.Equal(3, menu.MenuItems.Count);
+        Assert.Equal("5  TV30", menu.MenuItems[2].Text);
+        menu.MenuItems[0].PerformClick();
+        Assert.True(Pump(() => Status(app) == "Ch1 TV21"), Status(app));
+        Assert.Equal(0, app.m_AppDBMgr.AppSet_Prop.iLastTuneTVChnIndex);
+
+        // TV21 renumbered 8 comes after TV27 (3); its later programme is not on air
+        app.m_AppDBMgr.GetTVChnInfoByChnIndex(0).iRemokonChn = 8;
+        Click(dp.TabBtn_TV.BtnCtrl);
+        Assert.True(Pump(() => F<ArrayList>(app, "m_CurrEPGCellList").Count >= 2));
+        ArrayList cells = F<ArrayList>(app, "m_CurrEPGCellList");
+        Assert.Equal(new[] { "Cooking", "News" }, new[] { ((DataDisplayCell.DataDisplayCell)cells[0]).CellText_Header, ((DataDisplayCell.DataDisplayCell)cells[1]).CellText_Header });
+        Assert.Equal(2, cells.Count);
+        typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cells[0], new object[] { new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0) });
+        Assert.True(Pump(() => Status(app) == "Ch3 TV27"), Status(app));
+        Assert.Equal(1, app.m_AppDBMgr.AppSet_Prop.iLastTuneTVChnIndex);
     }
 
     [Fact]
