@@ -36,8 +36,9 @@ namespace Syriren
 			if(HelpAppProcess == null)
 			{
 				// Process.Start can return null when no new process is started, so the handle is
-				// checked again before use.
-				HelpAppProcess = System.Diagnostics.Process.Start(HelpFileName);
+				// checked again before use. The system's opener (xdg-open) is the viewer: Mono opens
+				// no document by itself.
+				HelpAppProcess = System.Diagnostics.Process.Start("xdg-open", "\"" + HelpFileName.Replace('\\', '/') + "\"");
 				// The pause gives the new process time to create its main window. If the window is
 				// not ready yet, MainWindowHandle may still be zero and the ShowWindow call has no
 				// effect.
@@ -51,7 +52,7 @@ namespace Syriren
 			{
 				if(HelpAppProcess.HasExited)
 				{
-					HelpAppProcess = System.Diagnostics.Process.Start(HelpFileName);
+					HelpAppProcess = System.Diagnostics.Process.Start("xdg-open", "\"" + HelpFileName.Replace('\\', '/') + "\"");
 					Thread.Sleep(500);
 					if(HelpAppProcess != null)
 					{
@@ -845,6 +846,8 @@ namespace Syriren
 
 			if(m_SettingDlg.RecordLocationChanged)
 				ReloadRecordedFileInfo();
+			// The settings button stopped the record folder watch; it watches the (new) folder again.
+			m_EagleDTV.StartMonitorDirectoryChanges(m_AppDBMgr.AppSet_Prop.szRecordPath);
 
 			UpdateControlBtnPanelBtnState(true);
 			SetVolMute(m_AppDBMgr.AppSet_Prop.bMute);

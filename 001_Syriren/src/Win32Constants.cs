@@ -16,8 +16,9 @@ namespace NativeWin32API
         public const int WM_DEVICECHANGE = 0x0219;
 
         public const int VK_ESCAPE = 0x1B;
-        // LParam of the first WM_SYSKEYDOWN of Alt+F4: repeat count 1, scan code 0x3E, context bit 29.
-        public const int VKLP_F4 = 0x203E0001;
+        // LParam of the first WM_SYSKEYDOWN of Alt+F4 as Mono's X11 driver sends it: repeat count 1,
+        // the X key code 70 where Windows has scan code 0x3E, bits 24, 29 and 30 set (Windows: 0x203E0001).
+        public const int VKLP_F4 = 0x61460001;
 
         // WParam of the WM_DEVICECHANGE broadcast that every top-level window gets when a device is
         // plugged in or removed (the device tree changed).

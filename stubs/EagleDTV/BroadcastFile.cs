@@ -80,6 +80,7 @@ namespace NS_ManagedEagleDTV
                 svc.szProvider = el.GetAttribute("provider");
                 svc.iSignal = Num(el, "signal");
                 svc.iCopy = Num(el, "copy");
+                svc.iBMLError = Num(el, "bmlerror");
                 foreach (XmlElement es in el.ChildNodes.Elements())
                 {
                     if (es.Name == "video")
@@ -127,7 +128,7 @@ namespace NS_ManagedEagleDTV
 
     internal sealed class BroadcastService
     {
-        public int iFreqChn, iSubChn, iRemokonChn, iServiceID, iTSID, iONID, iSignal, iCopy;
+        public int iFreqChn, iSubChn, iRemokonChn, iServiceID, iTSID, iONID, iSignal, iCopy, iBMLError;
         public bool b3Seg;
         public string szName, szProvider;
         public readonly List<BroadcastStream> Streams = new List<BroadcastStream>();

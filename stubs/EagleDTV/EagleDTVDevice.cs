@@ -23,7 +23,10 @@ namespace NS_ManagedEagleDTV
         private const int MODE_TUNER = 1, MODE_FILE = 2;
         // Event codes posted to the notify window.
         private const int EV_EOF = 0x800A, EV_PMT = 0x800B, EV_NIT = 0x800C, EV_SDT = 0x800D, EV_EIT = 0x800E,
-            EV_TDT = 0x800F, EV_PEAKMETER = 0x801E, EV_VIDEOSIZE = 0x8023;
+            EV_TDT = 0x800F, EV_BMLERROR = 0x8011, EV_PEAKMETER = 0x801E, EV_VIDEOSIZE = 0x8023;
+        // Windows tells every top-level window that a device came or went with this message.
+        private const uint WM_DEVICECHANGE = 0x0219;
+        private const int DBT_DEVNODES_CHANGED = 0x0007;
         // File notification types (as a directory change notification reports them).
         private const int FILE_ADDED = 1, FILE_REMOVED = 2, FILE_MODIFIED = 3, FILE_RENAMED = 5;
 
@@ -61,12 +64,12 @@ namespace NS_ManagedEagleDTV
         private bool m_bPowered;
         private int m_iMode;
         private List<BroadcastService> m_Tuned = new List<BroadcastService>();
-        private BroadcastService m_Current;
+        private BroadcastService m_Current, m_BMLErrorService;
         private BroadcastFile m_TunedFile;
         private int m_iTunedFreq, m_iTunedSub;
         private int m_iAudioPID, m_iVideoPID;
         private bool m_b3Seg;
-        private bool m_bRunning, m_bBMLRunning;
+        private bool m_bRunning, m_bBMLRunning, m_bDevNodesChanged;
         private int m_iTSOutMode;
         private Timer m_Timer;
         private Stopwatch m_Clock = new Stopwatch();
@@ -197,7 +200,7 @@ namespace NS_ManagedEagleDTV
             lock (m_Lock)
             {
                 m_Tuned = new List<BroadcastService>();
-                m_Current = null;
+                m_Current = m_BMLErrorService = null;
                 if (m_iMode != MODE_TUNER || !m_bPowered || !Tune(Current, iFreqChn, iSubChn)) return E_FAIL;
                 m_b3Seg = b3Seg;
                 Select(m_Tuned[0]);
@@ -226,6 +229,7 @@ namespace NS_ManagedEagleDTV
         {
             BroadcastFile file = Current;
             if (file == null || file == m_TunedFile) return;
+            m_bDevNodesChanged |= file.bPresent != m_TunedFile.bPresent;
             int iServiceID = m_Current.iServiceID;
             if (!Tune(file, m_iTunedFreq, m_iTunedSub)) { m_Current = null; m_bRunning = false; return; }
             BroadcastService current = m_Tuned[0];
@@ -314,6 +318,9 @@ namespace NS_ManagedEagleDTV
                 PostEvent(EV_SDT, m_Current.iFreqChn, 0);
                 PostEvent(EV_EIT, m_Current.iFreqChn, 0);
                 if (m_Current.IsRadio) PostEvent(EV_NIT, m_Current.iFreqChn, m_Current.iSubChn);
+                // The service's BML error comes once a tune, not again when the stream restarts.
+                if (bBML && m_Current.iBMLError != 0 && m_BMLErrorService != m_Current) PostEvent(EV_BMLERROR, m_Current.iBMLError, 0);
+                m_BMLErrorService = bBML ? m_Current : m_BMLErrorService;
                 // The video size event tells a source size other than the one the renderer was set to.
                 foreach (BroadcastStream es in m_Current.Streams)
                 {
@@ -415,11 +422,14 @@ namespace NS_ManagedEagleDTV
         }
 
         // Every 100 ms while running: the recording grows, a radio service gives its peak meter,
-        // and playback that reached the end sends the end-of-file event once.
+        // playback that reached the end sends the end-of-file event once, and the device coming or
+        // going in the broadcast file is told to the notify window as WM_DEVICECHANGE.
         private void OnTick(object state)
         {
             lock (m_Lock) TickLocked();
             FlushEvents();
+            if (m_bDevNodesChanged && m_hwndNotify != IntPtr.Zero) PostMessage(m_hwndNotify, WM_DEVICECHANGE, (IntPtr)DBT_DEVNODES_CHANGED, IntPtr.Zero);
+            m_bDevNodesChanged = false;
         }
 
         private void TickLocked()
@@ -670,7 +680,7 @@ namespace NS_ManagedEagleDTV
             Semaphore sem = new Semaphore(0, 1);
             uint hSem = NativeHandles.Add(sem);
             m_pNative->m_hLoadSemaphore = hSem;
-            FileSystemWatcher watcher = new FileSystemWatcher(szDir);
+            FileSystemWatcher watcher = new FileSystemWatcher(szDir.Replace('\\', '/'));    // Mono's watcher raises nothing for a '\' path
             watcher.Created += delegate { FileNotify(FILE_ADDED); };
             watcher.Deleted += delegate { FileNotify(FILE_REMOVED); };
             watcher.Changed += delegate { FileNotify(FILE_MODIFIED); };
