@@ -261,13 +261,19 @@ public class RecordTests : IDisposable
     }
 
     [Fact]
-    public void Delete_AsksThenRemovesFileAndEntry_FolderWatchRefreshesTheList()
+    public void Delete_AsksThenRemovesFileAndEntry_FolderWatchRefreshesTheListAfterSettings()
     {
         RunApp("Delete");
     }
 
     private static void Delete(MainApp app)
     {
+        // the settings window stops the folder watch while it is open
+        ControlPanel.ControlPanel cp = F<ControlPanel.ControlPanel>(app, "ControlBtnPanel");
+        Click(cp.BtnSettingLong.BtnCtrl);
+        F<Form>(app, "m_SettingDlg").Close();
+        Assert.True(Pump(() => F<Form>(app, "m_SettingDlg") == null, 3000), "settings closed");
+
         // two recordings added from outside: the folder notification brings them into the list
         RecInfoMgr mgr = new RecInfoMgr(app);
         Assert.True(mgr.Load());
