@@ -387,20 +387,25 @@ public class ScheduleAppTests : IDisposable
     }
 
     // The timer's status moves that need no tuner: a passed one-time schedule becomes expired
-    // unless it is done; one more than a minute away goes back to on-schedule unless recording.
+    // unless it is done; one more than a minute away goes back to on-schedule unless recording;
+    // a scheduled recording stopped by hand (flag 7) is no longer the running one.
     [Fact]
-    public void MonitorTick_ExpiresPassedOneTime_ResetsFarOnes_KeepsDoneAndRecording()
+    public void MonitorTick_ExpiresPassedOneTime_ResetsFarOnes_KeepsDoneAndRecording_ForgetsAStoppedRecording()
     {
         DateTime dtPast = ScheduleTests.ThisMinute().AddMinutes(-2);
         DateTime dtFar = ScheduleTests.ThisMinute().AddHours(3);
         INDV_SCHE_INFO late = ScheduleTests.Sche("late", dtPast, 0, 1), done = ScheduleTests.Sche("done", dtPast, 0, 1);
         INDV_SCHE_INFO soon = ScheduleTests.Sche("soon", dtFar, 127, 10), rec = ScheduleTests.Sche("rec", dtFar, 0, 10);
-        done.iStatusFlag = 3; soon.iStatusFlag = 6; rec.iStatusFlag = 4;
-        MainApp app = ScheduleTests.App(late, done, soon, rec);
+        INDV_SCHE_INFO stopped = ScheduleTests.Sche("stopped", dtPast, 0, 30);
+        done.iStatusFlag = 3; soon.iStatusFlag = 6; rec.iStatusFlag = 4; stopped.iStatusFlag = 7;
+        MainApp app = ScheduleTests.App(late, done, soon, rec, stopped);
         app.m_AppDBMgr = new AppDBMgr(app);
         SchedulerForm sf = new SchedulerForm(app);
         F<XPTable.Models.Table>(sf, "ScheTable").TableModel = new XPTable.Models.TableModel();
+        typeof(SchedulerForm).GetField("m_siRecordSche", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(sf, stopped);
+        typeof(SchedulerForm).GetField("m_bScheRecording", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(sf, true);
         typeof(SchedulerForm).GetMethod("Timer_Monitor_Tick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(sf, new object[] { null, EventArgs.Empty });
-        Assert.Equal(new int[] { 1, 3, 0, 4 }, new int[] { late.iStatusFlag, done.iStatusFlag, soon.iStatusFlag, rec.iStatusFlag });
+        Assert.Equal(new int[] { 1, 3, 0, 4, 7 }, new int[] { late.iStatusFlag, done.iStatusFlag, soon.iStatusFlag, rec.iStatusFlag, stopped.iStatusFlag });
+        Assert.False(sf.IsScheRecording);
     }
 }
