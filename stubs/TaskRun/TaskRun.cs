@@ -39,7 +39,8 @@ namespace TaskRun
             return 0;
         }
 
-        // Under Mono the program runs as "mono [options] <path>/<exe name> ...": look for it in /proc.
+        // Under Mono the program runs as "mono [options] <path>/<exe name> ...": look for it in /proc,
+        // among the processes of this user (the program is single-instance per user).
         static bool IsRunning(string szExeName)
         {
             int iSelf = Process.GetCurrentProcess().Id;
@@ -54,6 +55,10 @@ namespace TaskRun
                 try
                 {
                     cmd = File.ReadAllText(Path.Combine(szDir, "cmdline")).Split('\0');
+                    if (Path.GetFileName(cmd[0]).StartsWith("mono") && Array.IndexOf(File.ReadAllText(Path.Combine(szDir, "environ")).Split('\0'), "USER=" + Environment.GetEnvironmentVariable("USER")) < 0)
+                    {
+                        continue;
+                    }
                 }
                 catch (Exception)
                 {
