@@ -25,7 +25,9 @@ namespace Syriren.Tests
             Directory.CreateDirectory(szHome);
             try
             {
-                return AppHarness.Run(typeof(SwitchTests), szScenario, new Dictionary<string, string> { { "HOME", szHome }, { "USER", Path.GetFileName(szHome) } }, 120000);
+                // the broadcast file beside the program, whatever another test gives the test host
+                string szBroadcast = Path.Combine(Path.GetDirectoryName(typeof(SwitchTests).Assembly.Location), "Broadcast.xml");
+                return AppHarness.Run(typeof(SwitchTests), szScenario, new Dictionary<string, string> { { "HOME", szHome }, { "USER", Path.GetFileName(szHome) }, { "EAGLEDTV_BROADCAST", szBroadcast } }, 120000);
             }
             finally
             {
