@@ -4,7 +4,10 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Forms;
+using Xunit;
 
 namespace Syriren.Tests
 {
@@ -52,6 +55,45 @@ namespace Syriren.Tests
                 }
                 return output.Result.Trim();
             }
+        }
+
+        // Helpers of the main-window scenarios, run inside Tests.exe.
+        public static T F<T>(object o, string szName)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo fi = t.GetField(szName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (fi != null) return (T)fi.GetValue(o);
+            }
+            throw new MissingFieldException(szName);
+        }
+
+        public static bool Pump(Func<bool> done, int iTimeoutMS = 10000)
+        {
+            for (int i = 0; i < iTimeoutMS / 20 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return done();
+        }
+
+        public static void Click(Button btn)
+        {
+            Assert.True(btn.Enabled && btn.Visible, "button not clickable");
+            btn.PerformClick();
+        }
+
+        public static string Status(MainApp app)
+        {
+            return F<IndicatorBar.IndicatorBar>(app, "IndicatorBar_Inst").DescriptionText;
+        }
+
+        public static CHN_INFO Chn(int iRemokon, int iFreq, int iSub, int iSID, string szName)
+        {
+            CHN_INFO ci = new CHN_INFO();
+            ci.iRemokonChn = iRemokon; ci.iFreqChn = iFreq; ci.iSubChn = iSub; ci.iServiceID = iSID; ci.szChnName = szName;
+            return ci;
         }
     }
 }

@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using NS_ManagedEagleDTV;
 using Syriren;
 using Syriren.Tests;
+using static Syriren.Tests.AppHarness;
 using Xunit;
 
 // Live viewing (issue 6) through MainApp as the program starts it, on the tuner stand-in: the
@@ -49,33 +50,6 @@ public class LiveTests : IDisposable
         try { Directory.Delete(m_szDir, true); } catch (IOException) { }
     }
 
-    private static T F<T>(object o, string szName)
-    {
-        for (Type t = o.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo fi = t.GetField(szName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (fi != null) return (T)fi.GetValue(o);
-        }
-        throw new MissingFieldException(szName);
-    }
-
-    private static bool Pump(Func<bool> done, int iTimeoutMS = 10000)
-    {
-        for (int i = 0; i < iTimeoutMS / 20 && !done(); i++)
-        {
-            Application.DoEvents();
-            Thread.Sleep(20);
-        }
-        return done();
-    }
-
-    private static CHN_INFO Chn(int iRemokon, int iFreq, int iSub, int iSID, string szName)
-    {
-        CHN_INFO ci = new CHN_INFO();
-        ci.iRemokonChn = iRemokon; ci.iFreqChn = iFreq; ci.iSubChn = iSub; ci.iServiceID = iSID; ci.szChnName = szName;
-        return ci;
-    }
-
     // Each scenario runs in a process of its own (AppHarness), which calls RunScenario there.
     private void RunApp(string szScenario)
     {
@@ -106,17 +80,6 @@ public class LiveTests : IDisposable
         Assert.True(Pump(() => Status(app) == "Ch1 TV21"), Status(app));
         typeof(LiveTests).GetMethod(szScenario, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { app });
         app.UninitDevice(true);
-    }
-
-    private static string Status(MainApp app)
-    {
-        return F<IndicatorBar.IndicatorBar>(app, "IndicatorBar_Inst").DescriptionText;
-    }
-
-    private static void Click(Button btn)
-    {
-        Assert.True(btn.Enabled && btn.Visible, "button not clickable");
-        btn.PerformClick();
     }
 
     // The volume the stand-in device (the only one in the scenario's process) was last given:

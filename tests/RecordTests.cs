@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Syriren;
 using Syriren.Tests;
+using static Syriren.Tests.AppHarness;
 using Xunit;
 
 // Recording, playback and delete (issue 8) through MainApp as the program starts it, on the tuner
@@ -41,37 +42,6 @@ public class RecordTests : IDisposable
         string szOut = AppHarness.Run(typeof(RecordTests), "RunScenario", new Dictionary<string, string> {
             { "HOME", m_szHome }, { "EAGLEDTV_BROADCAST", Path.Combine(m_szHome, "Broadcast.xml") } }, 120000, szScenario);
         Assert.True(szOut.EndsWith("OK"), szOut);
-    }
-
-    private static T F<T>(object o, string szName)
-    {
-        for (Type t = o.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo fi = t.GetField(szName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (fi != null) return (T)fi.GetValue(o);
-        }
-        throw new MissingFieldException(szName);
-    }
-
-    private static bool Pump(Func<bool> done, int iTimeoutMS = 10000)
-    {
-        for (int i = 0; i < iTimeoutMS / 20 && !done(); i++)
-        {
-            Application.DoEvents();
-            Thread.Sleep(20);
-        }
-        return done();
-    }
-
-    private static void Click(Button btn)
-    {
-        Assert.True(btn.Enabled && btn.Visible, "button not clickable");
-        btn.PerformClick();
-    }
-
-    private static string Status(MainApp app)
-    {
-        return F<IndicatorBar.IndicatorBar>(app, "IndicatorBar_Inst").DescriptionText;
     }
 
     private static CHN_INFO Chn(int iRemokon, int iFreq, string szName)

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using Syriren;
 using Syriren.Tests;
+using static Syriren.Tests.AppHarness;
 using Xunit;
 
 public class ScheduleTests
@@ -173,26 +174,6 @@ public class ScheduleAppTests : IDisposable
         Assert.True(szOut.EndsWith("OK"), szOut);
     }
 
-    private static T F<T>(object o, string szName)
-    {
-        for (Type t = o.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo fi = t.GetField(szName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (fi != null) return (T)fi.GetValue(o);
-        }
-        throw new MissingFieldException(szName);
-    }
-
-    private static bool Pump(Func<bool> done, int iTimeoutMS = 10000)
-    {
-        for (int i = 0; i < iTimeoutMS / 20 && !done(); i++)
-        {
-            Application.DoEvents();
-            Thread.Sleep(20);
-        }
-        return done();
-    }
-
     // While a modal dialog of type T runs its own loop, act on it (once) from a timer.
     private static void OnDialog<T>(Action<T> act) where T : Form
     {
@@ -211,11 +192,6 @@ public class ScheduleAppTests : IDisposable
             }
         };
         timer.Start();
-    }
-
-    private static string Status(MainApp app)
-    {
-        return F<IndicatorBar.IndicatorBar>(app, "IndicatorBar_Inst").DescriptionText;
     }
 
     // MainApp shown as the program starts it, with the two TV channels, the first one tuned.

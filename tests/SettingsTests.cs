@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using NS_ManagedEagleDTV;
 using Syriren;
 using Syriren.Tests;
+using static Syriren.Tests.AppHarness;
 using XPTable.Models;
 using Xunit;
 
@@ -49,36 +50,9 @@ public class SettingsTests : IDisposable
         try { Directory.Delete(m_szDir, true); } catch (IOException) { }
     }
 
-    private static T F<T>(object o, string szName)
-    {
-        for (Type t = o.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo fi = t.GetField(szName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (fi != null) return (T)fi.GetValue(o);
-        }
-        throw new MissingFieldException(szName);
-    }
-
     private static object Call(object o, string szName, params object[] args)
     {
         return o.GetType().GetMethod(szName, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, args);
-    }
-
-    private static bool Pump(Func<bool> done, int iTimeoutMS = 10000)
-    {
-        for (int i = 0; i < iTimeoutMS / 20 && !done(); i++)
-        {
-            Application.DoEvents();
-            Thread.Sleep(20);
-        }
-        return done();
-    }
-
-    private static CHN_INFO Chn(int iRemokon, int iFreq, int iSub, int iSID, string szName)
-    {
-        CHN_INFO ci = new CHN_INFO();
-        ci.iRemokonChn = iRemokon; ci.iFreqChn = iFreq; ci.iSubChn = iSub; ci.iServiceID = iSID; ci.szChnName = szName;
-        return ci;
     }
 
     // Acts on each modal dialog that shows (a confirmation, a message box, the profile manager)
@@ -126,11 +100,6 @@ public class SettingsTests : IDisposable
         int y = 1 + t.Font.Height + 6 + iRow * t.TableModel.RowHeight + t.TableModel.RowHeight / 2;
         typeof(Control).GetMethod(szEvent, BindingFlags.Instance | BindingFlags.NonPublic)
             .Invoke(t, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 10, y, 0) });
-    }
-
-    private static string Status(MainApp app)
-    {
-        return F<IndicatorBar.IndicatorBar>(app, "IndicatorBar_Inst").DescriptionText;
     }
 
     private void RunApp(string szScenario)

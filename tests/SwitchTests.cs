@@ -8,6 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 using NativeWin32API;
 using Xunit;
+using static Syriren.Tests.AppHarness;
 
 namespace Syriren.Tests
 {
@@ -33,11 +34,6 @@ namespace Syriren.Tests
             {
                 Directory.Delete(szHome, true);
             }
-        }
-
-        private static T F<T>(object o, string szName)
-        {
-            return (T)o.GetType().GetField(szName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
         }
 
         private static bool Wait(Func<bool> done, int iTimeoutMS = 30000)

@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using NS_ManagedEagleDTV;
 using Syriren;
 using Syriren.Tests;
+using static Syriren.Tests.AppHarness;
 using Xunit;
 
 // The window jobs (issue 10) through MainApp as the program starts it, on the tuner stand-in:
@@ -50,32 +51,6 @@ public class WindowTests : IDisposable
         File.WriteAllText(szBroadcast, Broadcast(1));
         string szOut = AppHarness.Run(typeof(WindowTests), "RunScenario", new Dictionary<string, string> { { "EAGLEDTV_BROADCAST", szBroadcast } }, 90000, szScenario);
         Assert.True(szOut.EndsWith("OK"), szOut);
-    }
-
-    private static T F<T>(object o, string szName)
-    {
-        for (Type t = o.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo fi = t.GetField(szName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (fi != null) return (T)fi.GetValue(o);
-        }
-        throw new MissingFieldException(szName);
-    }
-
-    private static bool Pump(Func<bool> done, int iTimeoutMS = 10000)
-    {
-        for (int i = 0; i < iTimeoutMS / 20 && !done(); i++)
-        {
-            Application.DoEvents();
-            Thread.Sleep(20);
-        }
-        return done();
-    }
-
-    private static void Click(Button btn)
-    {
-        Assert.True(btn.Enabled && btn.Visible, "button not clickable");
-        btn.PerformClick();
     }
 
     private static void Mouse(Control ctl, string szOn, int x, int y)
