@@ -42,6 +42,9 @@ namespace Syriren.Tests
             psi.WorkingDirectory = szDir;
             psi.UseShellExecute = false;
             psi.RedirectStandardOutput = true;
+            // The shipped broadcast file unless env names another: the test host's own variable
+            // may be set meanwhile by a test of another collection.
+            psi.EnvironmentVariables["EAGLEDTV_BROADCAST"] = Path.Combine(szDir, "Broadcast.xml");
             if (env != null)
                 foreach (KeyValuePair<string, string> kv in env)
                     psi.EnvironmentVariables[kv.Key] = kv.Value;
