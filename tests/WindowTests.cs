@@ -107,7 +107,7 @@ public class WindowTests : IDisposable
     }
 
     [Fact]
-    public void TitleBar_CommandPairing_ResizeSwapsTheButtons_HelpOpensTheGuideWithTheOpener()
+    public void TitleBar_CommandPairing_ResizeSwapsTheButtons_SecondHelpPressClosesTheGuide()
     {
         RunApp("TitleBar");
     }
@@ -129,13 +129,23 @@ public class WindowTests : IDisposable
         Click(title.ResizeDnBtnInfo.BtnCtrl);
         Assert.Equal(new Size(320, 240), F<PictureBox>(app, "Video_PictureBox").Size);
 
-        // help: the placeholder guide beside the program, opened by the system's opener
+        // help: the placeholder guide beside the program, opened in the CHM viewer; a second press closes it
         Click(title.HelpBtnInfo.BtnCtrl);
         System.Diagnostics.Process help = F<System.Diagnostics.Process>(app, "HelpAppProcess");
-        Assert.Equal("xdg-open", help.StartInfo.FileName);
-        Assert.True(File.Exists(help.StartInfo.Arguments.Trim('"')), help.StartInfo.Arguments);
-        Assert.EndsWith("/UserGuide.chm\"", help.StartInfo.Arguments);
-        if (!help.HasExited) help.Kill();
+        try
+        {
+            Assert.Equal("xchm", help.StartInfo.FileName);
+            Assert.True(File.Exists(help.StartInfo.Arguments.Trim('"')), help.StartInfo.Arguments);
+            Assert.EndsWith("/UserGuide.chm\"", help.StartInfo.Arguments);
+            Assert.False(help.HasExited);
+            Click(title.HelpBtnInfo.BtnCtrl);
+            Assert.True(help.WaitForExit(5000));
+        }
+        finally
+        {
+            // a viewer left open would hold the harness's output open
+            if (!help.HasExited) help.Kill();
+        }
     }
 
     [Fact]

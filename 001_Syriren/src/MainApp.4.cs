@@ -36,9 +36,9 @@ namespace Syriren
 			if(HelpAppProcess == null)
 			{
 				// Process.Start can return null when no new process is started, so the handle is
-				// checked again before use. The system's opener (xdg-open) is the viewer: Mono opens
-				// no document by itself.
-				HelpAppProcess = System.Diagnostics.Process.Start("xdg-open", "\"" + HelpFileName.Replace('\\', '/') + "\"");
+				// checked again before use. Debian's CHM viewer (xchm) is the viewer, as hh.exe is on
+				// Windows: it stays running while the guide is shown.
+				HelpAppProcess = System.Diagnostics.Process.Start("xchm", "\"" + HelpFileName.Replace('\\', '/') + "\"");
 				// The pause gives the new process time to create its main window. If the window is
 				// not ready yet, MainWindowHandle may still be zero and the ShowWindow call has no
 				// effect.
@@ -52,7 +52,7 @@ namespace Syriren
 			{
 				if(HelpAppProcess.HasExited)
 				{
-					HelpAppProcess = System.Diagnostics.Process.Start("xdg-open", "\"" + HelpFileName.Replace('\\', '/') + "\"");
+					HelpAppProcess = System.Diagnostics.Process.Start("xchm", "\"" + HelpFileName.Replace('\\', '/') + "\"");
 					Thread.Sleep(500);
 					if(HelpAppProcess != null)
 					{
@@ -61,9 +61,10 @@ namespace Syriren
 				}
 				else
 				{
-					// Help is still running, so this asks its main window to close. The stored
-					// handle is kept and found exited on a later call.
-					SendMessage((int)HelpAppProcess.MainWindowHandle, Win32Constants.WM_CLOSE, 0, 0);
+					// Help is still running, so this asks its main window to close (Mono gives no
+					// MainWindowHandle and ends the process instead). The stored handle is kept and
+					// found exited on a later call.
+					HelpAppProcess.CloseMainWindow();
 				}
 			}
 		}

@@ -565,10 +565,11 @@ namespace Syriren
 		private void MainApp_FormClosing(object sender, FormClosingEventArgs e)
 		{
 			m_bAppClosing = true;
-			if (HelpAppProcess != null)
+			if (HelpAppProcess != null && !HelpAppProcess.HasExited)
 			{
-				// 0x10 is the Win32 WM_CLOSE message, sent to the help process's main window.
-				SendMessage((int)HelpAppProcess.MainWindowHandle, 0x10, 0, 0);
+				// The help process's main window is asked to close (Mono gives no MainWindowHandle
+				// and ends the process instead).
+				HelpAppProcess.CloseMainWindow();
 			}
 			if (m_CurrAppOpState == APP_OP_STATE.APP_OP_RECORD)
 			{
