@@ -61,6 +61,15 @@ namespace Syriren.Tests
         }
 
         // Helpers of the main-window scenarios, run inside Tests.exe.
+        // MainApp shown as the program starts it (load, device init, preview).
+        public static MainApp ShowApp()
+        {
+            MainApp app = new MainApp();
+            app.Show();
+            Assert.True(Pump(() => F<bool>(app, "m_bDevInitDone"), 30000), "device init");
+            return app;
+        }
+
         public static T F<T>(object o, string szName)
         {
             for (Type t = o.GetType(); t != null; t = t.BaseType)

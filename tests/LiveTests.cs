@@ -62,9 +62,7 @@ public class LiveTests : IDisposable
     // TV channel and runs the scenario. The process ends without saving the settings.
     public static void RunScenario(string szScenario)
     {
-        MainApp app = new MainApp();
-        app.Show();
-        Assert.True(Pump(() => F<bool>(app, "m_bDevInitDone"), 30000), "device init");
+        MainApp app = ShowApp();
         AppDBMgr db = app.m_AppDBMgr;
         db.ClearTVChnInfoList();
         db.ClearRDChnInfoList();

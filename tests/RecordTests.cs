@@ -44,13 +44,6 @@ public class RecordTests : IDisposable
         Assert.True(szOut.EndsWith("OK"), szOut);
     }
 
-    private static CHN_INFO Chn(int iRemokon, int iFreq, string szName)
-    {
-        CHN_INFO ci = new CHN_INFO();
-        ci.iRemokonChn = iRemokon; ci.iFreqChn = iFreq; ci.szChnName = szName;
-        return ci;
-    }
-
     // Message boxes shown by the program: their text, each answered with s_Answer.
     private static readonly List<string> s_Messages = new List<string>();
     private static DialogResult s_Answer = DialogResult.OK;
@@ -72,13 +65,11 @@ public class RecordTests : IDisposable
                 }
         };
         answer.Start();
-        MainApp app = new MainApp();
-        app.Show();
-        Assert.True(Pump(() => F<bool>(app, "m_bDevInitDone"), 30000), "device init");
+        MainApp app = ShowApp();
         AppDBMgr db = app.m_AppDBMgr;
         db.ClearTVChnInfoList();
-        db.AddTVChnInfo(Chn(1, 21, "TV21"));
-        db.AddTVChnInfo(Chn(3, 27, "TV27"));
+        db.AddTVChnInfo(Chn(1, 21, 0, 0, "TV21"));
+        db.AddTVChnInfo(Chn(3, 27, 0, 0, "TV27"));
         db.AppSet_Prop.iLastTuneTVChnIndex = 0;
         app.SetSource(PVW_SOURCE.PVW_SOURCE_TV);
         Assert.True(Pump(() => Status(app) == "Ch1 TV21"), Status(app));

@@ -197,16 +197,12 @@ public class ScheduleAppTests : IDisposable
     // MainApp shown as the program starts it, with the two TV channels, the first one tuned.
     private static MainApp Start()
     {
-        MainApp app = new MainApp();
-        app.Show();
-        Assert.True(Pump(() => F<bool>(app, "m_bDevInitDone"), 30000), "device init");
+        MainApp app = ShowApp();
         AppDBMgr db = app.m_AppDBMgr;
         db.ClearTVChnInfoList();
-        CHN_INFO ci = new CHN_INFO();
-        ci.iRemokonChn = 1; ci.iFreqChn = 21; ci.szChnName = "TV21";
-        db.AddTVChnInfo(ci);
-        ci = new CHN_INFO();
-        ci.iRemokonChn = 3; ci.iFreqChn = 27; ci.szChnName = "TV27"; ci.szTVPIName = "ＴＶ２７";
+        db.AddTVChnInfo(Chn(1, 21, 0, 0, "TV21"));
+        CHN_INFO ci = Chn(3, 27, 0, 0, "TV27");
+        ci.szTVPIName = "ＴＶ２７";
         db.AddTVChnInfo(ci);
         db.AppSet_Prop.iLastTuneTVChnIndex = 0;
         app.SetSource(PVW_SOURCE.PVW_SOURCE_TV);

@@ -113,9 +113,7 @@ public class SettingsTests : IDisposable
     // the settings button and runs the scenario on it.
     public static void RunScenario(string szScenario)
     {
-        MainApp app = new MainApp();
-        app.Show();
-        Assert.True(Pump(() => F<bool>(app, "m_bDevInitDone"), 30000), "device init");
+        MainApp app = ShowApp();
         AppDBMgr db = app.m_AppDBMgr;
         db.ClearTVChnInfoList();
         db.ClearRDChnInfoList();

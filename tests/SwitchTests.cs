@@ -119,14 +119,12 @@ namespace Syriren.Tests
             {
                 AppDBMgr db = app.m_AppDBMgr;
                 db.ClearTVChnInfoList();
-                CHN_INFO ci = new CHN_INFO();
-                ci.iRemokonChn = 1; ci.iFreqChn = 21; ci.szChnName = "TV21";
-                db.AddTVChnInfo(ci);
+                db.AddTVChnInfo(Chn(1, 21, 0, 0, "TV21"));
                 db.AppSet_Prop.iLastTuneTVChnIndex = 0;
                 db.AppSet_Prop.szRecordPath = Environment.GetEnvironmentVariable("HOME") + "/";
                 app.SetSource(PVW_SOURCE.PVW_SOURCE_TV);
             }));
-            Assert.True(Wait(() => F<IndicatorBar.IndicatorBar>(app, "IndicatorBar_Inst").DescriptionText == "Ch1 TV21"), "tuned");
+            Assert.True(Wait(() => Status(app) == "Ch1 TV21"), "tuned");
             app.Invoke(new MethodInvoker(() => app.Record(true, false)));
             Assert.Equal(APP_OP_STATE.APP_OP_RECORD, app.CurrAppOpState);
         }

@@ -90,19 +90,13 @@ public class WindowTests : IDisposable
     // runs the scenario in the same process.
     public static void RunScenario(string szScenario)
     {
-        MainApp app = new MainApp();
-        app.Show();
-        Assert.True(Pump(() => F<bool>(app, "m_bDevInitDone"), 30000), "device init");
+        MainApp app = ShowApp();
         app.m_AppDBMgr.ClearTVChnInfoList();
-        foreach (int iFreq in new int[] { 21, 27 })
-        {
-            CHN_INFO ci = new CHN_INFO();
-            ci.iRemokonChn = iFreq == 21 ? 1 : 3; ci.iFreqChn = iFreq; ci.szChnName = "TV" + iFreq;
-            app.m_AppDBMgr.AddTVChnInfo(ci);
-        }
+        app.m_AppDBMgr.AddTVChnInfo(Chn(1, 21, 0, 0, "TV21"));
+        app.m_AppDBMgr.AddTVChnInfo(Chn(3, 27, 0, 0, "TV27"));
         app.m_AppDBMgr.AppSet_Prop.iLastTuneTVChnIndex = 0;
         app.SetSource(PVW_SOURCE.PVW_SOURCE_TV);
-        Assert.True(Pump(() => F<IndicatorBar.IndicatorBar>(app, "IndicatorBar_Inst").DescriptionText == "Ch1 TV21"));
+        Assert.True(Pump(() => Status(app) == "Ch1 TV21"), Status(app));
         typeof(WindowTests).GetMethod(szScenario, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { app });
     }
 
@@ -179,9 +173,7 @@ public class WindowTests : IDisposable
         Assert.Equal(APP_DIMENSION_STATE.APP_DMS_NOT_OPEN, State(app));
 
         app.Close();    // saves the layout
-        app = new MainApp();
-        app.Show();
-        Assert.True(Pump(() => F<bool>(app, "m_bDevInitDone"), 30000), "device init");
+        app = ShowApp();
         Assert.Equal(APP_DIMENSION_STATE.APP_DMS_NOT_OPEN, State(app));
         Assert.Equal(dms, app.Size);
         Mouse(F<Control>(app, "ExtendUpDownPanelKnob"), "OnMouseDown", 1, 1);
