@@ -177,6 +177,7 @@ namespace DataPanel
             // 
             // CancelWaitButton
             // 
+            this.CancelWaitButton.AutoSize = true;     // grows to the font's height: Mono draws no text in a 20 px button with a tall CJK font
             this.CancelWaitButton.Location = new System.Drawing.Point(47, 83);
             this.CancelWaitButton.Name = "CancelWaitButton";
             this.CancelWaitButton.Size = new System.Drawing.Size(75, 20);
