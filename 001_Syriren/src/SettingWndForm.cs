@@ -870,7 +870,8 @@ namespace Syriren
                 if (m_Parent.m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV)
                 {
                     // The first channel is tuned with mode 1; later steps in ScanTVTimer_Tick use
-                    // 0.
+                    // 0. Old services are cleared so the result reflects only this scan.
+                    m_Parent.m_SDTChnInfoList.Clear();
                     m_Parent.ScanTVChannelAsync(1, m_iCurrChn);
                     ScanTVTimer.Enabled = true;
                     ScanTVTimer.Start();
@@ -1255,6 +1256,7 @@ namespace Syriren
             ChnListForm ChnMgrForm = new ChnListForm(this, m_Parent);
             ChnMgrForm.IsTVProfile = true;
             ChnMgrForm.ShowDialog();
+            ChnMgrForm.Dispose();
 
             ReloadTVChnProfileComboBox();
             UpdateManualChnComboBox(true);
@@ -1265,6 +1267,7 @@ namespace Syriren
             ChnListForm ChnMgrForm = new ChnListForm(this, m_Parent);
             ChnMgrForm.IsTVProfile = false;
             ChnMgrForm.ShowDialog();
+            ChnMgrForm.Dispose();
 
             ReloadRDChnProfileComboBox();
         }
