@@ -61,15 +61,15 @@ namespace Syriren {
                     }
                     break;
                 case DataPanel.DataPanel.TASK_DELETE:
-                    // DeleteRecordInfo runs first, before any confirmation. The loop then looks
-                    // for the displayed cell with the same file name.
-                    m_RecInfoMgr.DeleteRecordInfo(CurrRecInfo);
+                    // The loop looks for the displayed cell with the same file name; the entry
+                    // goes only when the user confirms.
                     foreach (DataDisplayCell.DataDisplayCell CurrDataArea in this.m_RecordInfoCellList) {
                         INDV_RECORD_INFO CurrLookRecInfo = (INDV_RECORD_INFO)CurrDataArea.CellData;
                         if (CurrLookRecInfo.szFileName == CurrRecInfo.szFileName) {
                             StringBuilder sbCurrConfirmMsg = new StringBuilder();
                             sbCurrConfirmMsg.AppendFormat(Text_ConfirmDelete, CurrRecInfo.szPrgmTitle);
                             if (MessageBox.Show(sbCurrConfirmMsg.ToString(), Text_ConfirmDeleteTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) {
+                                m_RecInfoMgr.DeleteRecordInfo(CurrRecInfo);
                                 StringBuilder sbCurrConfirmMsgFileName = new StringBuilder();
                                 // The full path is a plain concatenation of szRecordPath and the
                                 // file name, so szRecordPath must already end with a separator.
