@@ -214,11 +214,13 @@ namespace Syriren
 		/// <summary>
 		/// Makes src the preview source and tunes its last channel. The radio source runs the level
 		/// meter, TV does not. The source buttons and a shown on-air list follow the new source.
+		/// Idle (device start) becomes preview; a recording or playback is left to its caller to end.
 		/// </summary>
 		public void SetSource(PVW_SOURCE src)
 		{
 			m_AppDBMgr.AppSet_Prop.iCurrPvwSource = (int)src;
-			m_CurrAppOpState = APP_OP_STATE.APP_OP_PREVIEW;
+			if (m_CurrAppOpState == APP_OP_STATE.APP_OP_IDLE)
+				m_CurrAppOpState = APP_OP_STATE.APP_OP_PREVIEW;
 			UpdateControlBtnPanelBtnState(true);
 			if (NeedToUpdateCurrentEPGList())
 				UpdateCurrentEPGList();
