@@ -2,7 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Threading;
@@ -101,6 +103,12 @@ public class LiveTests : IDisposable
     private static void Tuning(MainApp app)
     {
         ControlPanel.ControlPanel cp = F<ControlPanel.ControlPanel>(app, "ControlBtnPanel");
+        // the 1DR row (short buttons and a source button) keeps channel up inside the panel in both preview sizes
+        CornerBar.CornerBar title = F<CornerBar.CornerBar>(app, "TitlePanel");
+        Assert.True(cp.BtnAudioMode.BtnCtrl.Visible && cp.BtnChnUp.BtnCtrl.Right <= cp.BtnChnUp.BtnCtrl.Parent.ClientSize.Width);
+        Click(title.ResizeUpBtnInfo.BtnCtrl);
+        Assert.True(cp.BtnChnUp.BtnCtrl.Right <= cp.BtnChnUp.BtnCtrl.Parent.ClientSize.Width);
+        Click(title.ResizeDnBtnInfo.BtnCtrl);
         Click(cp.BtnChnDn.BtnCtrl);     // down on the first channel wraps to the last
         Assert.True(Pump(() => Status(app) == "Ch5 TV30"), Status(app));
         Assert.Equal(2, app.m_AppDBMgr.AppSet_Prop.iLastTuneTVChnIndex);
@@ -201,6 +209,10 @@ public class LiveTests : IDisposable
         // Reload rescans; the third channel has no guide, so the wait box stays until Cancel
         Click(dp.Button_Reload.BtnCtrl);
         Assert.True(dp.ShowWaitMessage);
+        Button cancel = F<Button>(dp, "CancelWaitButton");     // its text is drawn: more than one colour inside the border
+        Bitmap bm = new Bitmap(cancel.Width, cancel.Height);
+        cancel.DrawToBitmap(bm, new Rectangle(Point.Empty, cancel.Size));
+        Assert.True((from x in Enumerable.Range(4, bm.Width - 8) from y in Enumerable.Range(4, bm.Height - 8) select bm.GetPixel(x, y)).Distinct().Count() > 1);
         Assert.Equal(3, F<int>(app, "m_iCurrScanTuneChnIndex"));
         F<Button>(dp, "CancelWaitButton").PerformClick();
         Assert.False(dp.ShowWaitMessage);
@@ -262,7 +274,7 @@ public class LiveTests : IDisposable
         Assert.True(Pump(() => F<ArrayList>(app, "m_PMTESInfoList").Count == 2));
         foreach (string szMode in new string[] { MainApp.Text_SubLangA, MainApp.Text_SubLangB, MainApp.Text_Stereo })
         {
-            Click(cp.BtnAudioModeLong.BtnCtrl);
+            Click(cp.BtnAudioMode.BtnCtrl);
             Assert.Equal(szMode, ib.AudioMode);
         }
         // signal 1400 gives 2 bars of the USB scale

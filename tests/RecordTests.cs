@@ -249,10 +249,20 @@ public class RecordTests : IDisposable
         }
         Assert.True(Pump(() => Cells(app).Count == 2), "folder watch");
 
-        s_Answer = DialogResult.Yes;
+        // No leaves file, entry and cell; Yes removes all three
+        string szAsk = string.Format(MainApp.Text_ConfirmDelete, "Ch1_20261218_100000");
+        s_Answer = DialogResult.No;
         DataDisplayCell.DataDisplayCell cell = (DataDisplayCell.DataDisplayCell)Cells(app)[0];
         F<DataDisplayCell.SelectedCell_delegate>(cell, "SelectedCell_Event")(DataPanel.DataPanel.TASK_DELETE, cell.CellData);
-        Assert.Equal(new[] { string.Format(MainApp.Text_ConfirmDelete, "Ch1_20261218_100000") }, s_Messages);
+        Pump(() => false, 1000);
+        Assert.Equal(new[] { szAsk }, s_Messages);
+        Assert.True(File.Exists(Path.Combine(RecordFolder(app), "Ch1_20261218_100000.ts")));
+        Assert.Equal(2, SavedEntries(app).Length);
+        Assert.Equal(2, Cells(app).Count);
+        s_Answer = DialogResult.Yes;
+        cell = (DataDisplayCell.DataDisplayCell)Cells(app)[0];
+        F<DataDisplayCell.SelectedCell_delegate>(cell, "SelectedCell_Event")(DataPanel.DataPanel.TASK_DELETE, cell.CellData);
+        Assert.Equal(new[] { szAsk, szAsk }, s_Messages);
         Assert.False(File.Exists(Path.Combine(RecordFolder(app), "Ch1_20261218_100000.ts")));
         Assert.Equal("Ch3_20261218_110000.ts", Assert.Single(SavedEntries(app)).szFileName);
         Assert.True(Pump(() => Cells(app).Count == 1));

@@ -238,9 +238,14 @@ public class ScheduleAppTests : IDisposable
         app.m_ScheInfoMgr.AddScheInfo(si);
         INDV_SCHE_INFO daily = ScheduleTests.Sche("daily", DateTime.Now.AddHours(3), 127, 10);
         app.m_ScheInfoMgr.AddScheInfo(daily);
+        // a manual recording, stopped by the due notice's OK, keeps its entry
+        Click(F<ControlPanel.ControlPanel>(app, "ControlBtnPanel").BtnRecord.BtnCtrl);
+        Assert.Equal(APP_OP_STATE.APP_OP_RECORD, app.CurrAppOpState);
+        OnDialog<ScheDueNoticeForm>(f => F<Button>(f, "OK_Button").PerformClick());
 
         Assert.True(Pump(() => Flag(app, "j19") == (int)ScheStatusType.ScheStatus_Soon, 70000), "soon");
         Assert.True(Pump(() => Status(app) == "Ch3 TV27"), Status(app));
+        Assert.StartsWith("Ch1_", Assert.Single(app.m_RecInfoMgr.RecordInfoList).szFileName);
         Assert.True(Pump(() => Flag(app, "j19") == (int)ScheStatusType.ScheStatus_Recording, 70000), "recording");
         Assert.Equal(APP_OP_STATE.APP_OP_RECORD, app.CurrAppOpState);
         Assert.True(sf.IsScheRecording);
@@ -253,7 +258,8 @@ public class ScheduleAppTests : IDisposable
         Assert.Equal((int)ScheStatusType.ScheStatus_Done, Flag(app, "j19"));
         Assert.Equal(1, app.SleepTypeAfterReboot);
         Assert.True(F<bool>(app, "m_bAlreadySetWakeUpTime"));
-        INDV_RECORD_INFO rec = Assert.Single(app.m_RecInfoMgr.RecordInfoList);
+        Assert.Equal(2, app.m_RecInfoMgr.RecordInfoList.Length);
+        INDV_RECORD_INFO rec = app.m_RecInfoMgr.RecordInfoList[1];
         Assert.StartsWith("Ch3_", rec.szFileName);
         Assert.True(File.Exists(Path.Combine(szDir, rec.szFileName)));
 

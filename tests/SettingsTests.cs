@@ -174,6 +174,10 @@ public class SettingsTests : IDisposable
         Assert.Single(dialogs);     // the confirmation, no warning
         Assert.Equal(new[] { "1 TV21", "3 TV27" }, Rows(table));
         Assert.Equal("(なし)", table.TableModel.Rows[0].Cells[2].Text);
+        // a scan stopped at once on frequency 13, where nothing is received, offers nothing of the last one
+        F<Button>(dlg, "ScanButton").PerformClick();
+        F<Button>(dlg, "ScanButton").PerformClick();
+        Assert.Equal("チャンネルスキャン結果", dialogs[1]);
 
         // after the close the first channel is tuned; the list is in the registry
         CloseSettings(app, dlg);
@@ -307,15 +311,17 @@ public class SettingsTests : IDisposable
 
     private static void Profiles(MainApp app, SettingWndForm dlg)
     {
+        ChnListForm mgr = null;
         OnDialog(f =>
         {
-            ChnListForm m = (ChnListForm)f;
+            ChnListForm m = mgr = (ChnListForm)f;
             F<TextBox>(m, "Name_textBox1").Text = "自宅";
             F<CheckBox>(m, "Select_checkBox2").Checked = true;
             F<TextBox>(m, "Name_textBox2").Text = "実家";
             F<Button>(m, "Close_button").PerformClick();
         });
         F<Button>(dlg, "ManageChnListButton").PerformClick();
+        Assert.True(mgr.IsDisposed);    // once closed, or its message boxes' finalizers lay it out with its fonts gone
         ComboBox combo = F<ComboBox>(dlg, "ChnListComboBox");
         Assert.Equal(new[] { "自宅", "実家" }, new[] { combo.Items[0].ToString(), combo.Items[1].ToString() });
 
