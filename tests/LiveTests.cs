@@ -214,7 +214,7 @@ public class LiveTests : IDisposable
         cancel.DrawToBitmap(bm, new Rectangle(Point.Empty, cancel.Size));
         Assert.True((from x in Enumerable.Range(4, bm.Width - 8) from y in Enumerable.Range(4, bm.Height - 8) select bm.GetPixel(x, y)).Distinct().Count() > 1);
         Assert.Equal(3, F<int>(app, "m_iCurrScanTuneChnIndex"));
-        F<Button>(dp, "CancelWaitButton").PerformClick();
+        cancel.PerformClick();
         Assert.False(dp.ShowWaitMessage);
         Assert.False(F<bool>(app, "m_bCurrScanningCurrEPG"));
         Assert.True(dp.Button_Reload.BtnCtrl.Enabled);
