@@ -106,6 +106,9 @@ public class LiveTests : IDisposable
         // the 1DR row (short buttons and a source button) keeps channel up inside the panel in both preview sizes
         CornerBar.CornerBar title = F<CornerBar.CornerBar>(app, "TitlePanel");
         Assert.True(cp.BtnAudioMode.BtnCtrl.Visible && cp.BtnChnUp.BtnCtrl.Right <= cp.BtnChnUp.BtnCtrl.Parent.ClientSize.Width);
+        // channel up's and volume up's regions (cut to mask 1138, keyed at its top-right pixel) hold their centres
+        foreach (ControlPanel.IndvBtnInfo b in new[] { cp.BtnChnUp, cp.BtnVolUp })
+            Assert.True(b.BtnCtrl.Region.IsVisible(b.BtnCtrl.Width / 2, b.BtnCtrl.Height / 2));
         Click(title.ResizeUpBtnInfo.BtnCtrl);
         Assert.True(cp.BtnChnUp.BtnCtrl.Right <= cp.BtnChnUp.BtnCtrl.Parent.ClientSize.Width);
         Click(title.ResizeDnBtnInfo.BtnCtrl);

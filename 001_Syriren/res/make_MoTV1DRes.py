@@ -2,8 +2,10 @@
 # Writes MoTV1DRes.dll, the stand-in skin file: a zip archive of blank placeholder bitmaps, one
 # "<id>.bmp" (24-bit BMP) for every bitmap id the program loads, each at the size its layout needs.
 # Faces of buttons hold 4 state images side by side (normal, over, pressed, disabled: flat greys);
-# button masks are black with the key colour (white) only at (0,0); cap masks are all black (GDI
-# masks: white is cut); the navigation pad mask carries DataPanel's five key colours.
+# button masks are black with the key colour (white) only at (0,0), except 1138 (volume up and
+# channel up), which ControlPanel keys at its top-right pixel and so has white only there; cap
+# masks are all black (GDI masks: white is cut); the navigation pad mask carries DataPanel's five
+# key colours.
 import struct, zipfile, zlib
 
 def bmp(w, h, px):
@@ -25,6 +27,7 @@ STATES = [(0x90, 0x90, 0x90), (0xB0, 0xB0, 0xB0), (0x70, 0x70, 0x70), (0x48, 0x4
 def face(w):   # w = width of one state image
     return lambda x, y: STATES[min(x // w, 3)]
 def mask(x, y): return (255, 255, 255) if (x, y) == (0, 0) else (0, 0, 0)
+def mask_tr(x, y): return mask(24 - x, y)   # 1138 is 25 wide: key at (24,0)
 def navimask(w, h):   # DataPanel clrKeyNavi_*: enter centre, up/down/left/right around it
     def px(x, y):
         if w // 3 <= x < 2 * w // 3 and h // 3 <= y < 2 * h // 3: return (0xFF, 0xFF, 0x00)
@@ -55,9 +58,10 @@ for i, w, h in [(1105, 38, 27), (1106, 38, 27), (1107, 75, 27), (1108, 95, 27), 
                 (1130, 25, 22), (1131, 21, 22), (1132, 25, 22)] + [(1113 + k, 37, 21) for k in range(7)]:
     add([i], 4 * w, h, face(w))
 add([1133], 21, 13, flat(STATES[1]))
-for i, w, h in [(1134, 38, 27), (1135, 75, 27), (1136, 95, 27), (1137, 25, 22), (1138, 25, 22), (1139, 32, 21),
+for i, w, h in [(1134, 38, 27), (1135, 75, 27), (1136, 95, 27), (1137, 25, 22), (1139, 32, 21),
                 (1140, 48, 21), (1141, 40, 21), (1142, 25, 102)]:
     add([i], w, h, mask)
+add([1138], 25, 22, mask_tr)
 # data panel (1143-1159)
 add([1143], 25, 8, flat(BAR)); add([1144], 8, 68, flat(BAR)); add([1145], 8, 8, flat(BG))
 add([1146, 1147], 181, 68, flat(BAR))
