@@ -275,8 +275,9 @@ public class ScheduleAppTests : IDisposable
     }
 
     // The guide button opens the window on the tuned channel's programmes not yet ended; one
-    // added before the last is listed at the next check; choosing the coming one opens the
-    // schedule dialog prefilled on the channel, and its OK stores a schedule the list shows.
+    // added before the last is listed at the next check, whose rebuild disposes the old cells;
+    // choosing the coming one opens the schedule dialog prefilled on the channel, and its OK
+    // stores a schedule the list shows.
     private static void GuideToSchedule(string szDir)
     {
         MainApp app = Start();
@@ -298,6 +299,7 @@ public class ScheduleAppTests : IDisposable
         lock (app.m_EPGDataListAccessLock)
             chn.EPGDataInfoList.Insert(1, ei);
         Assert.True(Pump(() => F<ArrayList>(ew, "m_EPGCellList").Count == 3, 5000), "refresh");
+        Assert.True(weather.IsDisposed, "the rebuild disposes the old cells");
         weather = (DataDisplayCell.DataDisplayCell)F<ArrayList>(ew, "m_EPGCellList")[2];
         EPGDataInfo epg = (EPGDataInfo)weather.CellData;
 

@@ -51,11 +51,13 @@ namespace DataDisplayCell
 
         public Font CellTextFont_Header
         {
+            get { return _CellTextFont_Header; }
             set { _CellTextFont_Header = value; Invalidate(); }
         }
 
         public Font CellTextFont_Body
         {
+            get { return _CellTextFont_Body; }
             set { _CellTextFont_Body = value; Invalidate(); }
         }
 

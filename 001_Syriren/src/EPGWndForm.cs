@@ -485,8 +485,9 @@ namespace Syriren
         private System.Collections.ArrayList m_EPGCellList = new System.Collections.ArrayList();
         public object m_EPGCellListAccessLock = new object();
         /// <summary>
-        /// Removes every listed cell from BodyPanel and empties the list under the cell lock, so a
-        /// list that is in use is never cleared halfway.
+        /// Removes every listed cell from BodyPanel, disposes it with the two fonts the cells of
+        /// one update share, and empties the list under the cell lock, so a list that is in use is
+        /// never cleared halfway.
         /// </summary>
         public void ClearEPGCellList()
         {
@@ -495,6 +496,9 @@ namespace Syriren
                 foreach (DataDisplayCell.DataDisplayCell EPGCell in m_EPGCellList)
                 {
                     BodyPanel.Controls.Remove(EPGCell);
+                    EPGCell.CellTextFont_Header.Dispose();
+                    EPGCell.CellTextFont_Body.Dispose();
+                    EPGCell.Dispose();
                 }
 
                 m_EPGCellList.Clear();
@@ -515,7 +519,7 @@ namespace Syriren
             int iHeight;
 
             // These two labels are never shown. They only measure text in the header and body
-            // fonts, and each new cell shares their fonts.
+            // fonts, and each new cell shares their fonts, which ClearEPGCellList disposes.
             Label m_headerlabel = new Label();
             Label m_textlabel = new Label();
 
@@ -657,6 +661,8 @@ namespace Syriren
                     }
                 }
             }
+            m_headerlabel.Dispose();
+            m_textlabel.Dispose();
         }
 
         /// <summary>

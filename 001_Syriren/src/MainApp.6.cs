@@ -313,25 +313,34 @@ namespace Syriren
         //故先刪除EPG list
 		public void PurgeSIInfo()
 		{
-			// Only the active source's list is cleared; the other source keeps its events.
-			if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == 0 )
-				m_TVEPGDataList.Clear();
-			else
-				m_RDEPGDataList.Clear();
+			// Only the active source's list is cleared, under the guide data lock; the other
+			// source keeps its events.
+			lock ( m_EPGDataListAccessLock )
+			{
+				if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == 0 )
+					m_TVEPGDataList.Clear();
+				else
+					m_RDEPGDataList.Clear();
+			}
 
 			m_EagleDTV.ForceUpdateEIT();
 		}
 
 		/// <summary>
-		/// Removes the on-air cells from the TV list panel and forgets them, under the guide data
-		/// lock.
+		/// Removes the on-air cells from the TV list panel and disposes them with the two fonts
+		/// they share, then forgets them, under the guide data lock.
 		/// </summary>
 		private void ClearCurrentEPGList()
 		{
 			lock ( m_EPGDataListAccessLock )
 			{
 				foreach ( DataDisplayCell.DataDisplayCell dataCell in m_CurrEPGCellList )
+				{
 					DataPanel_Inst.TVListAreaPanelCtrl.Controls.Remove( dataCell );
+					dataCell.CellTextFont_Header.Dispose();
+					dataCell.CellTextFont_Body.Dispose();
+					dataCell.Dispose();
+				}
 
 				m_CurrEPGCellList.Clear();
 			}
@@ -644,7 +653,7 @@ namespace Syriren
 		/// <summary>
 		/// Returns true when the active source's guide list holds, for this channel index, an event
 		/// whose start &lt;= now &lt;= end. It returns false when the channel has no list or only
-		/// past and future events.
+		/// past and future events. The lists are read under the guide data lock.
 		/// </summary>
 		private bool ThisChnHasLatestEPGData( int iChnIndex )
 		{
@@ -656,23 +665,26 @@ namespace Syriren
 			else
 				EPGDataList = m_RDEPGDataList;
 
-			foreach ( PerChannelEPGDataInfoList perChnEPGList in EPGDataList )
+			lock ( m_EPGDataListAccessLock )
 			{
-				if( perChnEPGList.iChnIndex == iChnIndex )
+				foreach ( PerChannelEPGDataInfoList perChnEPGList in EPGDataList )
 				{
-					foreach( EPGDataInfo eachEPG in perChnEPGList.EPGDataInfoList )
+					if( perChnEPGList.iChnIndex == iChnIndex )
 					{
-						DateTime	dtEventEnd = eachEPG.dtStartTime + eachEPG.tsDuration;
-						if( DateTime.Now >= eachEPG.dtStartTime && DateTime.Now <= dtEventEnd )
+						foreach( EPGDataInfo eachEPG in perChnEPGList.EPGDataInfoList )
 						{
-							bLatestEPGHit = true;
-							break;
+							DateTime	dtEventEnd = eachEPG.dtStartTime + eachEPG.tsDuration;
+							if( DateTime.Now >= eachEPG.dtStartTime && DateTime.Now <= dtEventEnd )
+							{
+								bLatestEPGHit = true;
+								break;
+							}
 						}
 					}
-				}
 
-				if( bLatestEPGHit )
-					break;
+					if( bLatestEPGHit )
+						break;
+				}
 			}
 
 			return bLatestEPGHit;
@@ -711,7 +723,12 @@ namespace Syriren
 			lock ( m_RecordInfoAccessLock )
 			{
 				foreach ( DataDisplayCell.DataDisplayCell dataCell in m_RecordInfoCellList )
+				{
 					DataPanel_Inst.RecordListAreaPanelCtrl.Controls.Remove( dataCell );
+					dataCell.CellTextFont_Header.Dispose();
+					dataCell.CellTextFont_Body.Dispose();
+					dataCell.Dispose();
+				}
 
 				m_RecordInfoCellList.Clear();
 			}
