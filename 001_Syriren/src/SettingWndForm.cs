@@ -1490,7 +1490,8 @@ namespace Syriren
         /// Deletes the selected channels of the active source. Every selected row is checked first,
         /// and if any is used by a recording schedule a message is shown and nothing is deleted. TV
         /// channels are removed by the remote number in column 0 and radio channels by the service
-        /// id in hidden column 1, and schedule indices are shifted for each removed position.
+        /// id in hidden column 1, highest row first, and schedule indices are shifted for each removed
+        /// position.
         /// </summary>
         private void ChnListMenuDelHandler(Object sender, EventArgs e)
         {
@@ -1505,7 +1506,12 @@ namespace Syriren
                     }
                 }
 
-                foreach (int chnListSelIndex in ChnListTable.SelectedIndicies)
+                // Highest row first: the table is reloaded after each removal, and the rows
+                // and schedule indices still to go keep their places.
+                int[] iSelIndicies = ChnListTable.SelectedIndicies;
+                Array.Sort(iSelIndicies);
+                Array.Reverse(iSelIndicies);
+                foreach (int chnListSelIndex in iSelIndicies)
                 {
                     m_Parent.m_AppDBMgr.RmvTVChnInfoByRmtChn(int.Parse(ChnListTable.TableModel.Rows[chnListSelIndex].Cells[CHN_NUM_INDEX].Text));
 
@@ -1527,7 +1533,10 @@ namespace Syriren
                     }
                 }
 
-                foreach (int chnListSelIndex in ChnListTable_RD.SelectedIndicies)
+                int[] iSelIndicies = ChnListTable_RD.SelectedIndicies;
+                Array.Sort(iSelIndicies);
+                Array.Reverse(iSelIndicies);
+                foreach (int chnListSelIndex in iSelIndicies)
                 {
                     m_Parent.m_AppDBMgr.RmvRDChnInfoBySvcID(int.Parse(ChnListTable_RD.TableModel.Rows[chnListSelIndex].Cells[1].Text));
                     m_Parent.m_ScheInfoMgr.ReadjustScheChnIndex(false, chnListSelIndex, false);
