@@ -138,7 +138,7 @@ namespace JalraVik
 			set
 			{
 				m_Prop.m_clrBlock[0] = value;
-				// Repaints that band's blocks in both rows at once, without waiting for a new
+				// Repaints that band's lit blocks in both rows at once, without waiting for a new
 				// value.
 				ResetBlockColor(0);
 			}
@@ -339,11 +339,12 @@ namespace JalraVik
 			// clear up the last object and draw new-number self.
 			while(m_arrBarA.Count > 0)
 			{
-				// Taking index 0 until the list is empty detaches every old block from Controls
+				// Taking index 0 until the list is empty detaches and disposes every old block
 				// before the new set is created.
 				PictureBox pic = (PictureBox)m_arrBarA[0];
 				m_arrBarA.RemoveAt(0);
 				this.Controls.Remove(pic);
+				pic.Dispose();
 				pic = null;
 			}
 			while(m_arrBarB.Count > 0)
@@ -351,6 +352,7 @@ namespace JalraVik
 				PictureBox pic = (PictureBox)m_arrBarB[0];
 				m_arrBarB.RemoveAt(0);
 				this.Controls.Remove(pic);
+				pic.Dispose();
 				pic = null;
 			}
 
@@ -382,6 +384,9 @@ namespace JalraVik
 			// Example: width 600, margin 10, block width 10 and gap 2 give 568 / 12 = 47 blocks
 			// and 15 blocks per band.
 			m_iNumBlocks = iAvail / (m_Prop.m_sizeBlock.Width + m_Prop.m_iIvlBlock);
+			// A control narrower than its margins and one block holds no blocks.
+			if(m_iNumBlocks < 0)
+				m_iNumBlocks = 0;
 			m_iUboundBlock = m_iNumBlocks / 3;
 
 			int i;
@@ -541,14 +546,17 @@ namespace JalraVik
 				iEndBlock = m_iNumBlocks - 1;
 			}
 
-			// The two rows share band boundaries, so the same index range is painted in each.
+			// The two rows share band boundaries, so the same index range is painted in each; a
+			// dimmed block (at or past its row's lit count) keeps the background colour.
 			for(int i = iKeyBlock ; i <= iEndBlock; i++)
 			{
 				PictureBox pic = (PictureBox)m_arrBarA[i];
-				pic.BackColor = m_Prop.m_clrBlock[p_iSection];
+				if(i < m_iVisBlocks[0])
+					pic.BackColor = m_Prop.m_clrBlock[p_iSection];
 
 				PictureBox picr = (PictureBox)m_arrBarB[i];
-				picr.BackColor = m_Prop.m_clrBlock[p_iSection];
+				if(i < m_iVisBlocks[1])
+					picr.BackColor = m_Prop.m_clrBlock[p_iSection];
 			}
 		}
 		#endregion
