@@ -641,6 +641,11 @@ namespace Syriren
 				{
 					return bRet;
 				}
+				finally
+				{
+					regDALBELIO.Close();
+					regSftware.Close();
+				}
 
 				bRet = true;
 			}

@@ -924,6 +924,7 @@ namespace Syriren
                 {
                     m_ScheForm.RefreshScheduleList();                
                 }
+                ssForm.Dispose();
                 m_bAddEPGInPrgs = false;
             }
         }
@@ -951,6 +952,7 @@ namespace Syriren
                 {
                     m_ScheForm.RefreshScheduleList();
                 }
+                ssForm.Dispose();
                 m_bAddEPGInPrgs = false;
             }
         }

@@ -79,10 +79,11 @@ namespace Syriren
 				{
 					if(m_bPausePlayback)
 					{
-						// At speed level 2 only the pause flag changes and no pause is sent to the
-						// engine.
-						if(m_iPlaybackSpeedLevel != 2)
-							PlayFile(PLAYBACK_STATE.PLAYBACK_STATE_PAUSE);
+						// At speed level 2 fast-forward is left first, so the engine pauses and
+						// later resumes at normal speed.
+						if(m_iPlaybackSpeedLevel == 2)
+							m_EagleDTV.SetSkipMode(false);
+						PlayFile(PLAYBACK_STATE.PLAYBACK_STATE_PAUSE);
 					}
 					else
 					{
@@ -613,6 +614,7 @@ namespace Syriren
 						Record(false, true);
 					}
 				}
+				VerificationForm.Dispose();
 
 				m_bShowScheDueNoticeDlg = false;
 			}

@@ -69,23 +69,25 @@ namespace Syriren {
                             StringBuilder sbCurrConfirmMsg = new StringBuilder();
                             sbCurrConfirmMsg.AppendFormat(Text_ConfirmDelete, CurrRecInfo.szPrgmTitle);
                             if (MessageBox.Show(sbCurrConfirmMsg.ToString(), Text_ConfirmDeleteTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) {
-                                m_RecInfoMgr.DeleteRecordInfo(CurrRecInfo);
                                 StringBuilder sbCurrConfirmMsgFileName = new StringBuilder();
                                 // The full path is a plain concatenation of szRecordPath and the
                                 // file name, so szRecordPath must already end with a separator.
                                 sbCurrConfirmMsgFileName.AppendFormat("{0}{1}", m_AppDBMgr.AppSet_Prop.szRecordPath, CurrRecInfo.szFileName);
-                                // The cell is removed and the list reloaded only when the file
-                                // exists and File.Delete succeeds. Any exception leaves both
-                                // unchanged, with no message.
+                                // The entry goes, the cell is removed and the list reloaded only
+                                // when File.Delete succeeds; an exception leaves all three and
+                                // shows its message. An entry without its file just goes.
                                 if (File.Exists(sbCurrConfirmMsgFileName.ToString())) {
                                     try {
                                         File.Delete(sbCurrConfirmMsgFileName.ToString());
+                                        m_RecInfoMgr.DeleteRecordInfo(CurrRecInfo);
                                         this.DataPanel_Inst.RecordListAreaPanelCtrl.Controls.Remove(CurrDataArea);
                                         ReloadRecordedFileInfo();
                                     }
-                                    catch (Exception) {
+                                    catch (Exception ex) {
+                                        MessageBox.Show(ex.Message, Text_Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                     }
                                 }
+                                else m_RecInfoMgr.DeleteRecordInfo(CurrRecInfo);
                             }
                             // Only the first cell with a matching file name is handled, whether
                             // the user answered Yes or No.

@@ -93,7 +93,6 @@ namespace Syriren {
             {
                 if (m_bCurrScanningCurrEPG || m_bScanInPrgs){
                     IndicatorBar_Inst.SignalLevel = 0;
-                    return;
                 } else {
                     // The IsBusy check is needed because RunWorkerAsync throws if the worker is
                     // still running.

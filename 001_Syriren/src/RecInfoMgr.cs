@@ -185,20 +185,20 @@ namespace Syriren
             // file keeps the old entries until the next Save.
             m_RecInfo.ClearRecordInfo();
         }
-        public void AddRecordInfo(INDV_RECORD_INFO recinfo)
+        public bool AddRecordInfo(INDV_RECORD_INFO recinfo)
         {
             lock (m_Parent.m_RecordInfoAccessLock)
             {
                 m_RecInfo.AddRecordInfo(recinfo);
-                Save();
+                return Save();
             }
         }
-        public void DeleteRecordInfo(INDV_RECORD_INFO recinfo)
+        public bool DeleteRecordInfo(INDV_RECORD_INFO recinfo)
         {
             lock (m_Parent.m_RecordInfoAccessLock)
             {
                 m_RecInfo.DeleteRecordInfo(recinfo);
-                Save();
+                return Save();
             }
         }
     }

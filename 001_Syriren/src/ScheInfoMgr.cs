@@ -394,6 +394,7 @@ public class ScheInfoMgr
 
                         if (!bFound)
                         {
+                            scheRootKey.Close();
                             rk.Close();
                             dalbeLioKey.Close();
                             syrirenKey.Close();

@@ -802,10 +802,12 @@ namespace Syriren
 						dtStart.Hour, dtStart.Minute, dtEnd.Hour, dtEnd.Minute
 						);
 				}
-				// Flags 1 and 2 have no case here and show an empty status until
-				// UpdateScheduleStatus writes one.
+				// Flag 1 has no case here and shows an empty status until the timer writes
+				// it again through UpdateScheduleStatus.
 				if(si.iStatusFlag == 0)
                     szStatus = "定刻";
+				else if(si.iStatusFlag == 2)
+                    szStatus = "失敗";
 				else if(si.iStatusFlag == 3)
                     szStatus = "完了";
 				else if(si.iStatusFlag == 4)
@@ -850,6 +852,7 @@ namespace Syriren
 			ssForm.WhatOperationType = OperationType.AddNew;
 			if( ssForm.ShowDialog(this) == DialogResult.OK )
 				RefreshScheduleList();
+			ssForm.Dispose();
 		}
 
 		private void ScheEdit_Button_Click(object sender, System.EventArgs e)
@@ -869,6 +872,7 @@ namespace Syriren
 			ssForm.ScheduleInfo = info;
 			if( ssForm.ShowDialog(this) == DialogResult.OK )
 				RefreshScheduleList();
+			ssForm.Dispose();
 		}
 
 		private void ScheDel_Button_Click(object sender, System.EventArgs e)
