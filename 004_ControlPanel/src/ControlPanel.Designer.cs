@@ -91,8 +91,9 @@ namespace ControlPanel
         {
             set
             {
-                IndvBtnInfo currVolBtnInfo = BtnVolLevels[_iCurrVolLevel];
-                currVolBtnInfo.BtnCtrl.Enabled = value;
+                // Every level button, so the one a later level change shows keeps the state.
+                foreach (IndvBtnInfo currVolBtnInfo in BtnVolLevels)
+                    currVolBtnInfo.BtnCtrl.Enabled = value;
             }
         }
 

@@ -157,6 +157,7 @@ namespace ControlPanel
             endLoc = new Point(HdrMiddlePanel.Width - (HeaderPanel.Padding.Left * 2), HeaderPanel.Height);
 
             e.Graphics.DrawLine(linePen, startLoc, endLoc);
+            linePen.Dispose();
         }
     }
 
