@@ -75,6 +75,7 @@ namespace IndicatorBar
 			SolidBrush b =
 				new SolidBrush(
 				Color.FromArgb(0xff, 0xcc, 0xcc, 0xcc));
+			Font f = new Font("sk1seg", 10, FontStyle.Bold);
 
 			e.Graphics.DrawLine(p, new Point(this.Padding.Left / 2, 0), new Point(this.Padding.Left / 2, this.Height));
 			e.Graphics.DrawLine(p, new Point(this.MiddlePanel.Width-this.Padding.Left/2*2, 0), new Point(this.MiddlePanel.Width-this.Padding.Left/2*2, this.Height));
@@ -91,9 +92,12 @@ namespace IndicatorBar
 			e.Graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 			e.Graphics.DrawString(
 				this._szDescription,
-				new Font("sk1seg", 10, FontStyle.Bold),
+				f,
 				b,
 				r);			
+			f.Dispose();
+			b.Dispose();
+			p.Dispose();
 		}
 
 		private void LeftPanel_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
@@ -101,15 +105,17 @@ namespace IndicatorBar
 			SolidBrush b =
 				new SolidBrush(
 				Color.FromArgb(0xff, 0xcc, 0xcc, 0xcc));
+			Font f = new Font("sk1seg", 10, FontStyle.Bold);
 
 			e.Graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 			e.Graphics.DrawString(
 				_szAudioMode,
-				new Font("sk1seg", 10, FontStyle.Bold),
+				f,
 				b,
 				(float) 0,
 				(float) 1);		
-			
+			f.Dispose();
+			b.Dispose();
 		}
 		#endregion
 
