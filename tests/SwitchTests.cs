@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Runtime.Serialization;
 using System.Threading;
 using System.Windows.Forms;
 using NativeWin32API;
@@ -245,6 +246,7 @@ namespace Syriren.Tests
 
         // Each switch set given to a new main window that was never shown: what it returns and sets.
         // The first argument is matched in any case; /z3 and /z4 count only as the second of two.
+        // Then /q as a first start of the program.
         private static void Switches()
         {
             Func<string, string> Do = delegate(string szArgs)
@@ -265,6 +267,18 @@ namespace Syriren.Tests
             Assert.Equal("False,True,False,True,False,2,True", Do("/s /z4"));
             Assert.Equal("False,True,False,True,False,0,False", Do("/s /z3 /x"));
             Assert.Equal("False,False,False,True,False,0,False", Do("/z3"));
+
+            // a first start with /q quits without saving over the stored settings it never loaded
+            MainApp owner = (MainApp)FormatterServices.GetUninitializedObject(typeof(MainApp));
+            GC.SuppressFinalize(owner);
+            AppDBMgr db = new AppDBMgr(owner);
+            db.CheckDBValidity();
+            db.AppSet_Prop.iCurrVolume = 3;
+            Assert.True(db.Save());
+            Launch("/q");
+            db = new AppDBMgr(owner);
+            Assert.True(db.Load());
+            Assert.Equal(3, db.AppSet_Prop.iCurrVolume);
         }
     }
 }
