@@ -246,6 +246,9 @@ public class ScheduleAppTests : IDisposable
         Assert.True(Pump(() => Flag(app, "j19") == (int)ScheStatusType.ScheStatus_Soon, 70000), "soon");
         Assert.True(Pump(() => Status(app) == "Ch3 TV27"), Status(app));
         Assert.StartsWith("Ch1_", Assert.Single(app.m_RecInfoMgr.RecordInfoList).szFileName);
+        // the window busy over the start's last second (no tick in it): a late tick still records
+        Assert.True(Pump(() => DateTime.Now > dtStart.AddMilliseconds(-1300), 70000));
+        Thread.Sleep(3000);
         Assert.True(Pump(() => Flag(app, "j19") == (int)ScheStatusType.ScheStatus_Recording, 70000), "recording");
         Assert.Equal(APP_OP_STATE.APP_OP_RECORD, app.CurrAppOpState);
         Assert.True(sf.IsScheRecording);
