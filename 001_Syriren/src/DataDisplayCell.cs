@@ -51,13 +51,11 @@ namespace DataDisplayCell
 
         public Font CellTextFont_Header
         {
-            get { return _CellTextFont_Header; }
             set { _CellTextFont_Header = value; Invalidate(); }
         }
 
         public Font CellTextFont_Body
         {
-            get { return _CellTextFont_Body; }
             set { _CellTextFont_Body = value; Invalidate(); }
         }
 
@@ -116,6 +114,18 @@ namespace DataDisplayCell
         {
             iIconType = iType;
             Invalidate();
+        }
+
+        /// <summary>
+        /// Disposes the cell with the two fonts it was given. The cells of one list share the two
+        /// fonts and are cleared all at once, so the fonts go with them; a second Dispose of a
+        /// font does nothing.
+        /// </summary>
+        public void DisposeWithFonts()
+        {
+            _CellTextFont_Header.Dispose();
+            _CellTextFont_Body.Dispose();
+            Dispose();
         }
 
         public void SetDoubleClickedCellEvent(DoubleClickedCell_delegate dcd)

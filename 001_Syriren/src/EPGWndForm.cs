@@ -496,9 +496,7 @@ namespace Syriren
                 foreach (DataDisplayCell.DataDisplayCell EPGCell in m_EPGCellList)
                 {
                     BodyPanel.Controls.Remove(EPGCell);
-                    EPGCell.CellTextFont_Header.Dispose();
-                    EPGCell.CellTextFont_Body.Dispose();
-                    EPGCell.Dispose();
+                    EPGCell.DisposeWithFonts();
                 }
 
                 m_EPGCellList.Clear();

@@ -337,9 +337,7 @@ namespace Syriren
 				foreach ( DataDisplayCell.DataDisplayCell dataCell in m_CurrEPGCellList )
 				{
 					DataPanel_Inst.TVListAreaPanelCtrl.Controls.Remove( dataCell );
-					dataCell.CellTextFont_Header.Dispose();
-					dataCell.CellTextFont_Body.Dispose();
-					dataCell.Dispose();
+					dataCell.DisposeWithFonts();
 				}
 
 				m_CurrEPGCellList.Clear();
@@ -725,9 +723,7 @@ namespace Syriren
 				foreach ( DataDisplayCell.DataDisplayCell dataCell in m_RecordInfoCellList )
 				{
 					DataPanel_Inst.RecordListAreaPanelCtrl.Controls.Remove( dataCell );
-					dataCell.CellTextFont_Header.Dispose();
-					dataCell.CellTextFont_Body.Dispose();
-					dataCell.Dispose();
+					dataCell.DisposeWithFonts();
 				}
 
 				m_RecordInfoCellList.Clear();
