@@ -57,7 +57,7 @@ namespace IndicatorBar
             {
                 return false;
             }
-            SignalLevelBitmapArr.Add((object)item);
+            SignalLevelBitmapArr.Add(item);
             return true;
         }
 
