@@ -125,9 +125,9 @@ namespace Syriren.Tests
             Assert.Equal((M_DeviceType)0x2010, dtv.IsDeviceExist());
 
             WriteBroadcast("type=\"0x2010\" present=\"0\" load=\"0\"");
-            Assert.Equal(M_DeviceType.M_DEVICETYPE_NOTFOUND, dtv.IsDeviceExist());
+            Assert.Equal(M_DeviceType.M_DEV_TYPE_UNKNOWN, dtv.IsDeviceExist());
             dtv.GetCurrInstalledProduct(info);
-            Assert.Equal(M_DeviceType.M_DeviceType_None, info.dtDevType);
+            Assert.Equal(M_DeviceType.M_DEV_TYPE_UNKNOWN, info.dtDevType);
         }
 
         [Fact]
@@ -145,7 +145,7 @@ namespace Syriren.Tests
             using (Form wnd = new Form())
             {
                 dtv.SetNotifyWindow(wnd.Handle, 0x8100u);
-                Assert.Equal(M_EglError.M_EG_NO_ERROR, dtv.OpenEagleDTV(M_EglDeviceMode.M_EO_DeviceMode_Playback, szFile));
+                Assert.Equal(M_EglError.M_EG_NO_ERROR, dtv.OpenEagleDTV(M_EglDeviceMode.M_egldevFile, szFile));
                 uint iDuration = dtv.GetDuration();
                 Assert.InRange(iDuration, 600u, 1500u);
                 dtv.SetRate(2.0);

@@ -196,15 +196,15 @@ public class WindowTests : IDisposable
         Assert.Equal(DataPanel.ViewMode.ViewMode_Data, dp.CurrViewMode);
         // the pad (66x39): enter in the middle, up / down above and below it, left / right beside
         PictureBox pad = F<PictureBox>(dp, "NaviBtn_PictureBox");
-        int[,] keys = { { 33, 19, (int)M_EglKeyType.M_EO_Key_ENTER }, { 33, 3, (int)M_EglKeyType.M_EO_Key_UP },
-            { 33, 36, (int)M_EglKeyType.M_EO_Key_DOWN }, { 3, 19, (int)M_EglKeyType.M_EO_Key_LEFT }, { 62, 19, (int)M_EglKeyType.M_EO_Key_RIGHT } };
+        int[,] keys = { { 33, 19, (int)M_EglKeyType.M_eglKeyEnter }, { 33, 3, (int)M_EglKeyType.M_eglKeyUp },
+            { 33, 36, (int)M_EglKeyType.M_eglKeyDown }, { 3, 19, (int)M_EglKeyType.M_eglKeyLeft }, { 62, 19, (int)M_EglKeyType.M_eglKeyRight } };
         for (int i = 0; i < 5; i++)
         {
             Mouse(pad, "OnMouseUp", keys[i, 0], keys[i, 1]);
             Assert.Equal(keys[i, 2], (int)Device("m_iBMLLastKey"));
         }
         Click(dp.Button_Back.BtnCtrl);
-        Assert.Equal((int)M_EglKeyType.M_EO_Key_MENU, (int)Device("m_iBMLLastKey"));
+        Assert.Equal((int)M_EglKeyType.M_eglKeyBack, (int)Device("m_iBMLLastKey"));
 
         // the second service's data broadcast fails: its message, once, and the page reloads
         List<string> boxes = CloseMessageBoxes();

@@ -993,13 +993,13 @@ namespace Syriren
             }
             else
             {
-                if (m_dtDeviceAvail == NS_ManagedEagleDTV.M_DeviceType.DEVICE_NONE)
+                if (m_dtDeviceAvail == NS_ManagedEagleDTV.M_DeviceType.M_DEV_TYPE_UNKNOWN)
                 {
                     M_struct_DeviceInfo devInfo = new M_struct_DeviceInfo();
                     m_EagleDTV.GetCurrInstalledProduct(devInfo);
                     m_dtDeviceAvail = devInfo.dtDevType;
                 }
-                if (m_dtDeviceAvail != NS_ManagedEagleDTV.M_DeviceType.DEVICE_NONE)
+                if (m_dtDeviceAvail != NS_ManagedEagleDTV.M_DeviceType.M_DEV_TYPE_UNKNOWN)
                 {
                     Visible = true;
                     VideoScreen.LoadCircleActive = true;

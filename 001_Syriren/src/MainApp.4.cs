@@ -102,7 +102,7 @@ namespace Syriren
 			m_EagleDTV.GetServiceID(SIDAppInfo);
 			foreach(M_PMT_ESEventInfo EsInfo in m_PMTESInfoList)
 			{
-				if(EsInfo.ptPIDType == M_PIDType.M_PT_AudioPID && EsInfo.iServiceID == SIDAppInfo.iServiceID)
+				if(EsInfo.ptPIDType == M_PIDType.M_PT_AUDIO && EsInfo.iServiceID == SIDAppInfo.iServiceID)
 					iCount++;
 			}
 
@@ -190,7 +190,7 @@ namespace Syriren
 				// A failed open leaves the device stopped and powered off, and the state is not
 				// changed to playback.
 				if(m_EagleDTV.OpenEagleDTV
-					(M_EglDeviceMode.M_EO_DeviceMode_Playback, strFilePath) != M_EglError.M_EG_NO_ERROR)
+					(M_EglDeviceMode.M_egldevFile, strFilePath) != M_EglError.M_EG_NO_ERROR)
 					return true;
 
 				// enable subtitle
@@ -207,7 +207,7 @@ namespace Syriren
 				// to 0. All other recordings take the TV path.
 				if(m_CurrPlaybackInfo.riRecChnInfo.iFreqChn < 13)
 				{
-					if(m_EagleDTV.LoadBML(System.Diagnostics.Process.GetCurrentProcess().Handle, DataPanel_Inst.DataAreaHandle, M_EglProfileType.M_EO_ProfileType_Radio) != M_EglError.M_EG_NO_ERROR)
+					if(m_EagleDTV.LoadBML(System.Diagnostics.Process.GetCurrentProcess().Handle, DataPanel_Inst.DataAreaHandle, M_EglProfileType.M_eglProfP2) != M_EglError.M_EG_NO_ERROR)
 						return true;
 					InitUVMeter();
 
@@ -225,7 +225,7 @@ namespace Syriren
 				{
 					TitlePanel.ShowResizeBtn = true;
 
-					if(m_EagleDTV.LoadBML(System.Diagnostics.Process.GetCurrentProcess().Handle, DataPanel_Inst.DataAreaHandle, M_EglProfileType.M_EO_ProfileType_TV) != M_EglError.M_EG_NO_ERROR)
+					if(m_EagleDTV.LoadBML(System.Diagnostics.Process.GetCurrentProcess().Handle, DataPanel_Inst.DataAreaHandle, M_EglProfileType.M_eglProfC) != M_EglError.M_EG_NO_ERROR)
 						return true;
 
 					UninitUVMeter();
@@ -868,24 +868,24 @@ namespace Syriren
 			{
 				//Arrow
 				case (int)M_NAVI_CMD_ID.M_NAVI_CMD_ID_UP:
-					m_EagleDTV.BMLSetKeyEvent(M_EglKeyType.M_EO_Key_UP);
+					m_EagleDTV.BMLSetKeyEvent(M_EglKeyType.M_eglKeyUp);
 					break;
 				case (int)M_NAVI_CMD_ID.M_NAVI_CMD_ID_LEFT:
-					m_EagleDTV.BMLSetKeyEvent(M_EglKeyType.M_EO_Key_LEFT);
+					m_EagleDTV.BMLSetKeyEvent(M_EglKeyType.M_eglKeyLeft);
 					break;
 				case (int)M_NAVI_CMD_ID.M_NAVI_CMD_ID_RIGHT:
-					m_EagleDTV.BMLSetKeyEvent(M_EglKeyType.M_EO_Key_RIGHT);
+					m_EagleDTV.BMLSetKeyEvent(M_EglKeyType.M_eglKeyRight);
 					break;
 				case (int)M_NAVI_CMD_ID.M_NAVI_CMD_ID_DOWN:
-					m_EagleDTV.BMLSetKeyEvent(M_EglKeyType.M_EO_Key_DOWN);
+					m_EagleDTV.BMLSetKeyEvent(M_EglKeyType.M_eglKeyDown);
 					break;
 				//Enter
 				case (int)M_NAVI_CMD_ID.M_NAVI_CMD_ID_OK:
-					m_EagleDTV.BMLSetKeyEvent(M_EglKeyType.M_EO_Key_ENTER);
+					m_EagleDTV.BMLSetKeyEvent(M_EglKeyType.M_eglKeyEnter);
 					break;
 				//Menu
 				case (int)M_NAVI_CMD_ID.M_NAVI_CMD_ID_MENU:
-					m_EagleDTV.BMLSetKeyEvent(M_EglKeyType.M_EO_Key_MENU);
+					m_EagleDTV.BMLSetKeyEvent(M_EglKeyType.M_eglKeyBack);
 					break;
 				//EPG
 				case (int)M_NAVI_CMD_ID.M_NAVI_CMD_ID_EPG:

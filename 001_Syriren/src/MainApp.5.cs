@@ -537,7 +537,7 @@ namespace Syriren
 			}
 			m_AppDBMgr.Load();
 			AppDmsState = (APP_DIMENSION_STATE)m_AppDBMgr.AppSet_Prop.iDisplayDmsType;
-			if (m_dtDeviceAvail == M_DeviceType.M_DeviceType_None)
+			if (m_dtDeviceAvail == M_DeviceType.M_DEV_TYPE_UNKNOWN)
 			{
 				M_struct_DeviceInfo tmpDevInfo = new M_struct_DeviceInfo();
 				m_EagleDTV.GetCurrInstalledProduct(tmpDevInfo);
@@ -577,7 +577,7 @@ namespace Syriren
 			{
 				Record(false, false);
 			}
-			if (m_EagleDTV != null && m_bPassiveMode == false && m_dtDeviceAvail != M_DeviceType.M_DeviceType_None)
+			if (m_EagleDTV != null && m_bPassiveMode == false && m_dtDeviceAvail != M_DeviceType.M_DEV_TYPE_UNKNOWN)
 			{
 				UninitDevice(true);
 			}
@@ -787,7 +787,7 @@ namespace Syriren
 			m_EagleDTV.GetServiceID(tmpServiceID);
 			foreach (M_PMT_ESEventInfo evi in m_PMTESInfoList)
 			{
-				if (evi.ptPIDType == M_PIDType.M_PIDType_AudioES && evi.iServiceID == tmpServiceID.iServiceID)
+				if (evi.ptPIDType == M_PIDType.M_PT_AUDIO && evi.iServiceID == tmpServiceID.iServiceID)
 				{
 					iCount++;
 					if (iCount == 1)
@@ -837,7 +837,7 @@ namespace Syriren
 				M_struct_ServiceID sid;
 				foreach (M_PMT_ESEventInfo evi in m_PMTESInfoList)
 				{
-					if (evi.ptPIDType == M_PIDType.M_PIDType_AudioES && evi.iServiceID == tmpServiceID.iServiceID)
+					if (evi.ptPIDType == M_PIDType.M_PT_AUDIO && evi.iServiceID == tmpServiceID.iServiceID)
 					{
 						iCount++;
 						if (iIndex == iCount)

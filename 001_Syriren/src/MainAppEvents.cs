@@ -334,16 +334,16 @@ namespace Syriren {
         {
             // Marks the device as absent and picks the message for the stored m_LoadEglStatus,
             // falling back to Text_Err_InitDevFail. It then enters schedule mode.
-            this.m_dtDeviceAvail = NS_ManagedEagleDTV.M_DeviceType.M_DEVICETYPE_NOTFOUND;
+            this.m_dtDeviceAvail = NS_ManagedEagleDTV.M_DeviceType.M_DEV_TYPE_UNKNOWN;
             string sMsgText;
             switch (m_LoadEglStatus) {
-                case NS_ManagedEagleDTV.M_Load_EagleDTV_Status.M_STATUS_EGLDTV_NO_AUDIODEVICE:
+                case NS_ManagedEagleDTV.M_Load_EagleDTV_Status.LOAD_DEVICE_FAILED_NOAUDDEVRND:
                     sMsgText = Text_Err_NoAudDevRndr;
                     break;
-                case NS_ManagedEagleDTV.M_Load_EagleDTV_Status.M_STATUS_EGLDTV_AUDIODEVICE_USB:
+                case NS_ManagedEagleDTV.M_Load_EagleDTV_Status.LOAD_DEVICE_AUDIO_DEVICE_IS_USB:
                     sMsgText = Text_Err_AudDevIsUSB;
                     break;
-                case NS_ManagedEagleDTV.M_Load_EagleDTV_Status.M_STATUS_EGLDTV_DEVICE_USB_USED_ON_DESKTOP:
+                case NS_ManagedEagleDTV.M_Load_EagleDTV_Status.LOAD_DEVICE_USB_USED_ON_DESKTOP:
                     sMsgText = Text_Err_Used_On_Desktop;
                     break;
                 default:
@@ -627,7 +627,7 @@ namespace Syriren {
             // loaded again into the panel's data area before the startup page is set pending.
             m_EagleDTV.UnloadBML();
             DataPanel_Inst.ScrollDataPanel(DataPanel.ViewMode.ViewMode_Data, ScrollEventType.First);
-            m_EagleDTV.LoadBML(Process.GetCurrentProcess().Handle, DataPanel_Inst.DataAreaHandle, NS_ManagedEagleDTV.M_EglProfileType.M_EGL_PROFILE_BML_1SEG_42DOT);
+            m_EagleDTV.LoadBML(Process.GetCurrentProcess().Handle, DataPanel_Inst.DataAreaHandle, NS_ManagedEagleDTV.M_EglProfileType.M_eglProfC);
             StringBuilder sbCurrStatus = new StringBuilder();
             sbCurrStatus.AppendFormat("Ch{0} {1}", CurrChnInfo.iRemokonChn, CurrChnInfo.szChnName);
             IndicatorBar_Inst.DescriptionText = (sbCurrStatus.ToString());
@@ -694,7 +694,7 @@ namespace Syriren {
             m_EagleDTV.SetServiceID(tID);
             m_EagleDTV.UnloadBML();
             DataPanel_Inst.ScrollDataPanel(DataPanel.ViewMode.ViewMode_Data, ScrollEventType.First);
-            m_EagleDTV.LoadBML(Process.GetCurrentProcess().Handle, DataPanel_Inst.DataAreaHandle, NS_ManagedEagleDTV.M_EglProfileType.M_EO_ProfileType_Radio);
+            m_EagleDTV.LoadBML(Process.GetCurrentProcess().Handle, DataPanel_Inst.DataAreaHandle, NS_ManagedEagleDTV.M_EglProfileType.M_eglProfP2);
             StringBuilder sbCurrStatus = new StringBuilder();
             sbCurrStatus.AppendFormat("Ch{0} {1}", CurrChnInfo.iRemokonChn, CurrChnInfo.szChnName);
             IndicatorBar_Inst.DescriptionText = (sbCurrStatus.ToString());

@@ -39,7 +39,7 @@ namespace Syriren {
             // The result is kept in m_dtDeviceAvail, which Timer_Monitor_Tick also reads to choose
             // its signal scale.
             m_dtDeviceAvail = m_EagleDTV.IsDeviceExist();
-            if (m_dtDeviceAvail == NS_ManagedEagleDTV.M_DeviceType.M_DEVICETYPE_NOTFOUND) {
+            if (m_dtDeviceAvail == NS_ManagedEagleDTV.M_DeviceType.M_DEV_TYPE_UNKNOWN) {
                 // In passive mode, with nothing previewing, playing or recording, a missing device
                 // is ignored without an error box.
                 if (m_CurrAppOpState == APP_OP_STATE.APP_OP_IDLE && m_bPassiveMode) return;
@@ -102,7 +102,7 @@ namespace Syriren {
                     // bar levels 0 to 3; other devices use 0-500, 600-1000, 1100-1500 and 1600 and
                     // above. A reading in a gap, such as 350 on 1seg, or below 0 matches no
                     // branch, so the bar keeps its last level.
-                    if (m_dtDeviceAvail == NS_ManagedEagleDTV.M_DeviceType.M_DEVICETYPE_1SEG) {
+                    if (m_dtDeviceAvail == NS_ManagedEagleDTV.M_DeviceType.M_DEV_TYPE_USB_TYPE1) {
                         if (iDispSigLevel >= 0 && iDispSigLevel <= 300) IndicatorBar_Inst.SignalLevel = 0;
                         else if (iDispSigLevel >= 400 && iDispSigLevel <= 500) IndicatorBar_Inst.SignalLevel = 1;
                         else if (iDispSigLevel >= 600 && iDispSigLevel <= 1000) IndicatorBar_Inst.SignalLevel = 2;

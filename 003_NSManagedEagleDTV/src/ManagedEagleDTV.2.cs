@@ -234,7 +234,7 @@ namespace NS_ManagedEagleDTV
             {
                 bRet = 1;
             }
-            return bRet != 0 ? Prop_DeviceType : M_DeviceType.M_DEVICETYPE_NOTFOUND;
+            return bRet != 0 ? Prop_DeviceType : M_DeviceType.M_DEV_TYPE_UNKNOWN;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]

@@ -30,7 +30,6 @@ namespace NS_ManagedEagleDTV
         M_egldevTuner = 1,
         M_egldevFile = 2,
         M_egldevNetwork = 3,
-        M_EO_DeviceMode_Playback = M_egldevFile,
     };
 
     /// <summary>
@@ -42,9 +41,6 @@ namespace NS_ManagedEagleDTV
         M_DEV_TYPE_UNKNOWN = 0,
         M_DEV_TYPE_PCCARD_TYPE1 = 0x1000,
         M_DEV_TYPE_USB_TYPE1 = 0x2000,
-        // The program's names: "none" and the USB one-seg tuner (inference: 1SEG is compared only in USB mode).
-        DEVICE_NONE = M_DEV_TYPE_UNKNOWN, M_DeviceType_None = M_DEV_TYPE_UNKNOWN, M_DEVICETYPE_NOTFOUND = M_DEV_TYPE_UNKNOWN,
-        M_DEVICETYPE_1SEG = M_DEV_TYPE_USB_TYPE1,
     };
 
     /// <summary>
@@ -71,8 +67,6 @@ namespace NS_ManagedEagleDTV
         M_eglKeyPound,
         M_eglKeyEnter,
         M_eglKeyBack,
-        M_EO_Key_UP = M_eglKeyUp, M_EO_Key_DOWN = M_eglKeyDown, M_EO_Key_LEFT = M_eglKeyLeft, M_EO_Key_RIGHT = M_eglKeyRight,
-        M_EO_Key_ENTER = M_eglKeyEnter, M_EO_Key_MENU = M_eglKeyBack,
     };
 
     /// <summary>
@@ -84,7 +78,6 @@ namespace NS_ManagedEagleDTV
         M_eglProfA,
         M_eglProfC,
         M_eglProfP2,
-        M_EO_ProfileType_TV = M_eglProfC, M_EO_ProfileType_Radio = M_eglProfP2, M_EGL_PROFILE_BML_1SEG_42DOT = M_eglProfC,
     };
 
     /// <summary>
@@ -96,8 +89,7 @@ namespace NS_ManagedEagleDTV
     };
 
     /// <summary>
-    /// Result of LoadEagleDTVDev. The M_STATUS_ names are the same states under the program's
-    /// other spelling.
+    /// Result of LoadEagleDTVDev.
     /// </summary>
     public enum M_Load_EagleDTV_Status : int
     {
@@ -105,19 +97,16 @@ namespace NS_ManagedEagleDTV
         LOAD_DEVICE_FAILED = 1,
         LOAD_DEVICE_FAILED_NOAUDDEVRND = 2,
         LOAD_DEVICE_AUDIO_DEVICE_IS_USB = 3,
-        M_STATUS_EGLDTV_DEVICE_USB_USED_ON_DESKTOP = 4,
-        M_STATUS_EGLDTV_NO_AUDIODEVICE = LOAD_DEVICE_FAILED_NOAUDDEVRND,
-        M_STATUS_EGLDTV_AUDIODEVICE_USB = LOAD_DEVICE_AUDIO_DEVICE_IS_USB,
+        LOAD_DEVICE_USB_USED_ON_DESKTOP = 4,
     };
 
     /// <summary>
-    /// Kind of an elementary stream of a PMT. The audio kind has three names in the program.
+    /// Kind of an elementary stream of a PMT.
     /// </summary>
     public enum M_PIDType : int
     {
         M_PT_VIDEO = 1,
         M_PT_AUDIO = 2,
-        M_PT_AudioPID = M_PT_AUDIO, M_PIDType_AudioES = M_PT_AUDIO,
     };
 
     /// <summary>
