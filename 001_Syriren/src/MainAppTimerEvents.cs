@@ -98,9 +98,9 @@ namespace Syriren {
                     // still running.
                     if (!backgroundWorker_CNLevel.IsBusy) backgroundWorker_CNLevel.RunWorkerAsync();
                     int iDispSigLevel = m_iCurrentSignalLevel;
-                    // For 1seg devices the bands 0-300, 400-500, 600-1000 and 1100 and above give
+                    // For the USB device the bands 0-300, 400-500, 600-1000 and 1100 and above give
                     // bar levels 0 to 3; other devices use 0-500, 600-1000, 1100-1500 and 1600 and
-                    // above. A reading in a gap, such as 350 on 1seg, or below 0 matches no
+                    // above. A reading in a gap, such as 350 on USB, or below 0 matches no
                     // branch, so the bar keeps its last level.
                     if (m_dtDeviceAvail == NS_ManagedEagleDTV.M_DeviceType.M_DEV_TYPE_USB_TYPE1) {
                         if (iDispSigLevel >= 0 && iDispSigLevel <= 300) IndicatorBar_Inst.SignalLevel = 0;
