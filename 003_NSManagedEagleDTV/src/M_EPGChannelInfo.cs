@@ -2,43 +2,42 @@ using System;
 
 namespace NS_ManagedEagleDTV
 {
-    // C++ ŢQĆĆÉČľŢQGD(JBuildERStructGŐ™ĚSŚł)
+    // C++ struct:
     //    typedef struct tagEPGChannelInfo {
     // int iRemokonChnNum;
     // int iFreqChnNum;
     // LPWSTR name;
     // LPWSTR provider;
     // int type;
-    // Ł©     //         [0]   R[hl^t@Cl
+    //         [0]
     //         [1-4]  TSID
     //         [5-8]  ORGID
     //         [9-12] SRN
-    //         [13]   Ł
-    //         [14-]  LCN Ę^[xÂrî
+    //         [13]
+    //         [14-]  LCN
     // but this will be no more than MaxEMG
     // LPWSTR serviceIds;
     //  }EPGChannelInfo, *LPEPGChannelInfo;
     public class M_EPGChannelInfo
     {
-        // ;FK~[uEF|E~
-        // C++ ňŠÍiRemokonChnNum;
+        // C++ iRemokonChnNum;
         public Int32 iRemokonChnNum;
-        // C++ ňŠÍiFreqChnNum;
+        // C++ iFreqChnNum;
         public Int32 iFreqChnNum;
-        // C++ ňŠÍname;
+        // C++ name;
         public String name;
-        // C++ ňŠÍprovider;
+        // C++ provider;
         public String provider;
-        // C++ ňŠÍtype;
+        // C++ type;
         public Int32 type;
-        // Ł©     //         [0]   R[hl^t@Cl
+        //         [0]
         //         [1-4]  TSID
         //         [5-8]  ORGID
         //         [9-12] SRN
-        //         [13]   Ł
-        //         [14-]  LCN Ę^[xÂrî
+        //         [13]
+        //         [14-]  LCN
         // but this will be no more than MaxEMG
-        // C++ ňŠÍserviceIds;
+        // C++ serviceIds;
         public String serviceIds;
     };
 

@@ -2,7 +2,7 @@ using System;
 
 namespace NS_ManagedEagleDTV
 {
-    // C++ ŢQĆĆÉČľŢQGD(JBuildERStructGŐ™ĚSŚł)
+    // C++ struct:
     //    typedef struct tagEPGEventInfo {
     // int id;
     // int iRemokonChn;
@@ -14,20 +14,19 @@ namespace NS_ManagedEagleDTV
     //  }EPGEventInfo, *LPEPGEventInfo;
     public class M_EPGEventInfo
     {
-        // ;FK~[uEF|E~
-        // C++ ňŠÍid;
+        // C++ id;
         public Int32 id;
-        // C++ ňŠÍiRemokonChn;
+        // C++ iRemokonChn;
         public Int32 iRemokonChn;
-        // C++ ňŠÍiFreqChn;
+        // C++ iFreqChn;
         public Int32 iFreqChn;
-        // C++ ňŠÍstartTime[6];
+        // C++ startTime[6];
         public Int16[] startTime;
-        // C++ ňŠÍduration[3];
+        // C++ duration[3];
         public Int16[] duration;
-        // C++ ňŠÍname;
+        // C++ name;
         public String name;
-        // C++ ňŠÍtext;
+        // C++ text;
         public String text;
         // The service the event belongs to (the program files radio events by it).
         public Int32 iServiceID;

@@ -2,7 +2,7 @@ using System;
 
 namespace NS_ManagedEagleDTV
 {
-    // C++ ŢQĆĆÉČľŢQGD(JBuildERStructGŐ™ĚSŚł)
+    // C++ struct:
     //    typedef struct tagEventData {
     // int iEvent;
     // int iParam1;
@@ -10,12 +10,11 @@ namespace NS_ManagedEagleDTV
     //  }EventData, *LPEventData;
     public class M_struct_EventData
     {
-        // ;FK~[uEF|E~
-        // C++ ňŠÍiEvent;
+        // C++ iEvent;
         public Int32 iEvent;
-        // C++ ňŠÍiParam1;
+        // C++ iParam1;
         public Int32 iParam1;
-        // C++ ňŠÍiParam2;
+        // C++ iParam2;
         public Int32 iParam2;
     };
 

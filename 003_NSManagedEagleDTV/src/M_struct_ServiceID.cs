@@ -2,7 +2,7 @@ using System;
 
 namespace NS_ManagedEagleDTV
 {
-    // C++ ŢQĆĆÉČľŢQGD(JBuildERStructGŐ™ĚSŚł)
+    // C++ struct:
     //    typedef struct tagServiceID {
     // int iServiceID;
     // int iAudioPID
@@ -10,12 +10,11 @@ namespace NS_ManagedEagleDTV
     //  }ServiceID, *LPServiceID;
     public class M_struct_ServiceID
     {
-        // ;FK~[uEF|E~
-        // C++ ňŠÍiServiceID;
+        // C++ iServiceID;
         public Int32 iServiceID;
-        // C++ ňŠÍiAudioPID
+        // C++ iAudioPID
         public Int32 iAudioPID;
-        // C++ ňŠÍiVideoPID;
+        // C++ iVideoPID;
         public Int32 iVideoPID;
     };
 

@@ -2,7 +2,7 @@ using System;
 
 namespace NS_ManagedEagleDTV
 {
-    // C++ ŢQĆĆÉČľŢQGD(JBuildERStructGŐ™ĚSŚł)
+    // C++ struct:
     //    typedef struct tagVIDEORECT {
     // int iX;
     // int iY;
@@ -11,14 +11,13 @@ namespace NS_ManagedEagleDTV
     //  }VIDEORECT, *LPVIDEORECT;
     public class M_struct_VIDEORECT
     {
-        // ;FK~[uEF|E~
-        // C++ ňŠÍiX;
+        // C++ iX;
         public Int32 iX;
-        // C++ ňŠÍiY;
+        // C++ iY;
         public Int32 iY;
-        // C++ ňŠÍiCX;
+        // C++ iCX;
         public Int32 iCX;
-        // C++ ňŠÍiCY;
+        // C++ iCY;
         public Int32 iCY;
     };
 }

@@ -2,7 +2,7 @@ using System;
 
 namespace NS_ManagedEagleDTV
 {
-    // C++ ŢQĆĆÉČľŢQGD(JBuildERStructGŐ™ĚSŚł)
+    // C++ struct:
     //    typedef struct tWAVEFORMATEX {
     // WORD usFormatTag;
     // WORD usChannels;
@@ -14,20 +14,19 @@ namespace NS_ManagedEagleDTV
     //  }WAVEFORMATEX, *LPWAVEFORMATEX;
     public class M_struct_WAVEFORMATEX
     {
-        // ;FK~[uEF|E~
-        // C++ ňŠÍusFormatTag;
+        // C++ usFormatTag;
         public UInt16 usFormatTag;
-        // C++ ňŠÍusChannels;
+        // C++ usChannels;
         public UInt16 usChannels;
-        // C++ ňŠÍuiSamplesPerSec;
+        // C++ uiSamplesPerSec;
         public UInt32 uiSamplesPerSec;
-        // C++ ňŠÍuiAvgBytesPerSec;
+        // C++ uiAvgBytesPerSec;
         public UInt32 uiAvgBytesPerSec;
-        // C++ ňŠÍusBlockAlign;
+        // C++ usBlockAlign;
         public UInt16 usBlockAlign;
-        // C++ ňŠÍusBitsPerSample;
+        // C++ usBitsPerSample;
         public UInt16 usBitsPerSample;
-        // C++ ňŠÍcbSize;
+        // C++ cbSize;
         public UInt16 cbSize;
     };
 }
