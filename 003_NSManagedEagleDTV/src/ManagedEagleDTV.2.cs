@@ -183,10 +183,10 @@ namespace NS_ManagedEagleDTV
         {
             // A zero handle means there is no semaphore, so nothing is released. Otherwise one
             // count is released, letting one thread waiting on it continue.
-            uint hSemaphore = (uint)(m_pUMEagleDTV->m_hLoadSemaphore);
+            uint hSemaphore = m_pUMEagleDTV->m_hLoadSemaphore;
             if (hSemaphore != 0)
             {
-                ReleaseSemaphore(hSemaphore, 1, (int*)0);
+                ReleaseSemaphore(hSemaphore, 1, null);
             }
         }
 
@@ -204,7 +204,7 @@ namespace NS_ManagedEagleDTV
             // afterwards, so a repeated call does nothing.
             if (umEagleDTV->m_hDLLEagleDTV != 0)
             {
-                uint hDevice = (uint)(umEagleDTV->m_hDevice);
+                uint hDevice = umEagleDTV->m_hDevice;
                 if (hDevice != 0)
                 {
                     // The device handle is released before FreeLibrary unloads the library, and it
@@ -636,22 +636,13 @@ namespace NS_ManagedEagleDTV
 
                 ChnInfo.iRemokonChnNum = pChnInfo->iRemokonChnNum;
                 ChnInfo.iFreqChnNum = pChnInfo->iFreqChnNum;
-                {
-                    char* line = (char*)(pChnInfo->name);
-                    // PtrToStringUni copies the null-terminated UTF-16 text, so the managed
-                    // strings stay valid after the native memory goes away. A null pointer yields
-                    // a null string.
-                    ChnInfo.name = Marshal.PtrToStringUni((IntPtr)line);
-                }
-                {
-                    char* line = (char*)(pChnInfo->provider);
-                    ChnInfo.provider = Marshal.PtrToStringUni((IntPtr)line);
-                }
+                // PtrToStringUni copies the null-terminated UTF-16 text, so the managed
+                // strings stay valid after the native memory goes away. A null pointer yields
+                // a null string.
+                ChnInfo.name = Marshal.PtrToStringUni((IntPtr)pChnInfo->name);
+                ChnInfo.provider = Marshal.PtrToStringUni((IntPtr)pChnInfo->provider);
                 ChnInfo.type = pChnInfo->type;
-                {
-                    char* line = (char*)(pChnInfo->serviceIds);
-                    ChnInfo.serviceIds = Marshal.PtrToStringUni((IntPtr)line);
-                }
+                ChnInfo.serviceIds = Marshal.PtrToStringUni((IntPtr)pChnInfo->serviceIds);
                 // m_UpdateSDTNotificationApp must be set before the native side calls in, because
                 // it is invoked without a null check.
                 m_UpdateSDTNotificationApp(ChnInfo);
@@ -679,14 +670,8 @@ namespace NS_ManagedEagleDTV
                 {
                     EvnInfo.duration[i] = (short)pEvnInfo->duration[i];
                 }
-                {
-                    char* line = (char*)(pEvnInfo->name);
-                    EvnInfo.name = Marshal.PtrToStringUni((IntPtr)line);
-                }
-                {
-                    char* line = (char*)(pEvnInfo->text);
-                    EvnInfo.text = Marshal.PtrToStringUni((IntPtr)line);
-                }
+                EvnInfo.name = Marshal.PtrToStringUni((IntPtr)pEvnInfo->name);
+                EvnInfo.text = Marshal.PtrToStringUni((IntPtr)pEvnInfo->text);
                 EvnInfo.iServiceID = pEvnInfo->iServiceID;
                 // This runs synchronously on whatever thread invoked the handler, and
                 // m_UpdateEITNotificationApp must be set beforehand.
