@@ -22,11 +22,11 @@ namespace Syriren
 		public const int CTBTN_VOLUMP = RESID_VOLUME_UP;
 		public const int CTBTN_VOLDOWN = RESID_VOLUME_DOWN;
 		public const int CTBTN_SOUND = RESID_AUDIO_MODE;
-		public const int CTBTN_AUDIO2 = RESID_AUDIO_MODE_LONG;
+		public const int CTBTN_SOUND_LONG = RESID_AUDIO_MODE_LONG;
 		public const int CTBTN_SET = RESID_SETTING;
-		public const int CTBTN_HOME = RESID_SETTING_LONG;
+		public const int CTBTN_SET_LONG = RESID_SETTING_LONG;
 		public const int CTBTN_LIST = RESID_GUIDE;
-		public const int CTBTN_LIST1 = RESID_GUIDE_LONG;
+		public const int CTBTN_LIST_LONG = RESID_GUIDE_LONG;
 		public const int CTBTN_FASTFORWARD = RESID_FORWARD;
 		public const int CTBTN_REC = RESID_RECORD;
 		public const int CTBTN_CHN = RESID_CHN;
@@ -38,10 +38,10 @@ namespace Syriren
 		// that ends a recording or leaves playback.
 		public const int CTBTN_FINISH = RESID_STOP;
 		// Skip-to-front stops the file and plays it again from the start.
-		public const int CTBTN_STOP = RESID_SKIPFRONT;
+		public const int CTBTN_SKIPFRONT = RESID_SKIPFRONT;
 		// Pause toggles pause; Play resumes, or goes back to normal speed from fast-forward.
-		public const int CTBTN_PLAY = RESID_PAUSE;
-		public const int CTBTN_REWIND = RESID_PLAY;
+		public const int CTBTN_PAUSE = RESID_PAUSE;
+		public const int CTBTN_PLAY = RESID_PLAY;
 		// No button sends it: playback is left through the TV and radio buttons.
 		public const int CTBTN_BACK = -1;
 
@@ -54,12 +54,12 @@ namespace Syriren
 		public const int CTBTN_DATA_TABLE = RESID_TABBTN_DATA;
 		// The pad, Back and Reload are forwarded to ProcessNaviButton, whose M_NAVI_CMD_ID keys
 		// have the same ids.
-		public const int CTBTN_DATA_NAVI_NOW = RESID_NAVIBTN_ENTERPRESSED;
-		public const int CTBTN_DATA_NAVI_DATED = RESID_NAVIBTN_UPPRESSED;
-		public const int CTBTN_DATA_NAVI_NEXTDAY = RESID_NAVIBTN_DOWNPRESSED;
-		public const int CTBTN_DATA_NAVI_PREWEEK = RESID_NAVIBTN_LEFTPRESSED;
-		public const int CTBTN_DATA_NAVI_NEXTWEEK = RESID_NAVIBTN_RIGHTPRESSED;
-		public const int CTBTN_DATA_SCAIE = RESID_BTN_BACK;
+		public const int CTBTN_DATA_NAVI_ENTER = RESID_NAVIBTN_ENTERPRESSED;
+		public const int CTBTN_DATA_NAVI_UP = RESID_NAVIBTN_UPPRESSED;
+		public const int CTBTN_DATA_NAVI_DOWN = RESID_NAVIBTN_DOWNPRESSED;
+		public const int CTBTN_DATA_NAVI_LEFT = RESID_NAVIBTN_LEFTPRESSED;
+		public const int CTBTN_DATA_NAVI_RIGHT = RESID_NAVIBTN_RIGHTPRESSED;
+		public const int CTBTN_DATA_BACK = RESID_BTN_BACK;
 		public const int CTBTN_DATA_RELOAD = RESID_BTN_RELOAD;
 
 		#endregion

@@ -118,18 +118,18 @@ namespace Syriren {
                     VolStepAdjust(false);
                     break;
                 case CTBTN_SOUND:
-                case CTBTN_AUDIO2:
+                case CTBTN_SOUND_LONG:
                     ProcessAudioMode();
                     break;
                 case CTBTN_FASTFORWARD:
                     ProcessFFWD(true, -1);
                     break;
-                case CTBTN_PLAY:
+                case CTBTN_PAUSE:
                     TogglePause();
                     break;
-                case CTBTN_REWIND:
+                case CTBTN_PLAY:
                     if (this.m_CurrAppOpState == APP_OP_STATE.APP_OP_PLAYBACK) {
-                        // Rewind acts only during playback. While a faster speed level is active
+                        // Play acts only during playback. While a faster speed level is active
                         // it calls ProcessFFWD(false, 0); otherwise it resumes normal playback
                         // through PlayFile.
                         if (m_iPlaybackSpeedLevel > 0) {
@@ -144,12 +144,12 @@ namespace Syriren {
                     Record(true, false);
                     break;
                 case CTBTN_SET:
-                case CTBTN_HOME:
+                case CTBTN_SET_LONG:
                     // Directory change monitoring is stopped before the settings dialog opens.
                     m_EagleDTV.StopMonitorDirectoryChanges();
                     ShowSetting();
                     break;
-                case CTBTN_STOP:
+                case CTBTN_SKIPFRONT:
                     // Stops playback, then starts the file again from scratch unless playback is
                     // paused.
                     PlayFile(PLAYBACK_STATE.PLAYBACK_STATE_STOP_ONLY_STOP);
@@ -219,7 +219,7 @@ namespace Syriren {
                     }
                     break;
                 case CTBTN_LIST:
-                case CTBTN_LIST1:
+                case CTBTN_LIST_LONG:
                     ToggleShowEPG();
                     break;
                 default:
@@ -265,27 +265,27 @@ namespace Syriren {
                     // when already shown.
                     DataPanel_Inst.Button_Reload.BtnCtrl.Enabled = true;
                     break;
-                case CTBTN_DATA_NAVI_DATED:
+                case CTBTN_DATA_NAVI_UP:
                     // All navigation and reload commands go to ProcessNaviButton with their
                     // original command ID.
                     ProcessNaviButton(iCmdID);
                     break;
-                case CTBTN_DATA_NAVI_PREWEEK:
+                case CTBTN_DATA_NAVI_LEFT:
                     ProcessNaviButton(iCmdID);
                     break;
-                case CTBTN_DATA_NAVI_NEXTWEEK:
+                case CTBTN_DATA_NAVI_RIGHT:
                     ProcessNaviButton(iCmdID);
                     break;
-                case CTBTN_DATA_NAVI_NEXTDAY:
+                case CTBTN_DATA_NAVI_DOWN:
                     ProcessNaviButton(iCmdID);
                     break;
-                case CTBTN_DATA_NAVI_NOW:
+                case CTBTN_DATA_NAVI_ENTER:
                     ProcessNaviButton(iCmdID);
                     break;
                 case CTBTN_DATA_RELOAD:
                     ProcessNaviButton(iCmdID);
                     break;
-                case CTBTN_DATA_SCAIE:
+                case CTBTN_DATA_BACK:
                     ProcessNaviButton(iCmdID);
                     break;
                 default:
