@@ -719,18 +719,18 @@ namespace Syriren
                     || M_Load_EagleDTV_Status.LOAD_DEVICE_AUDIO_DEVICE_IS_USB == m_LoadEglStatus)
                 {
                     m_dtDeviceAvail = m_EagleDTV.IsDeviceExist();
-                    string szTest = "";
+                    string szWarnMsg = "";
                     if (M_Load_EagleDTV_Status.LOAD_DEVICE_FAILED_NOAUDDEVRND == m_LoadEglStatus)
                     {
-                        szTest = Text_Err_NoAudDevRndr;
+                        szWarnMsg = Text_Err_NoAudDevRndr;
                     }
                     else if (M_Load_EagleDTV_Status.LOAD_DEVICE_AUDIO_DEVICE_IS_USB == m_LoadEglStatus)
                     {
-                        szTest = Text_Err_AudDevIsUSB;
+                        szWarnMsg = Text_Err_AudDevIsUSB;
                     }
-                    if (szTest.Length > 0)
+                    if (szWarnMsg.Length > 0)
                     {
-                        MessageBox.Show(szTest, Text_Warning, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        MessageBox.Show(szWarnMsg, Text_Warning, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }
                     // The window message and the SDT, EIT, PMT ES, NIT and file callbacks are
                     // registered before OpenEagleDTV, so they are in place as soon as the device

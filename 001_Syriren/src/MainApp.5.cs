@@ -775,9 +775,9 @@ namespace Syriren
 		private void AudioModeMenuPopup(object sender, EventArgs e)
 		{
 			m_AudioModeMenu.MenuItems.Clear();
-			m_AudioModeMenu.MenuItems.Add(new MenuItem(Text_Stereo, new EventHandler(AudioModeMenuMenuHandler)));
-			m_AudioModeMenu.MenuItems.Add(new MenuItem(Text_SubLangA, new EventHandler(AudioModeMenuMenuHandler)));
-			m_AudioModeMenu.MenuItems.Add(new MenuItem(Text_SubLangB, new EventHandler(AudioModeMenuMenuHandler)));
+			m_AudioModeMenu.MenuItems.Add(new MenuItem(Text_Stereo, new EventHandler(AudioModeMenuHandler)));
+			m_AudioModeMenu.MenuItems.Add(new MenuItem(Text_SubLangA, new EventHandler(AudioModeMenuHandler)));
+			m_AudioModeMenu.MenuItems.Add(new MenuItem(Text_SubLangB, new EventHandler(AudioModeMenuHandler)));
 			m_AudioModeMenu.MenuItems[0].Checked = (IndicatorBar_Inst.AudioMode == Text_Stereo) ? true : false;
 			m_AudioModeMenu.MenuItems[1].Checked = (IndicatorBar_Inst.AudioMode == Text_SubLangA) ? true : false;
 			m_AudioModeMenu.MenuItems[2].Checked = (IndicatorBar_Inst.AudioMode == Text_SubLangB) ? true : false;
@@ -792,14 +792,14 @@ namespace Syriren
 					iCount++;
 					if (iCount == 1)
 					{
-						m_AudioModeMenu.MenuItems.Add(new MenuItem(Text_MultiLang_Main, new EventHandler(AudioModeMenuMenuHandler)));
+						m_AudioModeMenu.MenuItems.Add(new MenuItem(Text_MultiLang_Main, new EventHandler(AudioModeMenuHandler)));
 						m_AudioModeMenu.MenuItems[iCount + 3].Checked = (evi.iPID == tmpServiceID.iAudioPID) ? true : false;
 					}
 					else
 					{
 						StringBuilder sbTextPre = new StringBuilder();
 						sbTextPre.AppendFormat("{0} {1}", Text_MultiLang_Sub, (iCount - 1));
-						m_AudioModeMenu.MenuItems.Add(new MenuItem(sbTextPre.ToString(), new EventHandler(AudioModeMenuMenuHandler)));
+						m_AudioModeMenu.MenuItems.Add(new MenuItem(sbTextPre.ToString(), new EventHandler(AudioModeMenuHandler)));
 						m_AudioModeMenu.MenuItems[iCount + 3].Checked = (evi.iPID == tmpServiceID.iAudioPID) ? true : false;
 					}
 				}
@@ -810,7 +810,7 @@ namespace Syriren
 		/// count, so menu index 5 selects the second audio stream of the service. The walk over
 		/// m_PMTESInfoList must use the same filter and order as the popup so the counts line up.
 		/// </summary>
-		private void AudioModeMenuMenuHandler(object sender, EventArgs e)
+		private void AudioModeMenuHandler(object sender, EventArgs e)
 		{
 			int iIndex = ((MenuItem)sender).Index;
 			if (iIndex <= 2)

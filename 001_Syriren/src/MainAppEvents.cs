@@ -69,16 +69,16 @@ namespace Syriren {
                             StringBuilder sbCurrConfirmMsg = new StringBuilder();
                             sbCurrConfirmMsg.AppendFormat(Text_ConfirmDelete, CurrRecInfo.szPrgmTitle);
                             if (MessageBox.Show(sbCurrConfirmMsg.ToString(), Text_ConfirmDeleteTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) {
-                                StringBuilder sbCurrConfirmMsgFileName = new StringBuilder();
+                                StringBuilder sbCurrRecFilePath = new StringBuilder();
                                 // The full path is a plain concatenation of szRecordPath and the
                                 // file name, so szRecordPath must already end with a separator.
-                                sbCurrConfirmMsgFileName.AppendFormat("{0}{1}", m_AppDBMgr.AppSet_Prop.szRecordPath, CurrRecInfo.szFileName);
+                                sbCurrRecFilePath.AppendFormat("{0}{1}", m_AppDBMgr.AppSet_Prop.szRecordPath, CurrRecInfo.szFileName);
                                 // The entry goes, the cell is removed and the list reloaded only
                                 // when File.Delete succeeds; an exception leaves all three and
                                 // shows its message. An entry without its file just goes.
-                                if (File.Exists(sbCurrConfirmMsgFileName.ToString())) {
+                                if (File.Exists(sbCurrRecFilePath.ToString())) {
                                     try {
-                                        File.Delete(sbCurrConfirmMsgFileName.ToString());
+                                        File.Delete(sbCurrRecFilePath.ToString());
                                         m_RecInfoMgr.DeleteRecordInfo(CurrRecInfo);
                                         this.DataPanel_Inst.RecordListAreaPanelCtrl.Controls.Remove(CurrDataArea);
                                         ReloadRecordedFileInfo();
@@ -449,8 +449,8 @@ namespace Syriren {
                     // Each matching device-change message restarts Timer_CheckDevExist, so a burst
                     // of messages leads to a single device check after the last one. These
                     // messages are ignored while resuming from sleep.
-                    if ((IntPtr.Size == 4 && m.WParam.ToInt32() == NS_NativeWin32.Win32Constants.DBTF_JUSTSTARTING) ||
-                        (IntPtr.Size == 8 && m.WParam.ToInt64() == NS_NativeWin32.Win32Constants.DBTF_JUSTSTARTING)) {
+                    if ((IntPtr.Size == 4 && m.WParam.ToInt32() == NS_NativeWin32.Win32Constants.DBT_DEVNODES_CHANGED) ||
+                        (IntPtr.Size == 8 && m.WParam.ToInt64() == NS_NativeWin32.Win32Constants.DBT_DEVNODES_CHANGED)) {
                         if (m_bResumingFromSleep) return;
                         Timer_CheckDevExist.Stop();
                         Timer_CheckDevExist.Enabled = false;

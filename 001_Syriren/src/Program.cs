@@ -66,11 +66,11 @@ namespace Syriren
                 // Invoke runs ProcessParameters2 on the thread that owns MainForm and waits for it
                 // to finish. It passes the form as the sender and a copy of the new launch's
                 // arguments.
-                string[] sSerrArgs = new string[eventArgs.CommandLine.Count];
-                eventArgs.CommandLine.CopyTo(sSerrArgs, 0);
+                string[] sNextArgs = new string[eventArgs.CommandLine.Count];
+                eventArgs.CommandLine.CopyTo(sNextArgs, 0);
                 //後から起動されたときの引数を、先に起動した MainForm に渡して処理させる
                 MainForm.Invoke(new MainApp.ProcessParametersDelegate(((MainApp)MainForm).ProcessParameters2),
-                      new object[] { MainForm, sSerrArgs });
+                      new object[] { MainForm, sNextArgs });
 
             }
 

@@ -22,7 +22,7 @@ namespace NativeWin32API
 
         // WParam of the WM_DEVICECHANGE broadcast that every top-level window gets when a device is
         // plugged in or removed (the device tree changed).
-        public const int DBTF_JUSTSTARTING = 0x0007;
+        public const int DBT_DEVNODES_CHANGED = 0x0007;
 
         public const int PBT_APMQUERYSUSPEND = 0x0000;
         public const int PBT_APMQUERYSTANDBY = 0x0001;
