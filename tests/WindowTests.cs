@@ -111,8 +111,8 @@ public class WindowTests : IDisposable
         CornerBar.CornerBar title = F<CornerBar.CornerBar>(app, "TitlePanel");
         // each button sends the command its case in TitleBtnClicked_Event waits for
         Assert.Equal((int)RETURN_CMDS.RET_CMD_FRM_HELP, title.HelpBtnInfo.iBtnCmd);
-        Assert.Equal((int)RETURN_CMDS.RET_CMD_SCRN_SIZEUP_BACK, title.ResizeUpBtnInfo.iBtnCmd);
-        Assert.Equal((int)RETURN_CMDS.RET_CMD_SCRN_SIZEUP, title.ResizeDnBtnInfo.iBtnCmd);
+        Assert.Equal((int)RETURN_CMDS.RET_CMD_SCRN_SIZEUP, title.ResizeUpBtnInfo.iBtnCmd);
+        Assert.Equal((int)RETURN_CMDS.RET_CMD_SCRN_SIZEDOWN, title.ResizeDnBtnInfo.iBtnCmd);
         Assert.Equal((int)RETURN_CMDS.RET_CMD_APP_MINIMIZE, title.MinimizeBtnInfo.iBtnCmd);
         Assert.Equal((int)RETURN_CMDS.RET_CMD_APP_OPEN_SCHEDULE, title.ExitBtnInfo.iBtnCmd);
         // the size-up button shows in the small layout and swaps with size-down

@@ -942,8 +942,8 @@ namespace Syriren
 		}
 
 		/// <summary>
-		/// Maps each title bar command to its action. SIZEUP calls SizeUpScreen(false) and
-		/// SIZEUP_BACK calls SizeUpScreen(true), and unknown commands are ignored.
+		/// Maps each title bar command to its action. SIZEDOWN calls SizeUpScreen(false) and
+		/// SIZEUP calls SizeUpScreen(true), and unknown commands are ignored.
 		/// </summary>
 		private void TitleBtnClicked_Event( int iCmdID )
 		{
@@ -952,10 +952,10 @@ namespace Syriren
 			case (int)RETURN_CMDS.RET_CMD_FRM_HELP:
 				ProcessHelp();
 				break;
-			case (int)RETURN_CMDS.RET_CMD_SCRN_SIZEUP:
+			case (int)RETURN_CMDS.RET_CMD_SCRN_SIZEDOWN:
 				SizeUpScreen( false );
 				break;
-			case (int)RETURN_CMDS.RET_CMD_SCRN_SIZEUP_BACK:
+			case (int)RETURN_CMDS.RET_CMD_SCRN_SIZEUP:
 				SizeUpScreen( true );
 				break;
 			case (int)RETURN_CMDS.RET_CMD_APP_MINIMIZE:
