@@ -533,16 +533,16 @@ namespace Syriren
                 }
             }
             // Only the device named Text_MoTV1DR gets source buttons, both enabled from column 13.
-            // The button for the source already in use is hidden: iCurrPvwSource 0 hides TV and
-            // shows radio, 1 hides radio and shows TV, and any other value shows both. For every
+            // The button for the source already in use is hidden: iCurrPvwSource TV hides TV and
+            // shows radio, radio hides radio and shows TV, and any other value shows both. For every
             // other device both are hidden and disabled regardless of bEnable.
             if (DeviceName == Text_MoTV1DR)
             {
                 ControlBtnPanel.BtnSrcTV.BtnCtrl.Enabled = bEnable ? BtnState[iBtnStateRow, 13] : false;
                 ControlBtnPanel.BtnSrcRD.BtnCtrl.Enabled = bEnable ? BtnState[iBtnStateRow, 13] : false;
 
-                ControlBtnPanel.BtnSrcTV.BtnCtrl.Visible = m_AppDBMgr.AppSet_Prop.iCurrPvwSource == 0 ? false : true;
-                ControlBtnPanel.BtnSrcRD.BtnCtrl.Visible = m_AppDBMgr.AppSet_Prop.iCurrPvwSource == 1 ? false : true;
+                ControlBtnPanel.BtnSrcTV.BtnCtrl.Visible = m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV ? false : true;
+                ControlBtnPanel.BtnSrcRD.BtnCtrl.Visible = m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_RADIO ? false : true;
             }
             else
             {

@@ -500,11 +500,11 @@ namespace Syriren
             }
 
             // The image screen is shown only when three things hold: nothing forces the video
-            // form, the programme has no video, and either the saved preview source is 1 or a
+            // form, the programme has no video, and either the saved preview source is radio or a
             // radio file is playing back. In every other case the image screen is hidden.
             if (false == bForceShow &&
                 false == m_bCurrPrgmHasVideo &&
-                ((1 == m_AppDBMgr.AppSet_Prop.iCurrPvwSource) ||
+                (((int)PVW_SOURCE.PVW_SOURCE_RADIO == m_AppDBMgr.AppSet_Prop.iCurrPvwSource) ||
                 (APP_OP_STATE.APP_OP_PLAYBACK == m_CurrAppOpState && true == m_bPlaybackRadioFile)
                 ))
             {

@@ -340,7 +340,7 @@ namespace Syriren
 		public void ResetBMLPage()
 		{
 			m_EagleDTV.BMLReset();
-			if (m_AppDBMgr.AppSet_Prop.iCurrPvwSource == 0)
+			if (m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV)
 			{
 				m_EagleDTV.BMLOpen(0x0, 0x0, "startup_c.bml");
 			}
@@ -861,7 +861,7 @@ namespace Syriren
 		private void ChnListMenuPopup(object sender, EventArgs e)
 		{
 			m_ChnListMenu.MenuItems.Clear();
-			if (m_AppDBMgr.AppSet_Prop.iCurrPvwSource == 0)
+			if (m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV)
 			{
 				for (int i = 0; i < m_AppDBMgr.NumTVChannel_Prop; i++)
 				{
@@ -936,7 +936,7 @@ namespace Syriren
 			m_TrayContextMenu.MenuItems.Add(new MenuItem(Text_SysTrayMenu_Hibernate, new EventHandler(SysTrayMenuHandler)));
 			m_TrayContextMenu.MenuItems.Add(new MenuItem("-"));
 			m_TrayContextMenu.MenuItems.Add(new MenuItem(Text_SysTrayMenu_Exit, new EventHandler(SysTrayMenuHandler)));
-			if (m_AppDBMgr.AppSet_Prop.iCurrPvwSource == 0)
+			if (m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV)
 			{
 				m_TrayContextMenu.MenuItems[0].Enabled = ((m_AppDBMgr.AppSet_Prop.iCurrTVChnProfile == 0) ? true : false);
 			}

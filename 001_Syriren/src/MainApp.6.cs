@@ -206,13 +206,13 @@ namespace Syriren
 			int			iChnIndex = 0;
 			// TV events are matched to a channel by frequency channel, while RD events are matched
 			// by service id.
-			if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == 0 )
+			if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV )
 				iChnIndex = m_AppDBMgr.GetTVChnIndexByFreqChn( eei.iFreqChn );
 			else
 				iChnIndex = m_AppDBMgr.GetRDChnIndexByServiceID( eei.iServiceID );
 
 			ArrayList		EPGDataList	= null;
-			if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == 0 )
+			if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV )
 				EPGDataList = m_TVEPGDataList;
 			else
 				EPGDataList = m_RDEPGDataList;
@@ -317,7 +317,7 @@ namespace Syriren
 			// source keeps its events.
 			lock ( m_EPGDataListAccessLock )
 			{
-				if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == 0 )
+				if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV )
 					m_TVEPGDataList.Clear();
 				else
 					m_RDEPGDataList.Clear();
@@ -382,7 +382,7 @@ namespace Syriren
 			{
 				ArrayList			EPGDataList = null;
 
-				if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == 0 )
+				if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV )
 					EPGDataList = m_TVEPGDataList;
 				else
 					EPGDataList = m_RDEPGDataList;
@@ -399,7 +399,7 @@ namespace Syriren
 								CurrentEPGInfo	currEPGInfo = new CurrentEPGInfo();
 								CHN_INFO		chnInfo = null;
 
-								if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == 0 )
+								if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV )
 									chnInfo = m_AppDBMgr.GetTVChnInfoByChnIndex( eachChnEPGList.iChnIndex );
 								else
 									chnInfo =  m_AppDBMgr.GetRDChnInfoByChnIndex( eachChnEPGList.iChnIndex );
@@ -521,7 +521,7 @@ namespace Syriren
 				m_EagleDTV.SetVolume( -10000 );
 				// The channel tuned before the scan is saved here, so the finish branch can tune
 				// back to it.
-				if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == 0 )
+				if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV )
 					m_iPriorToScanTuneChnIndex = m_AppDBMgr.AppSet_Prop.iLastTuneTVChnIndex;
 				else
 					m_iPriorToScanTuneChnIndex = m_AppDBMgr.AppSet_Prop.iLastTuneRDChnIndex;
@@ -554,10 +554,10 @@ namespace Syriren
 				// guide data collected during the scan.
 				UpdateCurrentEPGList();
 				DataPanel_Inst.Button_Reload.BtnCtrl.Enabled = true;
-				if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == 0 )
+				if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV )
 					m_AppDBMgr.AppSet_Prop.iLastTuneTVChnIndex = m_iPriorToScanTuneChnIndex;
 				m_EagleDTV.EnableSubTitle( true );
-				if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == 0 )
+				if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV )
 					TuneTVChannelByIndex( m_iPriorToScanTuneChnIndex, false );
 				else
 					TuneRDChannelByIndex( m_iPriorToScanTuneChnIndex, false );
@@ -571,7 +571,7 @@ namespace Syriren
 		/// </summary>
 		private void ScanForUpdateCurrentEPGList( bool bFirstChn )
 		{
-			if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == 0 )
+			if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV )
 			{
 				if( m_iCurrScanTuneChnIndex >= m_AppDBMgr.NumTVChannel_Prop )
 				{
@@ -642,7 +642,7 @@ namespace Syriren
 			// channel after it.
 			m_iCurrScanTuneChnIndex++;
 
-			if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == 0 )
+			if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV )
 				DataPanel_Inst.WaitProgressLevel = (int)((float)m_iCurrScanTuneChnIndex / (float)m_AppDBMgr.NumTVChannel_Prop * 100.0);
 			else
 				DataPanel_Inst.WaitProgressLevel = (int)((float)m_iCurrScanTuneChnIndex / (float)m_AppDBMgr.NumRDChannel_Prop * 100.0);
@@ -658,7 +658,7 @@ namespace Syriren
 			bool	bLatestEPGHit = false;
 			ArrayList EPGDataList = null;
 
-			if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == 0 )
+			if( m_AppDBMgr.AppSet_Prop.iCurrPvwSource == (int)PVW_SOURCE.PVW_SOURCE_TV )
 				EPGDataList = m_TVEPGDataList;
 			else
 				EPGDataList = m_RDEPGDataList;
