@@ -585,7 +585,7 @@ namespace Syriren
                 Width = (videoArea.Width + ExtendLeftRightPanel.Width + DataPanel_Inst.TabBaseBkgndBitmap.Width + DataPanelAreaWidth);
                 Height = (TitlePanel.Height + StatusPanel.Height  + videoArea.Height + IndicatorRgn_Height + SubtitleRgn_Height + ExtendUpDownPanel.Height + ControlBtnPanel.Height);
             }
-            m_iStopUVTimeOutCount = 2;
+            m_iStopUVTimeOutCount = CONST_StopUVMeter_Timeout;
             UpdateVideoPanel();
             UpdateVideoScreen(false);
             UpdateVideoScreen(false);
@@ -758,11 +758,11 @@ namespace Syriren
                         m_EagleDTV.InitSubTitle(SubtitleBar_Inst.Handle);
                         m_EagleDTV.EnableSubTitle(true);
                         m_EagleDTV.RepositionSubTitle();
-                        // The power-on worker starts with argument 1 only when it is idle. If it
+                        // The power-on worker starts with WORKER_ARG_POWERON_PART1 only when it is idle. If it
                         // is busy, no second run is queued, but the method still reports success.
                         if (false == backgroundWorker_PowerOn.IsBusy)
                         {
-                            backgroundWorker_PowerOn.RunWorkerAsync(1);
+                            backgroundWorker_PowerOn.RunWorkerAsync(WORKER_ARG_POWERON_PART1);
                         }
                         m_LoadEglStatus = M_Load_EagleDTV_Status.LOAD_DEVICE_SUCCESS;
                         bRet = true;

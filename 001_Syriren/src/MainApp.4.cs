@@ -81,7 +81,7 @@ namespace Syriren
 					{
 						// At speed level 2 fast-forward is left first, so the engine pauses and
 						// later resumes at normal speed.
-						if(m_iPlaybackSpeedLevel == 2)
+						if(m_iPlaybackSpeedLevel == (int)FFWD_LEVEL.FFWD_LEVEL_MAX)
 							m_EagleDTV.SetSkipMode(false);
 						PlayFile(PLAYBACK_STATE.PLAYBACK_STATE_PAUSE);
 					}
@@ -160,7 +160,7 @@ namespace Syriren
 					// only allowed when the file reported a non-zero duration.
 					ControlBtnPanel.EnableBtnDragBar = (m_iCurrPlaybackDurationMS > 0);
 
-					m_iPlaybackSpeedLevel = 0;
+					m_iPlaybackSpeedLevel = (int)FFWD_LEVEL.FFWD_LEVEL_NONE;
 					m_EagleDTV.SetRate(1.0);
 					m_EagleDTV.Start();
 				}
@@ -232,10 +232,10 @@ namespace Syriren
 				}
 				ResetBMLPage();
 				// Queues the data-broadcast startup page after the page state has been reset.
-				m_EagleDTV.BMLSetPending(128, 0, "startup.bml");
+				m_EagleDTV.BMLSetPending(ManagedEagleDTV.DEMUCOM_BML_ERROR_HIDE, ManagedEagleDTV.EAGLEDTV_CHANNEL_ZAPPING, "startup.bml");
 				SizeUpScreen(IsPreviewSizeUp);
 
-				m_iPlaybackSpeedLevel = 0;
+				m_iPlaybackSpeedLevel = (int)FFWD_LEVEL.FFWD_LEVEL_NONE;
 				m_EagleDTV.SetSkipMode(false);
 				m_EagleDTV.SetTSOutMode(0);
 
@@ -282,14 +282,14 @@ namespace Syriren
 			{
 				// Resets the speed level, so resuming after a pause always plays at normal speed.
 				m_EagleDTV.Pause();
-				m_iPlaybackSpeedLevel = 0;
+				m_iPlaybackSpeedLevel = (int)FFWD_LEVEL.FFWD_LEVEL_NONE;
 			}
 			else if(state == PLAYBACK_STATE.PLAYBACK_STATE_STOP_ONLY_STOP)
 			{
 				// Keeps the file open but marks playback ended, so the next resume goes through
 				// START_NEW_FILE and restarts from 0.
 				m_iCurrStreamPosition = 0;
-				m_iPlaybackSpeedLevel = 0;
+				m_iPlaybackSpeedLevel = (int)FFWD_LEVEL.FFWD_LEVEL_NONE;
 
 				// The position is counted in seconds here, unlike the millisecond duration. It is
 				// 0 at this point either way.
@@ -341,7 +341,7 @@ namespace Syriren
 
 					UpdateVideoScreen(true);
 
-					m_iPlaybackSpeedLevel = 0;
+					m_iPlaybackSpeedLevel = (int)FFWD_LEVEL.FFWD_LEVEL_NONE;
 					// Marks device initialisation as in progress before handing it to the worker.
 					// If the worker is already busy, the request is not queued and this flag stays
 					// set.
@@ -973,7 +973,7 @@ namespace Syriren
 				else
 				{
 					ResetBMLPage();
-					m_EagleDTV.BMLSetPending(128, 0, "startup.bml");
+					m_EagleDTV.BMLSetPending(ManagedEagleDTV.DEMUCOM_BML_ERROR_HIDE, ManagedEagleDTV.EAGLEDTV_CHANNEL_ZAPPING, "startup.bml");
 					if(m_bEPGWndFormOpen)
 					{
 						m_EPGWndForm.ClearEPGCellList();

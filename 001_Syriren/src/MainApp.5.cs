@@ -44,7 +44,7 @@ namespace Syriren
 				Console.Write("iFreqChn = {0}, iSubChn = {1}", iFreqChn, iSubChn);
 				// The third argument is true only when iSubChn is 7. A zero return marks the
 				// channel as valid.
-				if (m_EagleDTV.SetChannel(iFreqChn, iSubChn, (iSubChn == 7) ? true : false) == 0)
+				if (m_EagleDTV.SetChannel(iFreqChn, iSubChn, (iSubChn == 7) ? true : false) == M_EglError.M_EG_NO_ERROR)
 				{
 					m_bValidChannel = true;
 				}
@@ -69,7 +69,7 @@ namespace Syriren
 				else
 				{
 					ResetBMLPage();
-					m_EagleDTV.BMLSetPending(0x80, 0x0, "startup.bml");
+					m_EagleDTV.BMLSetPending(ManagedEagleDTV.DEMUCOM_BML_ERROR_HIDE, ManagedEagleDTV.EAGLEDTV_CHANNEL_ZAPPING, "startup.bml");
 					if (m_bEPGWndFormOpen)
 					{
 						m_EPGWndForm.ClearEPGCellList();
@@ -87,7 +87,7 @@ namespace Syriren
 			else
 			{
 				m_EagleDTV.Stop();
-				if (m_EagleDTV.SetChannel(iFreqChn, iSubChn, (iSubChn == 7) ? true : false) == 0)
+				if (m_EagleDTV.SetChannel(iFreqChn, iSubChn, (iSubChn == 7) ? true : false) == M_EglError.M_EG_NO_ERROR)
 				{
 					m_bValidChannel = true;
 				}
@@ -153,7 +153,7 @@ namespace Syriren
 			}
 			m_CurrTuneInfo = default(TUNE_INFO);
 			m_CurrTuneInfo.bUpdateGUI = false;
-			m_CurrTuneInfo.iTuneType = 1;
+			m_CurrTuneInfo.iTuneType = m_AppDBMgr.CHNID_FREQUENCY_CH;
 			m_CurrTuneInfo.iArg = iFreqChn;
 			if (!backgroundWorker_TVChnTune.IsBusy)
 			{
@@ -169,7 +169,7 @@ namespace Syriren
 			}
 			m_CurrTuneInfo = default(TUNE_INFO);
 			m_CurrTuneInfo.bUpdateGUI = false;
-			m_CurrTuneInfo.iTuneType = 1;
+			m_CurrTuneInfo.iTuneType = m_AppDBMgr.CHNID_FREQUENCY_CH;
 			// The worker gets the service ID as its argument. iFreqChn and iSubChn are not stored
 			// in the request.
 			m_CurrTuneInfo.iArg = iServiceID;
@@ -187,7 +187,7 @@ namespace Syriren
 			}
 			m_CurrTuneInfo = default(TUNE_INFO);
 			m_CurrTuneInfo.bUpdateGUI = false;
-			m_CurrTuneInfo.iTuneType = 2;
+			m_CurrTuneInfo.iTuneType = m_AppDBMgr.CHNID_REMOKON_NO;
 			m_CurrTuneInfo.iArg = iRmtChn;
 			if (!backgroundWorker_TVChnTune.IsBusy)
 			{
@@ -203,7 +203,7 @@ namespace Syriren
 			}
 			m_CurrTuneInfo = default(TUNE_INFO);
 			m_CurrTuneInfo.bUpdateGUI = false;
-			m_CurrTuneInfo.iTuneType = 2;
+			m_CurrTuneInfo.iTuneType = m_AppDBMgr.CHNID_REMOKON_NO;
 			m_CurrTuneInfo.iArg = iRmtChn;
 			if (!backgroundWorker_RDChnTune.IsBusy)
 			{
@@ -611,7 +611,7 @@ namespace Syriren
 				sbArg.AppendFormat("{0}#{1}#/s", strFileName, Application.ExecutablePath);
 				if (SleepTypeAfterReboot > 0)
 				{
-					if (SleepTypeAfterReboot == 1)
+					if (SleepTypeAfterReboot == (int)PowerShutType.PowerShutType_Standby)
 					{
 						sbArg.Append(" /z3");
 					}
@@ -653,33 +653,33 @@ namespace Syriren
 			}
 			switch (ed.iEvent)
 			{
-				case 0x8007:
+				case (int)M_EventDataType.M_EDT_BMLDOWNLOADED:
 					{
 						m_EagleDTV.NotifyBMLDownloaded((UInt32)ed.iParam1);
 						break;
 					}
 				//NOTE : PAT/PMT
-				case 0x8001:
-				case 0x800B:
+				case (int)M_EventDataType.M_EDT_SETSERVICEID:
+				case (int)M_EventDataType.M_EDT_UPDATEPMT:
 				case 0x8020:
 					{
 						m_EagleDTV.UpdatePMT(ed);
 						break;
 					}
 				//NOTE : NIT
-				case 0x800C:
+				case (int)M_EventDataType.M_EDT_UPDATENIT:
 					{
 						m_EagleDTV.UpdateNIT(ed);
 						break;
 					}
 				//NOTE : SDT
-				case 0x800D:
+				case (int)M_EventDataType.M_EDT_UPDATESDT:
 					{
 						m_EagleDTV.UpdateSDT(ed);
 						break;
 					}
 				//NOTE : EIT
-				case 0x800E:
+				case (int)M_EventDataType.M_EDT_UPDATEEIT:
 					{
 						// EIT updates are used only in the preview state. In any other state the
 						// event is discarded.
@@ -699,19 +699,19 @@ namespace Syriren
 						UpdateSourceVideoSize(ed.iParam1, ed.iParam2);
 						break;
 					}
-				case 0x800A:
+				case (int)M_EventDataType.M_EDT_EOF:
 					{
 						// Playback-end event: stops playback and sets m_bPlaybackEnded.
 						PlayFile(PLAYBACK_STATE.PLAYBACK_STATE_STOP_ONLY_STOP);
 						m_bPlaybackEnded = true;
 						break;
 					}
-				case 0x8011:
+				case (int)M_EventDataType.M_EDT_BML_ERROR:
 					{
 						HandleBMLError(ed);
 						break;
 					}
-				case 0x8012:
+				case (int)M_EventDataType.M_EDT_BML_CHECKPERMISSION:
 					{
 						HandleBMLPermission(ed);
 						break;
@@ -971,13 +971,13 @@ namespace Syriren
 			}
 			else if (((MenuItem)sender).Text == Text_SysTrayMenu_Suspend)
 			{
-				SleepTypeAfterReboot = 1;
+				SleepTypeAfterReboot = (int)PowerShutType.PowerShutType_Standby;
 				m_bRestartApp = true;
 				Close();
 			}
 			else if (((MenuItem)sender).Text == Text_SysTrayMenu_Hibernate)
 			{
-				SleepTypeAfterReboot = 2;
+				SleepTypeAfterReboot = (int)PowerShutType.PowerShutType_Hibernate;
 				m_bRestartApp = true;
 				Close();
 			}

@@ -132,8 +132,8 @@ namespace Syriren {
                         // Play acts only during playback. While a faster speed level is active
                         // it calls ProcessFFWD(false, 0); otherwise it resumes normal playback
                         // through PlayFile.
-                        if (m_iPlaybackSpeedLevel > 0) {
-                            ProcessFFWD(false, 0);
+                        if (m_iPlaybackSpeedLevel > (int)FFWD_LEVEL.FFWD_LEVEL_NONE) {
+                            ProcessFFWD(false, (int)FFWD_LEVEL.FFWD_LEVEL_NONE);
                         }
                         else {
                             PlayFile(PLAYBACK_STATE.PLAYBACK_STATE_START_RESUME);
