@@ -517,10 +517,10 @@ namespace Syriren
         }
 
         /// <summary>
-        /// Computes a size for any state without touching the form. It uses literal sizes (480x360
-        /// or 320x240, plus 56 and 16), where UpdateAppDmsSize uses the live panel sizes. In small
-        /// mode, NOT_OPEN gives a width of 320 + 16 = 336. A value outside the three states leaves
-        /// dms at 0x0.
+        /// Computes a size for any state without touching the form. It uses fixed sizes (480x360
+        /// or 320x240, plus 56 and the CONST_ sizes), where UpdateAppDmsSize uses the live panel
+        /// sizes. In small mode, NOT_OPEN gives a width of 320 + 16 = 336. A value outside the
+        /// three states leaves dms at 0x0.
         /// </summary>
         public void GetAppDmsSize(APP_DIMENSION_STATE ads, out Size dms)
         {
@@ -537,18 +537,18 @@ namespace Syriren
 
             if (APP_DIMENSION_STATE.APP_DMS_NOT_OPEN == ads)
             {
-                dms.Width = (videoArea.Width + 16);
-                dms.Height = (56 + videoArea.Height + CONST_IndicatorRgnHeight + CONST_SubtitleRgnHeight + 16);
+                dms.Width = (videoArea.Width + CONST_ExtendLeftRightPanelWidth);
+                dms.Height = (56 + videoArea.Height + CONST_IndicatorRgnHeight + CONST_SubtitleRgnHeight + CONST_ExtendUpDownPanelHeight);
             }
             else if (APP_DIMENSION_STATE.APP_DMS_ONLY_DOWN_OPEN == ads)
             {
-                dms.Width = (videoArea.Width + 16);
-                dms.Height = (56 + videoArea.Height + CONST_IndicatorRgnHeight + CONST_SubtitleRgnHeight + 16 + CONST_ControlBtnPanelHeight);
+                dms.Width = (videoArea.Width + CONST_ExtendLeftRightPanelWidth);
+                dms.Height = (56 + videoArea.Height + CONST_IndicatorRgnHeight + CONST_SubtitleRgnHeight + CONST_ExtendUpDownPanelHeight + CONST_ControlBtnPanelHeight);
             }
             else if (APP_DIMENSION_STATE.APP_DMS_ALL_OPEN == ads)
             {
-                dms.Width = (videoArea.Width + 16 + CONST_TabPanelWidth + DataPanelAreaWidth);
-                dms.Height = (56 + videoArea.Height + CONST_IndicatorRgnHeight + CONST_SubtitleRgnHeight + 16 + CONST_ControlBtnPanelHeight);
+                dms.Width = (videoArea.Width + CONST_ExtendLeftRightPanelWidth + CONST_TabPanelWidth + DataPanelAreaWidth);
+                dms.Height = (56 + videoArea.Height + CONST_IndicatorRgnHeight + CONST_SubtitleRgnHeight + CONST_ExtendUpDownPanelHeight + CONST_ControlBtnPanelHeight);
             }
         }
 
