@@ -114,7 +114,7 @@ namespace Syriren
             // IndicatorBar_Inst
             // 
             this.IndicatorBar_Inst.AudioMode = "";
-            this.IndicatorBar_Inst.BackColor = System.Drawing.Color.FromArgb(CONST_SubtitleRgnHeight, CONST_SubtitleRgnHeight, CONST_SubtitleRgnHeight);
+            this.IndicatorBar_Inst.BackColor = System.Drawing.Color.FromArgb(64, 64, 64);
             this.IndicatorBar_Inst.DescriptionText = "";
             this.IndicatorBar_Inst.LeftPanelWidth = 20;
             this.IndicatorBar_Inst.Location = new System.Drawing.Point(0, 214);
@@ -266,7 +266,7 @@ namespace Syriren
             this.ExtendLeftRightPanel.Dock = System.Windows.Forms.DockStyle.Right;
             this.ExtendLeftRightPanel.Location = new System.Drawing.Point(136, 0);
             this.ExtendLeftRightPanel.Name = "ExtendLeftRightPanel";
-            this.ExtendLeftRightPanel.Size = new System.Drawing.Size(CONST_IndicatorRgnHeight, 403);
+            this.ExtendLeftRightPanel.Size = new System.Drawing.Size(24, 403);
             this.ExtendLeftRightPanel.TabIndex = 0;
             // 
             // ExtendLeftRightPanelCenter
@@ -276,7 +276,7 @@ namespace Syriren
             this.ExtendLeftRightPanelCenter.Dock = System.Windows.Forms.DockStyle.Fill;
             this.ExtendLeftRightPanelCenter.Location = new System.Drawing.Point(0, 17);
             this.ExtendLeftRightPanelCenter.Name = "ExtendLeftRightPanelCenter";
-            this.ExtendLeftRightPanelCenter.Size = new System.Drawing.Size(CONST_IndicatorRgnHeight, 367);
+            this.ExtendLeftRightPanelCenter.Size = new System.Drawing.Size(24, 367);
             this.ExtendLeftRightPanelCenter.TabIndex = 2;
             this.ExtendLeftRightPanelCenter.MouseDown += new System.Windows.Forms.MouseEventHandler(this.ExtendLeftRightPanelCenter_MouseDown);
             // 
@@ -287,7 +287,7 @@ namespace Syriren
             this.ExtendLeftRightPanelKnob.Dock = System.Windows.Forms.DockStyle.Fill;
             this.ExtendLeftRightPanelKnob.Location = new System.Drawing.Point(0, 0);
             this.ExtendLeftRightPanelKnob.Name = "ExtendLeftRightPanelKnob";
-            this.ExtendLeftRightPanelKnob.Size = new System.Drawing.Size(CONST_IndicatorRgnHeight, 367);
+            this.ExtendLeftRightPanelKnob.Size = new System.Drawing.Size(24, 367);
             this.ExtendLeftRightPanelKnob.TabIndex = 0;
             this.ExtendLeftRightPanelKnob.MouseDown += new System.Windows.Forms.MouseEventHandler(this.ExtendLeftRightPanelKnob_MouseDown);
             // 
@@ -297,7 +297,7 @@ namespace Syriren
             this.ExtendLeftrightPanelBottom.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.ExtendLeftrightPanelBottom.Location = new System.Drawing.Point(0, 384);
             this.ExtendLeftrightPanelBottom.Name = "ExtendLeftrightPanelBottom";
-            this.ExtendLeftrightPanelBottom.Size = new System.Drawing.Size(CONST_IndicatorRgnHeight, 19);
+            this.ExtendLeftrightPanelBottom.Size = new System.Drawing.Size(24, 19);
             this.ExtendLeftrightPanelBottom.TabIndex = 1;
             this.ExtendLeftrightPanelBottom.MouseDown += new System.Windows.Forms.MouseEventHandler(this.ExtendLeftrightPanelBottom_MouseDown);
             // 
@@ -307,7 +307,7 @@ namespace Syriren
             this.ExtendLeftRightPanelTop.Dock = System.Windows.Forms.DockStyle.Top;
             this.ExtendLeftRightPanelTop.Location = new System.Drawing.Point(0, 0);
             this.ExtendLeftRightPanelTop.Name = "ExtendLeftRightPanelTop";
-            this.ExtendLeftRightPanelTop.Size = new System.Drawing.Size(CONST_IndicatorRgnHeight, 17);
+            this.ExtendLeftRightPanelTop.Size = new System.Drawing.Size(24, 17);
             this.ExtendLeftRightPanelTop.TabIndex = 0;
             this.ExtendLeftRightPanelTop.MouseDown += new System.Windows.Forms.MouseEventHandler(this.ExtendLeftRightPanelTop_MouseDown);
             // 
