@@ -243,7 +243,7 @@ namespace Syriren
 
 				// The duration is in milliseconds. For example, 90000 ms becomes a 1:30 maximum
 				// time on the control panel through TicksPerMillisecond.
-				m_iCurrPlaybackDurationMS = (uint)m_EagleDTV.GetDuration();
+				m_iCurrPlaybackDurationMS = m_EagleDTV.GetDuration();
 				ControlBtnPanel.EnableBtnDragBar = (m_iCurrPlaybackDurationMS > 0);
 				ControlBtnPanel.BtnDragBar.iCurVal = 0;
 				ControlBtnPanel.UpdateDragBarPosition();
@@ -982,7 +982,7 @@ namespace Syriren
 					SetAudioMode(APP_AUDIO_MODE.APP_AUDIO_MODE_STEREO);
 					// The saved volume goes through (1 - log10 v) * -10000. For example, a volume
 					// of 10 gives 0 and a volume of 1 gives -10000.
-					m_EagleDTV.SetVolume((int)((1-Math.Log10((double)m_AppDBMgr.AppSet_Prop.iCurrVolume))*(-10000)));
+					m_EagleDTV.SetVolume((int)((1-Math.Log10(m_AppDBMgr.AppSet_Prop.iCurrVolume))*(-10000)));
 
 					m_EagleDTV.SetSkipMode(false);
 					m_EagleDTV.SetTSOutMode(0);

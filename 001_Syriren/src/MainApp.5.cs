@@ -601,7 +601,6 @@ namespace Syriren
 			{
 				System.Text.StringBuilder sbApp = new System.Text.StringBuilder();
 				System.Text.StringBuilder sbArg = new System.Text.StringBuilder();
-				Process tmpProc = Process.GetCurrentProcess();
 				string strPath, strFileName;
 				SplitPath(Application.ExecutablePath, out strPath, out strFileName);
 				sbApp.AppendFormat("{0}TaskRun.exe", strPath);
