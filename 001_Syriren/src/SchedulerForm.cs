@@ -38,7 +38,7 @@ namespace Syriren
 		private bool m_bSettingOpen;
 		/// <summary>
 		/// True from a successful StartScheRecord until the tick sees the planned end pass while
-		/// the stored status is still flag 4; it gates the whole end-of-recording check.
+		/// the stored status is still recording; it gates the whole end-of-recording check.
 		/// </summary>
 		private bool m_bScheRecording;
 		/// <summary>
@@ -298,14 +298,14 @@ namespace Syriren
 				if(GetThisDueSchedule(out dt, si))
 				{
 					TimeSpan diff = dt - DateTime.Now;
-					// Inside the last minute, a schedule still at flag 0 is marked soon once; the
+					// Inside the last minute, a schedule still on schedule is marked soon once; the
 					// flag check keeps the prompt or the record preparation from repeating on
 					// later ticks.
 					if(diff.TotalSeconds <= 60 && diff.TotalSeconds > 1)
 					{
-						if(si.iStatusFlag == 0)
+						if(si.iStatusFlag == (int)ScheStatusType.ScheStatus_OnSche)
 						{
-							si.iStatusFlag = 6;
+							si.iStatusFlag = (int)ScheStatusType.ScheStatus_Soon;
 							m_Parent.m_ScheInfoMgr.UpdateScheStatus(si);
 							UpdateScheduleStatus(si.szID, ScheStatusType.ScheStatus_Soon);
 						    // If the parent is playing back, or recording outside a schedule, the
@@ -323,10 +323,10 @@ namespace Syriren
 					}
 					else if(diff.TotalSeconds <= 1)
 					{
-						if(si.iStatusFlag == 6)
+						if(si.iStatusFlag == (int)ScheStatusType.ScheStatus_Soon)
 						{
 							m_dtStartRecord = dt;
-							si.iStatusFlag = 4;
+							si.iStatusFlag = (int)ScheStatusType.ScheStatus_Recording;
 							m_Parent.m_ScheInfoMgr.UpdateScheStatus(si);
                             UpdateScheduleStatus(si.szID, ScheStatusType.ScheStatus_Recording);
 							// Content flagged as never to be copied is refused before
@@ -334,7 +334,7 @@ namespace Syriren
 							// protected-content failure status.
 							if(m_Parent.CurrCopyGenStatus == NS_ManagedEagleDTV.ManagedEagleDTV.DRPINTRA_COPY_GENERATION_PROHIBIT)
 							{
-								si.iStatusFlag = 8;
+								si.iStatusFlag = (int)ScheStatusType.ScheStatus_Failed_Res;
 								m_Parent.m_ScheInfoMgr.UpdateScheStatus(si);
 								UpdateScheduleStatus(si.szID, ScheStatusType.ScheStatus_Failed_Res);
 							}
@@ -348,7 +348,7 @@ namespace Syriren
 							}
 							else
 							{
-								si.iStatusFlag = 2;
+								si.iStatusFlag = (int)ScheStatusType.ScheStatus_Failed;
 								m_Parent.m_ScheInfoMgr.UpdateScheStatus(si);
 								UpdateScheduleStatus(si.szID, ScheStatusType.ScheStatus_Failed);
 							}
@@ -358,12 +358,12 @@ namespace Syriren
 					{
 						// More than a minute away: every status except recording is reset to
 						// on-schedule, and this is written again on each tick.
-						if(si.iStatusFlag == 4)
+						if(si.iStatusFlag == (int)ScheStatusType.ScheStatus_Recording)
 						{
 						}
 						else
 						{
-							si.iStatusFlag = 0;
+							si.iStatusFlag = (int)ScheStatusType.ScheStatus_OnSche;
 							m_Parent.m_ScheInfoMgr.UpdateScheStatus(si);
 							UpdateScheduleStatus(si.szID, ScheStatusType.ScheStatus_OnSche);
 						}
@@ -379,13 +379,13 @@ namespace Syriren
 						// failed.
 						if(diff.TotalSeconds >= 5)
 						{
-							if( si.iStatusFlag == 4 || si.iStatusFlag == 3 || si.iStatusFlag == 5 || si.iStatusFlag == 7 
-								|| si.iStatusFlag == 2 || si.iStatusFlag == 8)
+							if( si.iStatusFlag == (int)ScheStatusType.ScheStatus_Recording || si.iStatusFlag == (int)ScheStatusType.ScheStatus_Done || si.iStatusFlag == (int)ScheStatusType.ScheStatus_Cancelled || si.iStatusFlag == (int)ScheStatusType.ScheStatus_Stopped 
+								|| si.iStatusFlag == (int)ScheStatusType.ScheStatus_Failed || si.iStatusFlag == (int)ScheStatusType.ScheStatus_Failed_Res)
 							{
 							}
 							else
 							{
-								si.iStatusFlag = 1;
+								si.iStatusFlag = (int)ScheStatusType.ScheStatus_Expired;
 								m_Parent.m_ScheInfoMgr.UpdateScheStatus(si);
 								UpdateScheduleStatus(si.szID, ScheStatusType.ScheStatus_Expired);
 							}
@@ -422,14 +422,14 @@ namespace Syriren
 				DateTime dtRecordEnd = m_dtStartRecord + TimeSpan.FromMinutes(m_siRecordSche.lIntendedDurMin);
 				INDV_SCHE_INFO recordSche = m_Parent.m_ScheInfoMgr.GetScheInfo(m_siRecordSche.szID);
 				// A recording stopped by other means (flag no longer 4) ends the scheduled recording.
-				if(recordSche.iStatusFlag != 4)
+				if(recordSche.iStatusFlag != (int)ScheStatusType.ScheStatus_Recording)
 					m_bScheRecording = false;
 				// clock error allowance
 				if(dtRecordEnd == dt2)
 					dtRecordEnd -= tsClockErrorAcceptanceMargin;
 				// The status is re-read from the schedule manager, so a recording whose stored
 				// flag was changed elsewhere is not stopped by this path.
-				if(dtRecordEnd <= DateTime.Now && recordSche.iStatusFlag == 4)
+				if(dtRecordEnd <= DateTime.Now && recordSche.iStatusFlag == (int)ScheStatusType.ScheStatus_Recording)
 				{
 					m_bScheRecording = false;
 					// The shutdown setting is applied only when the next schedule is at least five
@@ -483,7 +483,7 @@ namespace Syriren
 			{
 				if(ScheTable.TableModel.Rows[i].Cells[ID_INDEX].Text == szID)
 				{
-					if((int)sst == (int)ScheStatusType.ScheStatus_OnSche)
+					if(sst == ScheStatusType.ScheStatus_OnSche)
 						ScheTable.TableModel.Rows[i].Cells[STATUS_INDEX].Text = "定刻";
 					else if(sst == ScheStatusType.ScheStatus_Expired)
 						ScheTable.TableModel.Rows[i].Cells[STATUS_INDEX].Text = "無効";
@@ -802,23 +802,23 @@ namespace Syriren
 						dtStart.Hour, dtStart.Minute, dtEnd.Hour, dtEnd.Minute
 						);
 				}
-				// Flag 1 has no case here and shows an empty status until the timer writes
+				// Expired has no case here and shows an empty status until the timer writes
 				// it again through UpdateScheduleStatus.
-				if(si.iStatusFlag == 0)
+				if(si.iStatusFlag == (int)ScheStatusType.ScheStatus_OnSche)
                     szStatus = "定刻";
-				else if(si.iStatusFlag == 2)
+				else if(si.iStatusFlag == (int)ScheStatusType.ScheStatus_Failed)
                     szStatus = "失敗";
-				else if(si.iStatusFlag == 3)
+				else if(si.iStatusFlag == (int)ScheStatusType.ScheStatus_Done)
                     szStatus = "完了";
-				else if(si.iStatusFlag == 4)
+				else if(si.iStatusFlag == (int)ScheStatusType.ScheStatus_Recording)
                     szStatus = "録画/録音中";
-				else if(si.iStatusFlag == 5)
+				else if(si.iStatusFlag == (int)ScheStatusType.ScheStatus_Cancelled)
                     szStatus = "取り消されました";
-				else if(si.iStatusFlag == 6)
+				else if(si.iStatusFlag == (int)ScheStatusType.ScheStatus_Soon)
                     szStatus = "まもなく開始";
-				else if(si.iStatusFlag == 7)
+				else if(si.iStatusFlag == (int)ScheStatusType.ScheStatus_Stopped)
                     szStatus = "停止されました";
-				else if(si.iStatusFlag == 8)
+				else if(si.iStatusFlag == (int)ScheStatusType.ScheStatus_Failed_Res)
                     szStatus = "保護番組録画/録音無効";
 				szDuration.AppendFormat("{0}分", si.lIntendedDurMin);
 				// Cell order must match ID_INDEX and STATUS_INDEX; the channel cell's icon follows
