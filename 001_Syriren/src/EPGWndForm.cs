@@ -72,26 +72,26 @@ namespace Syriren
                         // bitmaps is loaded.
                         if (!rl.Handle.Equals(IntPtr.Zero))
                         {
-                            bmTitle_Left = ResourceLibrary.LoadBitmapResource(rl, 1002);
-                            bmTitle_Left_mask = ResourceLibrary.LoadBitmapResource(rl, 1034);
-                            bmTitle_Right = ResourceLibrary.LoadBitmapResource(rl, 1003);
-                            bmTitle_Right_mask = ResourceLibrary.LoadBitmapResource(rl, 1035);
-                            bmTitle_Center = ResourceLibrary.LoadBitmapResource(rl, 1004);
-                            bmStatus_Left = ResourceLibrary.LoadBitmapResource(rl, 1005);
-                            bmStatus_Left_mask = ResourceLibrary.LoadBitmapResource(rl, 1036);
-                            bmStatus_Right = ResourceLibrary.LoadBitmapResource(rl, 1006);
-                            bmStatus_Right_mask = ResourceLibrary.LoadBitmapResource(rl, 1037);
-                            bmStatus_Center = ResourceLibrary.LoadBitmapResource(rl, 1007);
-                            bmBody_Bkgnd = ResourceLibrary.LoadBitmapResource(rl, 1077);
+                            bmTitle_Left = ResourceLibrary.LoadBitmapResource(rl, (int)IDB_BITMAP.IDB_TITLE_LEFT);
+                            bmTitle_Left_mask = ResourceLibrary.LoadBitmapResource(rl, (int)IDB_BITMAP.IDB_TITLE_LEFT_MASK);
+                            bmTitle_Right = ResourceLibrary.LoadBitmapResource(rl, (int)IDB_BITMAP.IDB_TITLE_RIGHT);
+                            bmTitle_Right_mask = ResourceLibrary.LoadBitmapResource(rl, (int)IDB_BITMAP.IDB_TITLE_RIGHT_MASK);
+                            bmTitle_Center = ResourceLibrary.LoadBitmapResource(rl, (int)IDB_BITMAP.IDB_TITLE_CENTER);
+                            bmStatus_Left = ResourceLibrary.LoadBitmapResource(rl, (int)IDB_BITMAP.IDB_STATUS_LEFT);
+                            bmStatus_Left_mask = ResourceLibrary.LoadBitmapResource(rl, (int)IDB_BITMAP.IDB_STATUS_LEFT_MASK);
+                            bmStatus_Right = ResourceLibrary.LoadBitmapResource(rl, (int)IDB_BITMAP.IDB_STATUS_RIGHT);
+                            bmStatus_Right_mask = ResourceLibrary.LoadBitmapResource(rl, (int)IDB_BITMAP.IDB_STATUS_RIGHT_MASK);
+                            bmStatus_Center = ResourceLibrary.LoadBitmapResource(rl, (int)IDB_BITMAP.IDB_STATUS_CENTER);
+                            bmBody_Bkgnd = ResourceLibrary.LoadBitmapResource(rl, (int)IDB_BITMAP.IDB_SETTING_BKGND);
 
                             //Exit Button
 
-                            ExitBtnInfo.iBtnCmd = 1013;
+                            ExitBtnInfo.iBtnCmd = (int)IDB_BITMAP.IDB_EXIT;
                             // The exit button's command id and its face bitmap share the same
                             // resource number. Btn_Click later reads that number back from the
                             // button text.
-                            ExitBtnInfo.bm_Btn = ResourceLibrary.LoadBitmapResource(rl, 1013);
-                            ExitBtnInfo.bm_Btn_Mask = ResourceLibrary.LoadBitmapResource(rl, 1008);
+                            ExitBtnInfo.bm_Btn = ResourceLibrary.LoadBitmapResource(rl, (int)IDB_BITMAP.IDB_EXIT);
+                            ExitBtnInfo.bm_Btn_Mask = ResourceLibrary.LoadBitmapResource(rl, (int)IDB_BITMAP.IDB_MINIMIZE_MASK);
                         }
                         else
                         {
@@ -704,8 +704,8 @@ namespace Syriren
         }
 
         /// <summary>
-        /// Dispatches on the numeric command id stored in the button text. Command 1016 minimises
-        /// the window, command 1013 closes it, and any other id does nothing.
+        /// Dispatches on the numeric command id stored in the button text. IDB_MINIMIZE minimises
+        /// the window, IDB_EXIT closes it, and any other id does nothing.
         /// </summary>
         private void Btn_Click(object sender, System.EventArgs e)
         {
@@ -714,11 +714,11 @@ namespace Syriren
 
             switch (iCtrlBtReturn)
             {
-                case 1016:
+                case (int)IDB_BITMAP.IDB_MINIMIZE:
                     this.WindowState = FormWindowState.Minimized;
                     break;
 
-                case 1013:
+                case (int)IDB_BITMAP.IDB_EXIT:
                     this.Close();
                     break;
             }

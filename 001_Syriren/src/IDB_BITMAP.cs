@@ -1,7 +1,7 @@
 /*
- * Bitmap ids in the skin file (MainApp.ResourceFileName) used by the settings window. The same
- * ids are loaded by number in EPGWndForm and SchedulerForm; the title buttons' ids are also their
- * command numbers, and every title button uses the one mask 1008.
+ * Bitmap ids in the skin file (MainApp.ResourceFileName) used by the settings, guide and schedule
+ * windows; the title buttons' ids are also their command numbers, and every title button uses the
+ * one mask 1008.
  */
 using System;
 

@@ -155,10 +155,10 @@ namespace Syriren
 			int iClickCommand = Convert.ToInt32(btn.Text);
 			switch(iClickCommand)
 			{
-				case 1016:
+				case (int)IDB_BITMAP.IDB_MINIMIZE:
 					this.WindowState = FormWindowState.Minimized;
 					break;
-				case 1013:
+				case (int)IDB_BITMAP.IDB_EXIT:
 					m_Parent.NotifySchedulerClosed();
 					this.Visible = false;
 					break;
@@ -953,22 +953,22 @@ namespace Syriren
 					IntPtr handle = lib.Handle;
 					if(handle.Equals(IntPtr.Zero))
 						return false;
-					bmTitle_Left = ResourceLibrary.LoadBitmapResource( lib, 1002 );
-					bmTitle_Left_mask = ResourceLibrary.LoadBitmapResource( lib, 1034 );
-					bmTitle_Right = ResourceLibrary.LoadBitmapResource( lib, 1003 );
-					bmTitle_Right_mask = ResourceLibrary.LoadBitmapResource( lib, 1035 );
-					bmTitle_Center = ResourceLibrary.LoadBitmapResource( lib, 1004 );
-					bmStatus_Left = ResourceLibrary.LoadBitmapResource( lib, 1005 );
-					bmStatus_Left_mask = ResourceLibrary.LoadBitmapResource( lib, 1036 );
-					bmStatus_Right = ResourceLibrary.LoadBitmapResource( lib, 1006 );
-					bmStatus_Right_mask = ResourceLibrary.LoadBitmapResource( lib, 1037 );
-					bmStatus_Center = ResourceLibrary.LoadBitmapResource( lib, 1007 );
-					bmBody_Bkgnd = ResourceLibrary.LoadBitmapResource( lib, 1077 );
+					bmTitle_Left = ResourceLibrary.LoadBitmapResource( lib, (int)IDB_BITMAP.IDB_TITLE_LEFT );
+					bmTitle_Left_mask = ResourceLibrary.LoadBitmapResource( lib, (int)IDB_BITMAP.IDB_TITLE_LEFT_MASK );
+					bmTitle_Right = ResourceLibrary.LoadBitmapResource( lib, (int)IDB_BITMAP.IDB_TITLE_RIGHT );
+					bmTitle_Right_mask = ResourceLibrary.LoadBitmapResource( lib, (int)IDB_BITMAP.IDB_TITLE_RIGHT_MASK );
+					bmTitle_Center = ResourceLibrary.LoadBitmapResource( lib, (int)IDB_BITMAP.IDB_TITLE_CENTER );
+					bmStatus_Left = ResourceLibrary.LoadBitmapResource( lib, (int)IDB_BITMAP.IDB_STATUS_LEFT );
+					bmStatus_Left_mask = ResourceLibrary.LoadBitmapResource( lib, (int)IDB_BITMAP.IDB_STATUS_LEFT_MASK );
+					bmStatus_Right = ResourceLibrary.LoadBitmapResource( lib, (int)IDB_BITMAP.IDB_STATUS_RIGHT );
+					bmStatus_Right_mask = ResourceLibrary.LoadBitmapResource( lib, (int)IDB_BITMAP.IDB_STATUS_RIGHT_MASK );
+					bmStatus_Center = ResourceLibrary.LoadBitmapResource( lib, (int)IDB_BITMAP.IDB_STATUS_CENTER );
+					bmBody_Bkgnd = ResourceLibrary.LoadBitmapResource( lib, (int)IDB_BITMAP.IDB_SETTING_BKGND );
 
 
-					ExitBtnInfo.iBtnCmd = 1013;
-					ExitBtnInfo.bm_Btn = ResourceLibrary.LoadBitmapResource( lib, 1013 );
-					ExitBtnInfo.bm_Btn_Mask = ResourceLibrary.LoadBitmapResource( lib, 1008 );
+					ExitBtnInfo.iBtnCmd = (int)IDB_BITMAP.IDB_EXIT;
+					ExitBtnInfo.bm_Btn = ResourceLibrary.LoadBitmapResource( lib, (int)IDB_BITMAP.IDB_EXIT );
+					ExitBtnInfo.bm_Btn_Mask = ResourceLibrary.LoadBitmapResource( lib, (int)IDB_BITMAP.IDB_MINIMIZE_MASK );
 				}
 			}
 			catch
