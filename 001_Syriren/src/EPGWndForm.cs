@@ -730,8 +730,7 @@ namespace Syriren
         /// </summary>
         private void TitlePanel_Left_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            MouseButtons btn = e.Button;
-            if (btn != MouseButtons.Left) return;
+            if (e.Button != MouseButtons.Left) return;
 
             // Example: a window at (100, 50) clicked at screen point (130, 60) stores the offset
             // (30, 10).
@@ -740,24 +739,21 @@ namespace Syriren
 
         private void TitlePanel_Center_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            MouseButtons btn = e.Button;
-            if (btn != MouseButtons.Left) return;
+            if (e.Button != MouseButtons.Left) return;
 
             distanceFormMouse = new Point(Control.MousePosition.X - Location.X, Control.MousePosition.Y - Location.Y);
         }
 
         private void TitlePanel_Right_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            MouseButtons btn = e.Button;
-            if (btn != MouseButtons.Left) return;
+            if (e.Button != MouseButtons.Left) return;
 
             distanceFormMouse = new Point(Control.MousePosition.X - Location.X, Control.MousePosition.Y - Location.Y);
         }
 
         private void TitleLabel_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            MouseButtons btn = e.Button;
-            if (btn != MouseButtons.Left) return;
+            if (e.Button != MouseButtons.Left) return;
 
             distanceFormMouse = new Point(Control.MousePosition.X - Location.X, Control.MousePosition.Y - Location.Y);
         }

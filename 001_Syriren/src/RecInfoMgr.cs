@@ -80,9 +80,8 @@ namespace Syriren
             set
             {
                 if (value == null) return;
-                INDV_RECORD_INFO[] ri = (INDV_RECORD_INFO[])value;
                 m_RecInfoList.Clear();
-                foreach (INDV_RECORD_INFO r in ri)
+                foreach (INDV_RECORD_INFO r in value)
                     m_RecInfoList.Add(r);
             }
         }

@@ -323,8 +323,7 @@ public class ScheInfoMgr
                         tvpiinfo.szPrgmSynopsis = (string)iepgKey.GetValue(TVPI_SCHE_INFO.CONST_REG_KEY_NAME_PRGMSYNOPSIS);
                         tvpiinfo.iDurationMin = int.Parse((string)iepgKey.GetValue(TVPI_SCHE_INFO.CONST_REG_KEY_NAME_DURATION));
 
-                        string x = (string)iepgKey.GetValue(TVPI_SCHE_INFO.CONST_REG_KEY_NAME_STARTTIME);
-                        StringTokenizer o_stokenizer = new StringTokenizer(x, ":");
+                        StringTokenizer o_stokenizer = new StringTokenizer((string)iepgKey.GetValue(TVPI_SCHE_INFO.CONST_REG_KEY_NAME_STARTTIME), ":");
 
                         // Reads at most six tokens; if the stored string has fewer, the missing
                         // trailing fields stay 0.

@@ -950,8 +950,7 @@ namespace Syriren
 			    using ( ResourceLibrary lib = new ResourceLibrary() ) 
 				{
 					lib.Filename = MainApp.ResourceFileName;
-					IntPtr handle = lib.Handle;
-					if(handle.Equals(IntPtr.Zero))
+					if(lib.Handle.Equals(IntPtr.Zero))
 						return false;
 					bmTitle_Left = ResourceLibrary.LoadBitmapResource( lib, (int)IDB_BITMAP.IDB_TITLE_LEFT );
 					bmTitle_Left_mask = ResourceLibrary.LoadBitmapResource( lib, (int)IDB_BITMAP.IDB_TITLE_LEFT_MASK );
@@ -984,26 +983,26 @@ namespace Syriren
 			TitlePanel.Height = bmTitle_Left.Height;
 			TitlePanel_Left.Width = bmTitle_Left.Width;
 			TitlePanel_Left.Height = bmTitle_Left.Height;
-			TitlePanel_Left.BackgroundImage = (Image)bmTitle_Left;
+			TitlePanel_Left.BackgroundImage = bmTitle_Left;
 			TitlePanel_Right.Width = bmTitle_Right.Width;
 			TitlePanel_Right.Height = bmTitle_Right.Height;
-			TitlePanel_Right.BackgroundImage = (Image)bmTitle_Right;
+			TitlePanel_Right.BackgroundImage = bmTitle_Right;
 			TitlePanel_Center.Height = bmTitle_Left.Height;
-			TitlePanel_Center.BackgroundImage = (Image)bmTitle_Center;
+			TitlePanel_Center.BackgroundImage = bmTitle_Center;
 			TitlePanel_Center.BackgroundImageLayout = ImageLayout.Tile;
 			// status bar
 			StatusPanel.Height = bmStatus_Left.Height;
 			StatusPanel_Left.Width = bmStatus_Left.Width;
 			StatusPanel_Left.Height = bmStatus_Left.Height;
-			StatusPanel_Left.BackgroundImage = (Image)bmStatus_Left;
+			StatusPanel_Left.BackgroundImage = bmStatus_Left;
 			StatusPanel_Right.Width = bmStatus_Right.Width;
 			StatusPanel_Right.Height = bmStatus_Right.Height;
-			StatusPanel_Right.BackgroundImage = (Image)bmStatus_Right;
+			StatusPanel_Right.BackgroundImage = bmStatus_Right;
 			StatusPanel_Center.Height = bmStatus_Left.Height;
-			StatusPanel_Center.BackgroundImage = (Image)bmStatus_Center;
+			StatusPanel_Center.BackgroundImage = bmStatus_Center;
 			StatusPanel_Center.BackgroundImageLayout = ImageLayout.Tile;
 			// body
-            BodyPanel.BackgroundImage = (Image)bmBody_Bkgnd;
+            BodyPanel.BackgroundImage = bmBody_Bkgnd;
             BodyPanel.BackgroundImageLayout = ImageLayout.Tile;
 
 			#region TitlePanel - Title Label

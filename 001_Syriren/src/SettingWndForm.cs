@@ -137,7 +137,6 @@ namespace Syriren
         /// </summary>
         protected bool InitGUI()
         {
-            System.IntPtr hInst;
             if (File.Exists(MainApp.ResourceFileName))
             {
                 try
@@ -148,8 +147,7 @@ namespace Syriren
                     {
                         //リソースファイルをロードしておく
                         ResLib.Filename = MainApp.ResourceFileName;
-                        hInst = ResLib.Handle;
-                        if (!hInst.Equals(System.IntPtr.Zero))
+                        if (!ResLib.Handle.Equals(System.IntPtr.Zero))
                         {
                             //リソースライブラリからビットマップを取得
                             bmTitle_Left = ResourceLibrary.LoadBitmapResource(ResLib, (int)IDB_BITMAP.IDB_TITLE_LEFT);
