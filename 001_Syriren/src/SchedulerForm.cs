@@ -398,14 +398,14 @@ namespace Syriren
 			TimeSpan tsDurationMargin = new TimeSpan(0,5,0);
 			TimeSpan tsScheduleMargin = new TimeSpan(0,1,0);
 			TimeSpan tsClockErrorAcceptanceMargin = new TimeSpan(0/*days*/,0,0,30);// allow some clock error
-			bool bKeepRecording = false;
+			bool bNoNextSchedule = false;
 			bool bStartNextSchedule = false;
 			// Runs only while a scheduled recording is active; it decides when to stop and whether
 			// the next schedule follows straight on.
 			if(m_bScheRecording == true)
 			{
 				// If another schedule starts within one minute the recording hands over to it; if
-				// no schedule is upcoming at all, bKeepRecording lets the shutdown control run.
+				// no schedule is upcoming at all, bNoNextSchedule lets the shutdown control run.
 				if(GetNextDueSchedule(out dt2, out info) != -1)
 				{
 					TimeSpan ts = dt2 - DateTime.Now;
@@ -413,7 +413,7 @@ namespace Syriren
 						bStartNextSchedule = true;
 				}
 				else
-					bKeepRecording = true;
+					bNoNextSchedule = true;
 				// update progress bar
 				m_iTotalRecordedSeconds = m_Parent.CurrStreamPosition;
 				// End is start plus the intended duration, e.g. 21:00 plus 60 minutes gives 22:00;
@@ -421,7 +421,7 @@ namespace Syriren
 				// earlier to 21:59:30 so the handover is not late because of clock error.
 				DateTime dtRecordEnd = m_dtStartRecord + TimeSpan.FromMinutes(m_siRecordSche.lIntendedDurMin);
 				INDV_SCHE_INFO recordSche = m_Parent.m_ScheInfoMgr.GetScheInfo(m_siRecordSche.szID);
-				// A recording stopped by other means (flag no longer 4) ends the scheduled recording.
+				// A recording stopped by other means (no longer recording) ends the scheduled recording.
 				if(recordSche.iStatusFlag != (int)ScheStatusType.ScheStatus_Recording)
 					m_bScheRecording = false;
 				// clock error allowance
@@ -434,7 +434,7 @@ namespace Syriren
 					m_bScheRecording = false;
 					// The shutdown setting is applied only when the next schedule is at least five
 					// minutes after this end, or when there is no next schedule.
-					if(dt2 - dtRecordEnd >= tsDurationMargin || bKeepRecording)
+					if(dt2 - dtRecordEnd >= tsDurationMargin || bNoNextSchedule)
 					{
 						// shutdown control
 						if(recordSche.iPowerShutType != 0)
@@ -1038,44 +1038,44 @@ namespace Syriren
 			this.ScheSynopsis_Label.Font = new Font(m_Parent.App_Font_Name,((float)(m_Parent.App_Font_Size+3)), FontStyle.Regular, GraphicsUnit.Pixel, ((Byte)(0)));
 			#endregion
 			int xPos = 0;
-			XPTable.Models.ImageColumn fid = new XPTable.Models.ImageColumn( );
-			fid.Text = "Chn";
-			fid.Editable = false;
-			fid.Alignment = XPTable.Models.ColumnAlignment.Left;
-			fid.Width = 60;
-			xPos += fid.Width;
-			XPTable.Models.TextColumn tid = new XPTable.Models.TextColumn( );
-			tid.Text = "番組名";
-			tid.Editable = false;
-			tid.Width = 190;
-			xPos += tid.Width;
-			XPTable.Models.TextColumn mid = new XPTable.Models.TextColumn( );
-			mid.Text = "録画/録音日時";
-			mid.Editable = false;
-			mid.Width = 250;
-			xPos += mid.Width;
-			XPTable.Models.TextColumn szid = new XPTable.Models.TextColumn( );
-			szid.Text = "期間";
-			szid.Alignment = XPTable.Models.ColumnAlignment.Center;
-			szid.Editable = false;
-			szid.Width = 50;
-			xPos += szid.Width;
-			XPTable.Models.TextColumn sort = new XPTable.Models.TextColumn( );
-			sort.Text = "状況";
-			sort.Editable = false;
+			XPTable.Models.ImageColumn ChnNumCol = new XPTable.Models.ImageColumn( );
+			ChnNumCol.Text = "Chn";
+			ChnNumCol.Editable = false;
+			ChnNumCol.Alignment = XPTable.Models.ColumnAlignment.Left;
+			ChnNumCol.Width = 60;
+			xPos += ChnNumCol.Width;
+			XPTable.Models.TextColumn ChnPrgmCol = new XPTable.Models.TextColumn( );
+			ChnPrgmCol.Text = "番組名";
+			ChnPrgmCol.Editable = false;
+			ChnPrgmCol.Width = 190;
+			xPos += ChnPrgmCol.Width;
+			XPTable.Models.TextColumn RecTimeCol = new XPTable.Models.TextColumn( );
+			RecTimeCol.Text = "録画/録音日時";
+			RecTimeCol.Editable = false;
+			RecTimeCol.Width = 250;
+			xPos += RecTimeCol.Width;
+			XPTable.Models.TextColumn DurationCol = new XPTable.Models.TextColumn( );
+			DurationCol.Text = "期間";
+			DurationCol.Alignment = XPTable.Models.ColumnAlignment.Center;
+			DurationCol.Editable = false;
+			DurationCol.Width = 50;
+			xPos += DurationCol.Width;
+			XPTable.Models.TextColumn StatusCol = new XPTable.Models.TextColumn( );
+			StatusCol.Text = "状況";
+			StatusCol.Editable = false;
 			// Status column takes what is left after 60 + 190 + 250 + 50 = 550 pixels and the
 			// scroll bar, e.g. a 700-pixel display width with a 17-pixel scroll bar leaves 133.
-			sort.Width = this.ScheTable.DisplayRectangle.Width - xPos -  SystemInformation.VerticalScrollBarWidth;
+			StatusCol.Width = this.ScheTable.DisplayRectangle.Width - xPos -  SystemInformation.VerticalScrollBarWidth;
 			this.ScheTable.Font = new Font(m_Parent.App_Font_Name, (float)(m_Parent.App_Font_Size), FontStyle.Regular, GraphicsUnit.Pixel, ((Byte)(0)));
 			this.ScheTable.CellCheckChanged += new XPTable.Events.CellCheckBoxEventHandler(ScheTable_CellCheckChanged);
 			this.ScheTable.SelectionChanged += new XPTable.Events.SelectionEventHandler(ScheTable_SelectionChanged);
 			this.ScheTable.ColumnModel = new XPTable.Models.ColumnModel( new XPTable.Models.Column[]
 				{
-					fid,
-					tid,
-					mid,
-					szid,
-					sort
+					ChnNumCol,
+					ChnPrgmCol,
+					RecTimeCol,
+					DurationCol,
+					StatusCol
 				} );
 			XPTable.Renderers.GradientHeaderRenderer ghr = new XPTable.Renderers.GradientHeaderRenderer( );
 			ghr.StartColor = Color.FromArgb(255,223,223,223);

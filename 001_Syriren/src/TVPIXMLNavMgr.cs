@@ -49,31 +49,31 @@ namespace Syriren
             szResultPrefectures = null;
             try
             {
-                XPathDocument zobjXPathDoc = new XPathDocument(szXMLFilePath);
-                XPathNavigator szobjNav = zobjXPathDoc.CreateNavigator();
+                XPathDocument xpath = new XPathDocument(szXMLFilePath);
+                XPathNavigator navigator = xpath.CreateNavigator();
                 
                 //XML内の属性情報を取得する
                 String szQuery = "//@PrefName";
 
                 //XMLからクエリを実行して、各値に対してセッティングを行なう
-                XPathNodeIterator szobjIni = szobjNav.Select(szQuery);
+                XPathNodeIterator iterator = navigator.Select(szQuery);
 
-                if (szobjIni.Count == 0)
+                if (iterator.Count == 0)
                 {
                     return false;
                 }
 
                 // 要素を宣言する
-                szResultPrefectures = new string[szobjIni.Count];
+                szResultPrefectures = new string[iterator.Count];
 
                 // 配列への格納作業
-                int szCount = 0;
+                int iCount = 0;
                 // Values are stored in document order. Count is read before the loop, so the array
                 // is sized exactly; for example, three Pref elements give a three-slot array.
-                while (szobjIni.MoveNext())
+                while (iterator.MoveNext())
                 {
-                    szResultPrefectures[szCount] = szobjIni.Current.Value;
-                    szCount++;
+                    szResultPrefectures[iCount] = iterator.Current.Value;
+                    iCount++;
                 }
 
             }
@@ -102,8 +102,8 @@ namespace Syriren
             //ChnNameDB/Pref/City/@CityName　自治体・・・
             try
             {
-                XPathDocument vobjXPathDoc = new XPathDocument(szXMLFilePath);
-                XPathNavigator vobjNav = vobjXPathDoc.CreateNavigator();
+                XPathDocument xpath = new XPathDocument(szXMLFilePath);
+                XPathNavigator navigator = xpath.CreateNavigator();
  
                 // Selects City elements whose parent carries the given PrefName; for example, a
                 // Pref with PrefName 'A' and two City children yields those two. The region name
@@ -111,21 +111,21 @@ namespace Syriren
                 string szQuery = 
                     "//City[../@PrefName='" + szWhatPref + "'] ";
 
-                XPathNodeIterator szobjIni = vobjNav.Select(szQuery);
-                if (szobjIni.Count == 0)
+                XPathNodeIterator iterator = navigator.Select(szQuery);
+                if (iterator.Count == 0)
                 {
                     return false;
                 }
 
-                szResultCities = new string[szobjIni.Count];
+                szResultCities = new string[iterator.Count];
 
                 int iCount = 0;
                 // 登録件数内を走査して、それぞれの場所に対して入力作業を行なう
-                while (szobjIni.MoveNext())
+                while (iterator.MoveNext())
                 {
                     // The area name comes from the CityName attribute of each matched element; a
                     // City without that attribute gives an empty string.
-                    szResultCities[iCount] = szobjIni.Current.GetAttribute("CityName", "");  
+                    szResultCities[iCount] = iterator.Current.GetAttribute("CityName", "");  
                     iCount++;
                 }
                 return true;
@@ -148,32 +148,32 @@ namespace Syriren
             iFreqChns = null;
             try
             {
-                XPathDocument szobjXPathDoc = new XPathDocument(szXMLFilePath);
-                XPathNavigator szobjNav = szobjXPathDoc.CreateNavigator();
+                XPathDocument xpath = new XPathDocument(szXMLFilePath);
+                XPathNavigator navigator = xpath.CreateNavigator();
             //XML内の属性情報を取得する
             string szQuery =
           "/ChnNameDB/Pref/City[@CityName='" + szWhatCity + "']/Chn/@FreqChn ";
 
     
                 //XMLからクエリを実行して、各値に対してセッティングを行なう
-            XPathNodeIterator vobjIni = szobjNav.Select(szQuery);
+            XPathNodeIterator iterator = navigator.Select(szQuery);
 
                 // The path matches a City by CityName under any Pref, so an area name that appears
                 // in two regions returns the channels of both.
-                if (vobjIni.Count == 0)
+                if (iterator.Count == 0)
                 {
                     return false;
                 }
 
-                iFreqChns = new int[vobjIni.Count];
+                iFreqChns = new int[iterator.Count];
                 
                 int iCount = 0;
 
-                while (vobjIni.MoveNext())
+                while (iterator.MoveNext())
                 {
                      // The FreqChn text is parsed as an integer; a non-numeric value throws
                      // FormatException, and the method returns false.
-                     iFreqChns[iCount] = System.Convert.ToInt32(vobjIni.Current.Value);
+                     iFreqChns[iCount] = System.Convert.ToInt32(iterator.Current.Value);
                 iCount++;
                 }
 
