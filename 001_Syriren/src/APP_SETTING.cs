@@ -12,8 +12,7 @@ namespace Syriren
         // 画面位置 (負の値なら Load 後に画面中央へ)
         public int iCurAppX = -1;
         public int iCurAppY = -1;
-        // APP_DIMENSION_STATE (2 = APP_DMS_ALL_OPEN)
-        public int iDisplayDmsType = 2;
+        public int iDisplayDmsType = (int)APP_DIMENSION_STATE.APP_DMS_ALL_OPEN;
         // 有効プロファイル (bit n = プロファイル n+1)
         public int iAvailTVProfile = 1;
         public int iAvailRDProfile = 1;
@@ -21,11 +20,9 @@ namespace Syriren
         public int iCurrRDChnProfile = 0;
         // 音量 1..10
         public int iCurrVolume = 5;
-        // 0 - TV, 1 - Radio
-        public int iCurrPvwSource = 0;
+        public int iCurrPvwSource = (int)PVW_SOURCE.PVW_SOURCE_TV;
         public bool bMute = false;
-        // NS_ManagedEagleDTV.M_EglDeviceMode (1 = Tuner)
-        public int iDeviceMode = 1;
+        public int iDeviceMode = (int)NS_ManagedEagleDTV.M_EglDeviceMode.M_egldevTuner;
         public int iLastTuneTVChnIndex = 0;
         public int iLastTuneRDChnIndex = 0;
         // 録画ファイル保存先 ("" なら AppDBMgr がドキュメントフォルダにする)

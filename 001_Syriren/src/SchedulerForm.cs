@@ -736,7 +736,7 @@ namespace Syriren
 				CHN_INFO ci = null;
 				// Source type 0 looks the channel up among TV channels, any other value among
 				// radio channels.
-				if(si.iSrcType == 0)
+				if(si.iSrcType == (int)DemuxType.CONST_TRANS)
 					ci = m_Parent.m_AppDBMgr.GetTVChnInfoByChnIndex(si.iChnIndex);
 				else
 					ci = m_Parent.m_AppDBMgr.GetRDChnInfoByChnIndex(si.iChnIndex);
@@ -826,7 +826,7 @@ namespace Syriren
 				ScheTable.TableModel.Rows.Add(new XPTable.Models.Row(new XPTable.Models.Cell[] 
 					{
 						new XPTable.Models.Cell( " " + ci.iRemokonChn.ToString(),
-                        (si.iSrcType == 0) ? Resources.tv: Resources.radio),
+                        (si.iSrcType == (int)DemuxType.CONST_TRANS) ? Resources.tv: Resources.radio),
 						new XPTable.Models.Cell(si.szPrgmTitle),
 						new XPTable.Models.Cell(szDateRange.ToString()),
 						new XPTable.Models.Cell(szDuration.ToString()),

@@ -446,7 +446,7 @@ namespace Syriren
             // Centres by form width; a 341-pixel form and a 240-pixel label give Left = 170 - 120
             // = 50.
             label_ProductName.Left = this.Width / 2 - label_ProductName.Size.Width / 2;
-            if (m_Parent.DeviceName == "MonsterTV 1DR")
+            if (m_Parent.DeviceName == MainApp.Text_MoTV1DR)
             {
                 ChannelTabPage.Text = "テレビ・ラジオ";
             }
@@ -475,7 +475,6 @@ namespace Syriren
 
             // バージョン取得
             Assembly assembly = Assembly.GetExecutingAssembly();
-            int ver;
             AssemblyName assemblyName = assembly.GetName();
             this.label_version.Text = new StringBuilder().AppendFormat("ver {0}.{1}.{2}.{3}",
                 assemblyName.Version.Major,
@@ -497,8 +496,8 @@ namespace Syriren
             {
                 // Free space between the owner's right edge and the primary screen's right edge;
                 // if the window does not fit there it opens on the owner's left side instead.
-                ver = Screen.PrimaryScreen.Bounds.Width - (m_Parent.Location.X + m_Parent.Size.Width);
-                if(ver<Width)
+                int iRightFreeArea = Screen.PrimaryScreen.Bounds.Width - (m_Parent.Location.X + m_Parent.Size.Width);
+                if(iRightFreeArea<Width)
                     Location = new System.Drawing.Point(m_Parent.Location.X - Width, m_Parent.Location.Y);
                 else
                     Location = new System.Drawing.Point(m_Parent.Location.X + m_Parent.Size.Width, m_Parent.Location.Y);
