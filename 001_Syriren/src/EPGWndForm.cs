@@ -518,18 +518,18 @@ namespace Syriren
 
             // These two labels are never shown. They only measure text in the header and body
             // fonts, and each new cell shares their fonts, which ClearEPGCellList disposes.
-            Label m_headerlabel = new Label();
-            Label m_textlabel = new Label();
+            Label headerlabel = new Label();
+            Label textlabel = new Label();
 
             //Create a label to compute preferred size
-            m_headerlabel.Font = new Font(m_Parent.App_Font_Name, m_Parent.App_Font_Size, FontStyle.Bold, GraphicsUnit.Pixel, 0);
-            m_headerlabel.AutoEllipsis = true;
-            m_headerlabel.AutoSize = true;
+            headerlabel.Font = new Font(m_Parent.App_Font_Name, m_Parent.App_Font_Size, FontStyle.Bold, GraphicsUnit.Pixel, 0);
+            headerlabel.AutoEllipsis = true;
+            headerlabel.AutoSize = true;
 
             //Create a label to compute preferred size
-            m_textlabel.Font = new Font(m_Parent.App_Font_Name, m_Parent.App_Font_Size, FontStyle.Regular, GraphicsUnit.Pixel, 0);
-            m_textlabel.AutoEllipsis = false;
-            m_textlabel.AutoSize = false;
+            textlabel.Font = new Font(m_Parent.App_Font_Name, m_Parent.App_Font_Size, FontStyle.Regular, GraphicsUnit.Pixel, 0);
+            textlabel.AutoEllipsis = false;
+            textlabel.AutoSize = false;
 
             //Trash all the cells
             this.ClearEPGCellList();
@@ -578,8 +578,8 @@ namespace Syriren
 
                             //Create and initialize the instance
                             DataDisplayCell.DataDisplayCell EPGDispCell = new DataDisplayCell.DataDisplayCell();
-                            EPGDispCell.CellTextFont_Header = m_headerlabel.Font;
-                            EPGDispCell.CellTextFont_Body = m_textlabel.Font;
+                            EPGDispCell.CellTextFont_Header = headerlabel.Font;
+                            EPGDispCell.CellTextFont_Body = textlabel.Font;
 
                             StringBuilder bd = new StringBuilder();
                             // A duration of exactly 99 days prints a fixed text in place of the
@@ -602,8 +602,8 @@ namespace Syriren
                             // casts the selected object back to this type.
                             EPGDispCell.CellData = EachTitleEPGInfo;
 
-                            m_headerlabel.Text = EPGDispCell.CellText_Header;
-                            m_textlabel.Text = EPGDispCell.CellText_Body;
+                            headerlabel.Text = EPGDispCell.CellText_Header;
+                            textlabel.Text = EPGDispCell.CellText_Body;
 
                             //Frst time
                             if (LastEPGDispCell == null)
@@ -622,7 +622,7 @@ namespace Syriren
                             // Estimates the wrapped line count by integer division of the body
                             // text's one-line width by the panel width. For example, 900 / 298
                             // gives 3 lines.
-                            iHowManyLines = m_textlabel.PreferredWidth / BodyPanel.Size.Width;
+                            iHowManyLines = textlabel.PreferredWidth / BodyPanel.Size.Width;
 
                             // Text narrower than the panel divides to 0, so it is raised to one
                             // line to keep room for the body.
@@ -632,7 +632,7 @@ namespace Syriren
                             }
 
                             //Preset height value before calule each Label preferred height
-                            iHeight = 30 + m_headerlabel.PreferredHeight + (m_textlabel.PreferredHeight * iHowManyLines);
+                            iHeight = 30 + headerlabel.PreferredHeight + (textlabel.PreferredHeight * iHowManyLines);
 
                             EPGDispCell.Size = new Size(BodyPanel.Size.Width, iHeight);
 
@@ -659,8 +659,8 @@ namespace Syriren
                     }
                 }
             }
-            m_headerlabel.Dispose();
-            m_textlabel.Dispose();
+            headerlabel.Dispose();
+            textlabel.Dispose();
         }
 
         /// <summary>
