@@ -9,7 +9,7 @@ namespace Syriren.Tests
 {
     /// <summary>
     /// The control panel filled the way MainApp.InitControlBtnPanel fills it (sizes and masks of
-    /// MainApp.2.cs; the command numbers stand in for the RESID_* ids).
+    /// MainApp.ButtonPanels.cs; the command numbers stand in for the RESID_* ids).
     /// </summary>
     [Collection("WinForms")]
     public class ControlPanelTests : IDisposable

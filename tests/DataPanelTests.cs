@@ -8,7 +8,7 @@ using DP = DataPanel;
 namespace Syriren.Tests
 {
     /// <summary>
-    /// The data panel filled the way MainApp.InitDataPanel fills it (sizes of MainApp.2.cs; the
+    /// The data panel filled the way MainApp.InitDataPanel fills it (sizes of MainApp.ButtonPanels.cs; the
     /// command numbers stand in for the RESID_* ids).
     /// </summary>
     [Collection("WinForms")]

@@ -1,6 +1,6 @@
 /*
  * Stand-in for TaskRun.exe, which Syriren starts beside itself to relaunch itself
- * (MainApp.5.cs FormClosing, through ExecuteApp). Its argument is
+ * (MainApp.Tuning.cs FormClosing, through ExecuteApp). Its argument is
  * "<exe name>#<exe path>#<switches>". It waits until that program has exited, then starts it
  * again with the switches the way the program is run here: under Mono with MONO_IOMAP=all.
  */
